@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class BathtubSH : SnapperHolder
+{
+    public override void OnSnapped(Snapper snapper)
+    {
+        base.OnSnapped(snapper);
+
+        CharacterBase character = snapper.GetComponent<CharacterBase>();
+
+        if (character != null)
+        {
+            // Only characters get wet; other snapped objects just snap.
+            character.SetWet(true);
+            AnalyticsManager.Instance.SingleTimeObject("Bath_use_on_character");
+        }
+    }
+
+    protected override GameObject PlayParticle(Transform snapper)
+    {
+        if (m_Parameters.m_Effect == ParticleManager.ParticleType.None)
+        {
+            return null;
+        }
+
+        Vector3 rot = snapper.position;
+        // The effect spawns half a unit above the snapper and one unit toward the camera, so it
+        // draws in front.
+        rot.y += 0.5f;
+        return ParticleManager.CreateEffect(m_Parameters.m_Effect, rot - Vector3.forward, 2);
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Sheep keep their mouth under their head bone path, looked up once and then cached.
+/// </summary>
+public class CharacterEmotionsSheep : CharacterEmotionsBase
+{
+    public CharacterEmotionsSheep (CharacterBase c) : base (c)
+    {
+
+    }
+
+    protected override Animator m_EmotionsPlayer
+    {
+        get
+        {
+            if (m_CachedEmotionsPlayer == null)
+            {
+                m_CachedEmotionsPlayer = m_Character.transform.Find("Model/Body/Head/Mouth").GetComponent<Animator>();
+            }
+            return m_CachedEmotionsPlayer;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so it adds no behaviour to its object.
+/// </summary>
+public class DrawPolyCollider : MonoBehaviour 
+{
+
+}

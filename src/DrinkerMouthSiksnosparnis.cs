@@ -1,0 +1,10 @@
+public class DrinkerMouthSiksnosparnis : DrinkerMouth
+{
+    /// <summary>
+    /// Looked up on every access instead of being cached.
+    /// </summary>
+    protected override CharacterBase m_Char
+    {
+        get { return GetComponentInParent<CharacterBase>(); }
+    }
+}

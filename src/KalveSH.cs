@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using Sirenix.OdinInspector;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Forge holder that plays a heating sound only for snapped Metal.
+/// </summary>
+public class KalveSH : SnapperHolder
+{
+    private GameObject m_Sound;
+
+    public override void OnSnapped(Snapper snapper)
+    {
+        base.OnSnapped(snapper);
+        if (!snapper.CompareTag("Metal"))
+            return;
+        
+        m_Sound = SoundManager.CreateAudio(CastleSounds.Floor3.KalveMetalHeating, 0, false, snapper.transform);
+        m_Sound.GetComponent<AudioController>().m_MaxVolume = 0.3f;
+    }
+
+    /// <summary>
+    /// Left empty so releases do nothing beyond what the caller does.
+    /// </summary>
+    public override void OnReleased(Snapper snapper)
+    {
+        
+    }
+
+    public void CheckMetals()
+    {
+    }
+}

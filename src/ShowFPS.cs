@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ShowFPS : MonoBehaviour
+{
+	//FPS counter
+	public float m_DeltaTime = 0.0f;
+	private float m_MiliSec;
+	private float m_FPS;
+
+	void Update()
+	{
+		// An exponential moving average with weight 0.1 smooths the value. Dividing by timeScale
+		// gives real frame time, but a timeScale of 0 makes it divide by zero.
+		m_DeltaTime += (Time.deltaTime / Time.timeScale - m_DeltaTime) * 0.1f;
+		m_MiliSec = m_DeltaTime * 1000.0f;
+		m_FPS = 1.0f / m_DeltaTime;
+	}
+
+	void OnGUI()
+	{
+		//Display FPS
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", m_MiliSec, m_FPS);
+		GUI.color = Color.red;
+		GUI.Label(new Rect(0, 0, 100, 30), text);
+	}
+}
