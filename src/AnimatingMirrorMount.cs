@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spine.Unity;
 
 /// <summary>
 /// Places a held prop on either arm, mirroring it for triggers whose name contains "Left".

@@ -18,7 +18,7 @@ public class BathtubSH : SnapperHolder
 
     protected override GameObject PlayParticle(Transform snapper)
     {
-        if (m_Parameters.m_Effect == ParticleManager.ParticleType.None)
+        if (m_Parameters.m_Effect == ParticleType.Null)
         {
             return null;
         }

@@ -42,22 +42,22 @@ public class BucketCharSnapper : SnapperHolderAnimation
                 Mount RightMount = m_CharacterScript.m_RightTrigger.GetMountByType(MountType.BothHands);
                 if (RightMount != null)
                 {
-                    m_CharacterScript.m_RightTrigger.UnMount(RightMount, ignoreEvents: false);
-                    m_CharacterScript.m_RightTrigger.TweenMountDown(RightMount);
+                    m_CharacterScript.m_RightTrigger.UnMount(RightMount);
+                    m_CharacterScript.m_RightTrigger.TweenMountDown(RightMount, Vector3.zero);
                 }
 
                 Mount LeftMount = m_CharacterScript.m_LeftTrigger.GetMountByType(MountType.BothHands);
                 if (LeftMount != null)
                 {
-                    m_CharacterScript.m_LeftTrigger.UnMount(LeftMount, ignoreEvents: false);
-                    m_CharacterScript.m_LeftTrigger.TweenMountDown(LeftMount);
+                    m_CharacterScript.m_LeftTrigger.UnMount(LeftMount);
+                    m_CharacterScript.m_LeftTrigger.TweenMountDown(LeftMount, Vector3.zero);
                 }
 
                 Mount LeftLegMount = m_CharacterScript.m_LeftLegTrigger.GetMountByType(MountType.LeftLeg);
                 if (LeftLegMount != null)
                 {
-                    m_CharacterScript.m_LeftLegTrigger.UnMount(LeftLegMount, ignoreEvents: false);
-                    m_CharacterScript.m_LeftLegTrigger.TweenMountDown(LeftLegMount);
+                    m_CharacterScript.m_LeftLegTrigger.UnMount(LeftLegMount);
+                    m_CharacterScript.m_LeftLegTrigger.TweenMountDown(LeftLegMount, Vector3.zero);
                 }
             }
         }

@@ -77,6 +77,7 @@ public class Cannon : InteractableObject
 		m_CannonSnapperHolderScript.RemoveUnfiredAmmo();
 	}
 
+	private enum ComponentType { Animator = 1, CannonSnapperHolder = 2 }
 	Animator m_Animator { get { return Get<Animator>((int)ComponentType.Animator); } }
 	CannonSnapperHolder m_CannonSnapperHolderScript { get {return Get<CannonSnapperHolder>((int)ComponentType.CannonSnapperHolder);} }
 }

@@ -68,6 +68,7 @@ public class CannonSnapperHolder : SnapperHolder
 		m_Components.Add((int)ComponentType.MoveEnd, transform.Find("MoveEnd"));
 	}
 
+	private enum ComponentType { Animator = 1, MoveEnd = 2 }
 	Animator m_Animator { get {return Get<Animator>((int)ComponentType.Animator);} }
 	Transform m_PositionEnd { get {return Get<Transform>((int)ComponentType.MoveEnd);} }
 }

@@ -23,6 +23,7 @@ public class Catapult : InteractableObject
 		m_Components.Add((int)ComponentType.CatapultSnapperHolder, GetComponent<CatapultSnapperHolder>());
 	}
 
+	private enum ComponentType { Animator = 1, CatapultSnapperHolder = 2 }
 	Animator m_Animator { get {return Get<Animator>((int)ComponentType.Animator);} }
 	CatapultSnapperHolder m_CataSH { get { return Get<CatapultSnapperHolder>((int)ComponentType.CatapultSnapperHolder); } }
 }

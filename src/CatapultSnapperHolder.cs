@@ -89,5 +89,6 @@ public class CatapultSnapperHolder : SnapperHolder
 		m_Components.Add((int)ComponentType.Animator, transform.parent.parent.GetComponent<Animator>());
 	}
 
+	private enum ComponentType { Animator = 1 }
 	Animator m_Animator { get{return Get<Animator>((int) ComponentType.Animator); } }
 }

@@ -118,7 +118,7 @@ public class Character : CharacterStanding
 
         // The effect is parented to the character, and the switch overrides its scale with the new
         // size and a thin z of 0.05.
-        GameObject go = ParticleManager.CreateEffect(change > 0 ? ParticleType.SizeBig : ParticleType.SizeSmall, new Vector3(0,0,0.5f), transform, 6f);
+        GameObject go = ParticleManager.CreateEffect(change > 0 ? ParticleType.ResizeToBig : ParticleType.ResizeToSmall, new Vector3(0,0,0.5f), transform, 6f);
         go.transform.localScale = transform.localScale;
 
         // Each case tweens the character's scale from its current value to the new size over 3

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using AdvancedEditorTools;
 
 /// <summary>
 /// Shared character logic: animator access, remembered animator bool, sound handle, wetness and the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdvancedEditorTools;
 
 /// <summary>
 /// A character that idles with a position tween and, when released, tweens back to where the idle

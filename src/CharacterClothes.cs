@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdvancedEditorTools;
 /// <summary>
 /// Manages which clothes a Character wears. A full-body item occupies the upper slot and sets
 /// m_HasFullBody.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AdvancedEditorTools;
 
 /// <summary>
 /// Feeds drag motion to the animator so the character sways while moved, using the average of the

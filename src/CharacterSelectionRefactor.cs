@@ -167,7 +167,7 @@ public class CharacterSelectionRefactor : MovingObject
 
 		// TweenScale needs an active object to run, so an inactive one is scaled instantly.
 		if (c.gameObject.activeInHierarchy)
-			TweenScale.Begin(c.gameObject, 0.3f, c.transform.localScale, charScale);
+			TweenScale.Begin(c.gameObject, 0.3f, c.transform.localScale, charScale, (UITweener.OnFinished)null);
 		else c.transform.localScale = charScale;
 	}
 
@@ -202,7 +202,7 @@ public class CharacterSelectionRefactor : MovingObject
 			charScale.z = 0.75f * originalSize;
 
 		if (c.gameObject.activeInHierarchy)
-			TweenScale.Begin(c.gameObject, 0.3f, c.transform.localScale, charScale);
+			TweenScale.Begin(c.gameObject, 0.3f, c.transform.localScale, charScale, (UITweener.OnFinished)null);
 		else c.transform.localScale = charScale;
 	}
 

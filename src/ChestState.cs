@@ -88,6 +88,7 @@ public class ChestState : InteractableObject
 		m_Components.Add((int)ComponentType.SnappedColliders, m_ObjectsSH.GetComponentsInChildren<Collider2D>().ToList<Collider2D>());
 	}
 
+	private enum ComponentType { Animator = 1, SnappedColliders = 2 }
 	Animator m_Animator { get {return Get<Animator>((int)ComponentType.Animator);} }
 	List<Collider2D> m_SnappedColliders { get {return Get<List<Collider2D>>((int)ComponentType.SnappedColliders);} }
 }

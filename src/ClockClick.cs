@@ -126,14 +126,14 @@ public class ClockClick : InteractableObject
             ReleaseFairy();
             // Replacing onFinished, not adding to it, drops any handler left over from the
             // previous open or close.
-            m_RightDoorTween.onFinished = (UITweener tween) =>
+            m_RightDoorTween.onFinished = () =>
             {
                 ScaleFairy(true);
             };
         }
         else
         {
-            m_RightDoorTween.onFinished = (UITweener tween) =>
+            m_RightDoorTween.onFinished = () =>
             {
                 CollidersEnable();
                 ResetClick();
@@ -160,7 +160,7 @@ public class ClockClick : InteractableObject
         }
         else
         {
-            m_RightDoorTween.onFinished = (UITweener tween) =>
+            m_RightDoorTween.onFinished = () =>
             {
                 ResetClick();
             };
@@ -180,7 +180,7 @@ public class ClockClick : InteractableObject
             m_FairyPosTween.from = m_Fairy.transform.position - new Vector3(0, 0, 1);
             m_FairyPosTween.duration = 1.8f;
             m_FairyPosTween.method = UITweener.Method.EaseInOut;
-            m_FairyPosTween.onFinished = (UITweener tween) =>
+            m_FairyPosTween.onFinished = () =>
             {
                 // The holder moves one unit toward the camera on fly-out and back on return, so
                 // these calls must stay paired.
@@ -193,10 +193,10 @@ public class ClockClick : InteractableObject
         }
         else
         {
-            m_FairyScaleTween.onFinished = (UITweener tween) =>
+            m_FairyScaleTween.onFinished = () =>
             {
                 RepositionSH(bringToFront: false);
-                m_RightDoorTween.onFinished = (UITweener tween2) =>
+                m_RightDoorTween.onFinished = () =>
                 {
                     AnimateFairy();
                     ResetClick();

@@ -79,7 +79,7 @@ public class DusoRankena : InteractableObject
 
     public override void SendCustomData(ActionType type, Vector3 mousePos)
     {
-        if (type == ActionType.State)
+        if (type == ActionType.Down)
         {
             m_NetworkData.data = GetState();
         }
@@ -91,7 +91,7 @@ public class DusoRankena : InteractableObject
     /// </summary>
     public override void CollectReceivedData(ActionType type, string data)
     {
-        if (type == ActionType.State)
+        if (type == ActionType.Down)
         {
             m_On = JsonUtility.FromJson<BoolVariable>(data);
         }

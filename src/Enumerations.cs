@@ -44,6 +44,7 @@ public enum ExpressionType
     Talk,       //说话
     Warcry,     //伤心
     Pleasure,   //偷笑
+    None,
 }
 
 public enum GameOSType

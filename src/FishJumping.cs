@@ -47,7 +47,7 @@ public class FishJumping : MonoBehaviour
         // Random.Range with ints excludes the upper bound, so every index is valid; an empty array
         // would throw.
         int RandomSound = Random.Range(0, m_JumpingSounds.Length);
-        SoundManager.CreateAudio(m_JumpingSounds[RandomSound].m_SoundEnum, without3D: true, target: transform);
+        SoundManager.CreateAudio(m_JumpingSounds[RandomSound].m_SoundEnum, trans: transform, addAudioController: false);
     }
 
 	IEnumerator FishJump()

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Object = UnityEngine.Object;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Hammer that forges a held-on Metal object into a weapon after a short hit animation.

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Object = UnityEngine.Object;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Harpsichord lid that toggles open and closed per press, and holds music while a character sits.
@@ -120,7 +119,7 @@ public class Harpsichord : InteractableObject
 
     public override void SendCustomData(ActionType type, Vector3 mousePos)
     {
-        if (type == ActionType.ActionDown)
+        if (type == ActionType.Down)
         {
             m_NetworkData.data = JsonUtility.ToJson(m_IsOpened);
             return;
@@ -129,7 +128,7 @@ public class Harpsichord : InteractableObject
 
     public override void CollectReceivedData(ActionType type, string data)
     {
-        if (type == ActionType.ActionDown)
+        if (type == ActionType.Down)
         {
             // Only stores the received state; OnActionDownReceived then applies it with effects.
             m_IsOpened = JsonUtility.FromJson<BoolVariable>(data);

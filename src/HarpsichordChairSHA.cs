@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using Object = UnityEngine.Object;
-using UnityEngine.Networking;
 
 public class HarpsichordChairSHA : SnapperHolderAnimation
 {
@@ -79,7 +78,7 @@ public class HarpsichordChairSHA : SnapperHolderAnimation
                 }
             });
         
-        m_SnappedCharacter.SetAnimatorState(GetStateName());
+        m_SnappedCharacter.SetAnimatorState(GetStateName(), true);
     }
     
     private CharacterSize GetCharSize(Snapper CharSnapper)

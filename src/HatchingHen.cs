@@ -175,7 +175,7 @@ public class HatchingHen : InteractableObject
     {
 		// A new cluck sound is created only when none remains; the mouth animates either way.
 		if (!m_ActivationSound)
-			m_ActivationSound = SoundManager.CreateAudio(GetRandomSound().m_SoundEnum, target: transform);
+			m_ActivationSound = SoundManager.CreateAudio(GetRandomSound().m_SoundEnum, trans: transform);
         AnimateMouth();
     }
 

@@ -28,7 +28,7 @@ public class HenHatcher : InteractableObject
 		m_Egg.transform.parent = null;
 		m_Animator.Play("Idle", 0, 0f);
 		yield return new WaitForSeconds(0.75f);
-		ParticleManager.CreateEffect(ParticleType.MagicEggHatch, m_Egg.transform.position + new Vector3(0, 0, -15), time:2);
+		ParticleManager.CreateEffect(ParticleType.MagicEggHatch, m_Egg.transform.position + new Vector3(0, 0, -15), destroy:2);
 		SoundManager.PlayAudio(CastleSounds.MagicDust);
 		yield return new WaitForSeconds(0.2f);
 		GameObject Hatchee = m_Egg.GetComponent<ObjectInstanceCreator>().CreateObject(0);

@@ -25,7 +25,7 @@ public class HorseBrush : LoopSoundWhileDragging
 
 		if (c.GetComponent<CharacterBase>() != null)
 		{
-			EnableDragSound();
+			EnableDragSound(true);
 			m_CurrentTarget = c;
 		}
 	}

@@ -151,3 +151,23 @@ public partial struct Circle
         Gizmos.DrawLine(firstPoint, lastPoint);
     }
 }
+
+public partial struct Circle
+{
+    // The two points where this circle and the other cross, mirrored about the line between the
+    // centres. When one circle lies inside the other, both are the same point on this circle, on the
+    // line through the centres.
+    public void GetIntersectionPoints(Circle other, ref Vector2 p1, ref Vector2 p2)
+    {
+        float dx = other.m_Center.x - m_Center.x;
+        float dy = other.m_Center.y - m_Center.y;
+        float d = Vector2.Distance(m_Center, other.m_Center);
+        // a: distance from this centre to the chord between the points; h: half the chord.
+        float a = (m_Radius * m_Radius - other.m_Radius * other.m_Radius + d * d) / (2 * d);
+        float h = Mathf.Sqrt(Mathf.Max(0, m_Radius * m_Radius - a * a));
+        float x = m_Center.x + dx * a / d;
+        float y = m_Center.y + dy * a / d;
+        p1 = new Vector2(x - dy * h / d, y + dx * h / d);
+        p2 = new Vector2(x + dy * h / d, y - dx * h / d);
+    }
+}

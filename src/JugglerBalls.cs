@@ -65,6 +65,7 @@ public class JugglerBalls : AnimatingMount
     }
 
     #region Components
+    private enum Components { Anim = 1, Collider = 2 }
     private Animator m_Animator { get { return Get<Animator>((int)Components.Anim); } }
     private BoxCollider2D m_Collider { get { return Get<BoxCollider2D>((int)Components.Collider); } }
     #endregion

@@ -23,7 +23,7 @@ public class KeyCrumble : InteractableObject
 		particlePosition.z = -8f;
 		ParticleManager.CreateEffect(ParticleType.RockShards, particlePosition, 2f);
 		// Picks one of the knock clips at random. The array must not be empty.
-		SoundManager.PlayAudio(m_KnockSounds[Random.Range(0,m_KnockSounds.Length)], offset :-1, randomPitch:1);
+		SoundManager.PlayAudio(m_KnockSounds[Random.Range(0,m_KnockSounds.Length)]);
 		// Each knock advances the picture one step: peek 1 to 2, 2 to 3, then revealed.
 		if (m_Clicks == 1)
 		{

@@ -81,7 +81,7 @@ public class KnygaMount : AnimatingMount
 		if (m_CurrentChar == null)
 			yield break;
 
-		if (m_Parameters.m_EffectType != ParticleType.Empty && m_UseEffects)
+		if (m_Parameters.m_EffectType != ParticleType.Null && m_UseEffects)
 		{
 			ParticleManager.CreateEffect(m_Parameters.m_EffectType, m_Trigger.m_Parent.transform.position - Vector3.forward, 4);
 		}
@@ -96,7 +96,7 @@ public class KnygaMount : AnimatingMount
 			// The size moves one step at a time: +1 toward Big, -1 toward Default.
 			m_CurrentChar.ChangeCharacterSize(1, transform);
 		}
-		if (m_ScaleTarget == CharacterSize.Default && m_CurrentChar.m_Size != CharacterSize.Default)
+		if (m_ScaleTarget == CharacterSize.Normal && m_CurrentChar.m_Size != CharacterSize.Normal)
 		{
 			m_UseEffects = true;
 			m_CurrentChar.ChangeCharacterSize(-1, transform);

@@ -78,6 +78,7 @@ public class KojukaiAM : AnimatingMount
     }
 
     #region Components
+    private enum Components { LeftLeg = 1, RightLeg = 2, BoxCollider = 3 }
     private Transform m_LeftLeg { get { return Get<Transform>((int)Components.LeftLeg); } }
     private Transform m_RightLeg { get { return Get<Transform>((int)Components.RightLeg); } }
     private BoxCollider2D m_Collider { get { return Get<BoxCollider2D>((int)Components.BoxCollider); } }

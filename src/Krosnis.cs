@@ -24,6 +24,7 @@ public class Krosnis : FirePlace
     }
 
     #region Components
+    private enum Components { GroundGlow = 4 }
     private GameObject m_GroundGlow { get { return Get<GameObject>((int)Components.GroundGlow); } }
     #endregion
 }

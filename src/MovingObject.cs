@@ -1,4 +1,3 @@
-using Highway;
 using Newtonsoft.Json;
 using UnityEngine;
 

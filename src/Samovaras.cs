@@ -147,6 +147,7 @@ public class Samovaras : InteractableObject
     }
 
     #region Components
+    private enum Components { LiquidStream = 1, WaterFlowEffect = 2, RankenaAnim = 3, FaceAnim = 4, GlassSnapper = 5 }
     private GameObject m_LiquidStream { get { return Get<GameObject>((int)Components.LiquidStream); } }
     private ParticleSystem m_Flow { get { return Get<ParticleSystem>((int)Components.WaterFlowEffect); } }
     private Animator m_HandleAnim { get { return Get<Animator>((int)Components.RankenaAnim); } }

@@ -48,6 +48,7 @@ public class Samtis : LiquidContainerVisual
     }
 
     #region Components
+    private enum Components { Snapper = 2, LiquidEffectTransform = 3 }
     private Snapper m_Snapper { get { return Get<Snapper>((int)Components.Snapper); } }
     private Transform m_EffectPosition { get { return Get<Transform>((int)Components.LiquidEffectTransform); } }
     #endregion

@@ -59,6 +59,7 @@ public class SandwichSH : SnapperHolder
     }
 
     #region Components
+    private enum Components { BoxCollider = 1 }
     private BoxCollider2D m_Collider { get { return Get<BoxCollider2D>((int)Components.BoxCollider); } }
     #endregion
 }

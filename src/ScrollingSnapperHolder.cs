@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Castle.Utils;
 using System.Linq;
 
 public class ScrollingSH : SnapperHolder

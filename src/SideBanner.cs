@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
 using System.Net.Security;
-using UnityEngine.Networking;
 using UnityEngine.Events;
 using Firebase.RemoteConfig;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SnapperHeating : Snapper
 {
-    public SoundType m_EffectSound = null;
+    public SoundType m_EffectSound;
     public ParticleType m_EffectParticles;
 
     protected GameObject m_Audio;

@@ -8,7 +8,7 @@ public class StallDoor : InteractableObject
 {
     #region Serialzed variables
 	public bool m_HideHandle = false;
-	public SoundType m_OpenSound = null, m_CloseSound = null;
+	public SoundType m_OpenSound, m_CloseSound;
 	#endregion
 
 	#region Variables

@@ -5,8 +5,8 @@ public class SwitchStateOnClick : InteractableObject
 	#region Public variables
 	public string m_AnimatorParameter;
 	public bool m_State = true;
-	public SoundType m_ToggleSound1 = null;
-	public SoundType m_ToggleSound2 = null;
+	public SoundType m_ToggleSound1;
+	public SoundType m_ToggleSound2;
 	public bool m_BlockSwitch = false;
 	#endregion
 

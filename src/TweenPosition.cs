@@ -1,8 +1,5 @@
 using UnityEngine;
 #if UNITY_UWP
-using Windows.Storage;
-using Windows.Storage.Streams;
-using System.Net.NetworkInformation;
 #else
 #endif
 
@@ -34,7 +31,7 @@ public class TweenPosition : UITweener
         return comp;
     }
     
-    static public TweenPosition Begin(GameObject go, float duration, Vector3 pos, Vector3 from,OnFinished del, Method method)
+    static public TweenPosition Begin(GameObject go, float duration, Vector3 pos, Vector3 from,OnFinished del, Method method = Method.Linear)
     {
         TweenPosition comp = Begin<TweenPosition>(go, duration);
         comp.from = from;

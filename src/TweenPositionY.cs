@@ -1,8 +1,5 @@
 using UnityEngine;
 #if UNITY_UWP
-using Windows.Storage;
-using Windows.Storage.Streams;
-using System.Net.NetworkInformation;
 #else
 #endif
 

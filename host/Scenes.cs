@@ -1,0 +1,19 @@
+// The scenes' builders: the objects Unity's scene files would hold, built in code (scenes are not written).
+using UnityEngine;
+
+public static class Scenes
+{
+    public const string Boot = "Boot";
+    public const string Main = "Scene";
+
+    public static void Register()
+    {
+        Engine.AddScene(Boot, () => new GameObject("LevelLoader").AddComponent<LevelLoader>());
+        Engine.AddScene(Main, BuildMain);
+    }
+
+    static void BuildMain()
+    {
+        new GameObject("App").AddComponent<App>();
+    }
+}
