@@ -12,8 +12,9 @@ public static class Scenes
         Engine.AddScene(Main, BuildMain);
     }
 
-    static void BuildMain()
+    public static void BuildMain()
     {
-        new GameObject("App").AddComponent<App>();
+        Room.Build();
+        Gui.Build();
     }
 }

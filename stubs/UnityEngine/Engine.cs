@@ -210,8 +210,17 @@ namespace UnityEngine
 			foreach (GameObject go in s_GameObjects.ToArray())
 				if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
 			s_ActiveScene = name;
-			build();
+			// As in a scene load, Awake and OnEnable run once the whole scene is built, in creation order.
+			s_Loading = true;
+			try { build(); }
+			finally { s_Loading = false; }
+			foreach (Component c in s_Deferred.ToArray())
+				if ((object)c.m_GameObject != null && c.m_GameObject.activeInHierarchy) ActivateComponent(c);
+			s_Deferred.Clear();
 		}
+
+		static bool s_Loading;
+		static readonly List<Component> s_Deferred = new List<Component>();
 
 		static void Purge()
 		{
@@ -317,6 +326,11 @@ namespace UnityEngine
 		internal static void ActivateComponent(Component c)
 		{
 			if (c.m_Destroyed || c.m_BeingDestroyed) return;
+			if (s_Loading)
+			{
+				if (!s_Deferred.Contains(c)) s_Deferred.Add(c);
+				return;
+			}
 			if (c is MonoBehaviour && !c.m_Awoken)
 			{
 				c.m_Awoken = true;
