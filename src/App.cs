@@ -12,4 +12,15 @@ public class App : MonoBehaviour
         // Caps the frame rate at 60, which also bounds the per-frame camera and analytics updates.
         Application.targetFrameRate = 60;
     }
+
+    void OnApplicationPause(bool paused)
+    {
+        if (paused)
+            SaveManager.Save();
+    }
+
+    void OnApplicationQuit()
+    {
+        SaveManager.Save();
+    }
 }

@@ -64,8 +64,8 @@ public class CrossPromoteVideo : MonoBehaviour {
   }
 
   /// <summary>
-  /// True when nothing was ever shown, otherwise only on a new day while the count stays below the
-  /// remote "CrossPromoteVideoCountPerDay"; a second ad on the same day is never allowed.
+  /// True when nothing was ever shown, otherwise while today's count stays below the remote
+  /// "CrossPromoteVideoCountPerDay"; the count reads 0 on a new day.
   /// </summary>
   public bool CanShowAdToday()
   {
@@ -73,14 +73,10 @@ public class CrossPromoteVideo : MonoBehaviour {
       return true;
     }
 
-    DateTime lastTime = DateTime.Parse(PlayerPrefs.GetString("CrossPromoteTime"));
+    ConfigValue cv = FirebaseRemoteConfig.GetValue("CrossPromoteVideoCountPerDay");
 
-    if (lastTime.Date != DateTime.Now.Date) {
-      ConfigValue cv = FirebaseRemoteConfig.GetValue("CrossPromoteVideoCountPerDay");
-
-      if (cv.LongValue > m_AdsToday)        
-        return true;
-    }
+    if (cv.LongValue > m_AdsToday)        
+      return true;
     return false;
   }
 
@@ -105,8 +101,7 @@ public class CrossPromoteVideo : MonoBehaviour {
   }
     
   /// <summary>
-  /// Listeners are added on every call and never removed, so each shown banner stacks another
-  /// handler on the download and close buttons.
+  /// The last banner's listeners are removed first, so the buttons act for the shown app only.
   /// </summary>
   public void ShowBanner(int index)
   {
@@ -120,7 +115,9 @@ public class CrossPromoteVideo : MonoBehaviour {
       m_Panel.transform.Find("Left/Image").GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(m_Components[index].m_Background, new Rect(0, 0, m_Components[index].m_Background.width, m_Components[index].m_Background.height), new Vector2(0.5f, 0.5f));
     }
     m_Panel.transform.Find("Right/AppName").GetComponent<UnityEngine.UI.Text>().text = m_Components[index].m_AppName;
+    m_Panel.transform.Find("Right/ButtonDownload").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
     m_Panel.transform.Find("Right/ButtonDownload").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ButtonOpenStore(index));
+    m_Panel.transform.Find("Right/ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
     m_Panel.transform.Find("Right/ButtonClose").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ButtonCloseAd);
   }  
 
@@ -141,6 +138,11 @@ public class CrossPromoteVideo : MonoBehaviour {
 
     // Loading waits for Remote Config, because the cache version is compared with a remote value.
     InitRemoteConfig.m_OnDataFetched += Init;
+  }
+
+  private void OnDestroy()
+  {
+    InitRemoteConfig.m_OnDataFetched -= Init;
   }
 
   private void Init(bool newRemoteConfigValues)

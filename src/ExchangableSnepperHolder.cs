@@ -36,7 +36,7 @@ public class ExchangableSnepperHolder : SnapperHolder {
 		// A negative index means no place is free. One occupant is released and, if it has
 		// gravity, dropped.
 		if (GetFreeClosestSpot(snapper) < 0) {
-			int index = UnityEngine.Random.Range(0, m_SnappedPlaces.Length - 1);
+			int index = UnityEngine.Random.Range(0, m_SnappedPlaces.Length);
 
 			Snapper obj = m_SnappedObjects[index];
 			ReleaseDelegate(obj);

@@ -108,8 +108,7 @@ public class GrownUps : MonoBehaviour {
   }
   public void ActivateGrownUpButton()
   {
-    // Adds a listener each time; ShowDialog(false) calls this again after closing, so listeners
-    // pile up.
+    // Adds a listener each time it is called, so it is called once, from Start.
     m_Button.GetComponent<Button>().onClick.AddListener(() =>
     {
       SoundManager.CreateAudio(PickSounds.Plastic, 0.0f, false, GameHUD.CallGetGUI().transform, false);
@@ -193,7 +192,6 @@ public class GrownUps : MonoBehaviour {
       {
         m_Camera.enabled = false;
         tap.gameObject.SetActive(false);
-        ActivateGrownUpButton();
       }
       else
         m_ObjectToHide.SetActive(false);

@@ -267,13 +267,15 @@ public class InputProcess : MainComponent
         }
         if (m_CurrentObject[index] != null)
         {
-
-            for (int j = 0; j < m_Components[index].Length; j++)
+            // A spawner's ActionDown hands the finger to its copy (ForceObjectDown), so the pressed
+            // object's own array is kept for the rest of this loop.
+            var pressed = m_Components[index];
+            for (int j = 0; j < pressed.Length; j++)
             {
-                if (m_Components[index][j].enabled && m_Components[index][j].m_CanInteract)
+                if (pressed[j].enabled && pressed[j].m_CanInteract)
                 {
-                    m_Components[index][j].ActionDown(worldPos);
-                    m_Components[index][j].SendEvent(ActionType.Down, worldPos);
+                    pressed[j].ActionDown(worldPos);
+                    pressed[j].SendEvent(ActionType.Down, worldPos);
                 }
             }
         }
@@ -296,6 +298,8 @@ public class InputProcess : MainComponent
             return false;
         }
         int num = m_Components[index].Length;
+        // Cleared first, so a floor switch started by this up (ForceUpAll) doesn't release the object again.
+        m_CurrentObject[index] = null;
         for (int i = 0; i < num; i++)
         {
             if (m_Components[index][i].enabled && m_Components[index][i].m_CanInteract)
@@ -305,7 +309,6 @@ public class InputProcess : MainComponent
             }
         }
         m_Components[index] = null;
-        m_CurrentObject[index] = null;
         // Returns false even after it has delivered the up event.
         return false;
     }

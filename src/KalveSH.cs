@@ -21,11 +21,11 @@ public class KalveSH : SnapperHolder
     }
 
     /// <summary>
-    /// Left empty so releases do nothing beyond what the caller does.
+    /// Passes the release on to the snapper, so hot Metal starts cooling and heating snappers stop.
     /// </summary>
     public override void OnReleased(Snapper snapper)
     {
-        
+        base.OnReleased(snapper);
     }
 
     public void CheckMetals()

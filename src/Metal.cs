@@ -76,7 +76,7 @@ public class Metal : Snapper
 
 		m_SteamParticle.EnableEmission(false);
 		m_IsRed = false;
-		SVGRenderer render = transform.GetComponentInChildren<SVGRenderer>();
+		SVGRenderer render = transform.GetComponentInChildren<SVGRenderer>(true);
 		// The fast path sets the final colours directly, with no tween, for use while the object
 		// is being disabled.
 		if (fast)

@@ -8,6 +8,6 @@ public class PlayParticle : MonoBehaviour
 	public void PlayParticleEffect()
 	{
 		// The effect always lasts 2 seconds, whatever m_Type is set to.
-		ParticleManager.CreateEffect(ParticleType.SparksHit, m_Position.position, Vector3.one, null, 2.0f);
+		ParticleManager.CreateEffect(m_Type, m_Position.position, Vector3.one, null, 2.0f);
 	}
 }

@@ -19,6 +19,11 @@ public class RegisterManager : MonoBehaviour
 		m_Instance = this;
 		Find();
 	}
+	// Every object has been numbered in Awake; the saved world (or the default one) is put back before play.
+	private void Start()
+	{
+		SaveManager.LoadData();
+	}
 	public static GameObject GetRegisteredObject( int key)
 	{
 		return m_Instance._GetRegisteredObject(key);
@@ -173,14 +178,16 @@ public class RegisterManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reverses the number built in AddInstance: 205002 gives creator 200000 and object 5; the copy
-	/// index 2 is dropped.
+	/// Reverses the number built in AddInstance: 205002 gives creator 200000, object 5 and copy
+	/// index 2; places of copies destroyed before the save stay empty so the copy gets 205002 back.
 	/// </summary>
 	public GameObject _CreateNewInstance( int id)
 	{
 		InstanceCreatorData ici = m_Instances.FirstOrDefault( x => x.m_ID == (id / 100000) * 100000);
 		// Instance creator element
 		int objectID = (id % 100000) / 1000;
+		while( ici.m_Elements.Count < id % 1000)
+			ici.m_Elements.Add( new GameElement());
 		return ici.m_Parent.CreateObject( objectID);
 	}
 	#endregion

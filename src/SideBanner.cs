@@ -43,6 +43,11 @@ public class SideBanner : MonoBehaviour
         InitRemoteConfig.m_OnDataFetched += Init;
     }
 
+    private void OnDestroy()
+    {
+        InitRemoteConfig.m_OnDataFetched -= Init;
+    }
+
     /// <summary>
     /// The local cache is reused only when the stored version equals the remote "SideBanerVersion"
     /// and the fetch brought no new values. Otherwise everything is downloaded again. The remote

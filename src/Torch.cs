@@ -57,12 +57,12 @@ public class Torch : InteractableObject
 	public override string GetState ()
 	{
 		// The saved state is just the flaming flag.
-		return (JsonUtility.ToJson(m_Flaming));
+		return (JsonConvert.SerializeObject(m_Flaming));
 	}
 
 	public override void ApplyState (string json)
 	{
-		m_Flaming = JsonUtility.FromJson<bool>(json);
+		m_Flaming = JsonConvert.DeserializeObject<bool>(json);
 		// Restoring replays the toggle, including its on or off sound.
 		ToggleTorch(m_Flaming);
 	}

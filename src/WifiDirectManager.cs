@@ -68,6 +68,7 @@ public class WifiDirectManager : MonoBehaviour
                 // device shows. The event is only queued here and leaves on the next SendAllData.
                 SaveManager.LoadData();
                 Intro.Enable(false);
+                InputProcess.EnableInputs(true);
                 GameHUD.CallFadeToAlpha();
 
                 AddDataToSendMessage(new WifiJSON
@@ -96,6 +97,7 @@ public class WifiDirectManager : MonoBehaviour
                 {
                     SaveManager.LoadData(wj.data);
                     Intro.Enable(false);
+                    InputProcess.EnableInputs(true);
                     GameHUD.CallFadeToAlpha();
                 });
                 // LevelSync replaces the whole level, so any events after it in the same batch are

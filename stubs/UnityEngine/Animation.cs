@@ -344,8 +344,19 @@ namespace UnityEngine
 	// Unity computes length from the clip's curves; here it is set directly.
 	public sealed class AnimationClip : Object
 	{
+		internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }
+
+		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
+	}
+
+	// An event calls the function by name on the components of the Animation's object when the clip passes its time.
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
 	}
 
 	public class TrackedReference
@@ -359,6 +370,7 @@ namespace UnityEngine
 		float m_Start;
 		float m_Speed = 1f;
 		bool m_Enabled;
+		internal float m_EventTime = -1f;
 
 		internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; wrapMode = clip.wrapMode; }
 
@@ -416,6 +428,7 @@ namespace UnityEngine
 				state.enabled = false;
 				if (state.time >= state.length)
 					state.time = 0f;
+				state.m_EventTime = state.time - 1e-5f;
 			}
 			state.enabled = true;
 			return true;
@@ -431,6 +444,25 @@ namespace UnityEngine
 		{
 			s.enabled = false;
 			s.time = 0f;
+		}
+
+		// Sends the events that the enabled states passed since the last frame (a looping clip sends them on each pass).
+		internal static void StepAll()
+		{
+			foreach (Animation a in FindObjectsOfType<Animation>())
+				foreach (AnimationState s in a.m_States.ToArray())
+				{
+					if (!a.isActiveAndEnabled || !s.enabled || s.length <= 0f) continue;
+					bool loop = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
+					float now = loop ? s.time : Math.Min(s.time, s.length);
+					foreach (AnimationEvent e in s.clip.m_Events.ToArray())
+					{
+						float t = loop ? e.time + (float)Math.Floor((s.m_EventTime - e.time) / s.length + 1f) * s.length : e.time;
+						for (; t > s.m_EventTime && t <= now && a.isActiveAndEnabled; t = loop ? t + s.length : float.PositiveInfinity)
+							a.gameObject.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
+					}
+					s.m_EventTime = now;
+				}
 		}
 
 		public IEnumerator GetEnumerator() { return m_States.GetEnumerator(); }

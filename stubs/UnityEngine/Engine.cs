@@ -112,6 +112,7 @@ namespace UnityEngine
 				StepCoroutines();
 				StepInvokes();
 				Animator.StepAll(Time.deltaTime);
+				Animation.StepAll();
 				Physics2D.StepTriggers();
 				CallAll("LateUpdate");
 				Renderer.StepVisibility();
@@ -257,7 +258,9 @@ namespace UnityEngine
 		{
 			try
 			{
-				m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg } : null);
+				// As in Unity, a message that returns IEnumerator (Start, SendMessage, an animation event) runs as a coroutine.
+				IEnumerator routine = m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg } : null) as IEnumerator;
+				if (routine != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, routine);
 			}
 			catch (TargetInvocationException e)
 			{

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Input (queued touches, mouse, keys), Touch, TouchPhase, KeyCode, Screen.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -51,7 +52,11 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			s_Touches = s_QueuedTouches;
+			// As on a device, a finger that is down and not reported again stays on the screen, stationary.
+			foreach (Touch t in s_Touches)
+				if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled && !s_QueuedTouches.Exists(q => q.fingerId == t.fingerId))
+					s_QueuedTouches.Add(new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary });
+			s_Touches = s_QueuedTouches.OrderBy(t => t.fingerId).ToList();
 			s_QueuedTouches = new List<Touch>();
 			s_Keys = s_QueuedKeys;
 			s_QueuedKeys = new HashSet<KeyCode>();

@@ -121,7 +121,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Unity writes a null string, array, list or nested object as its empty value, never as null.
+		// Unity writes and reads a null string, array, list or nested object as its empty value, never as null.
 		class DefaultingValueProvider : IValueProvider
 		{
 			readonly IValueProvider m_Inner;
@@ -130,7 +130,7 @@ namespace UnityEngine
 			public DefaultingValueProvider(IValueProvider inner, Type type) { m_Inner = inner; m_Type = type; }
 
 			public object GetValue(object target) { return m_Inner.GetValue(target) ?? Create(m_Type); }
-			public void SetValue(object target, object value) { m_Inner.SetValue(target, value); }
+			public void SetValue(object target, object value) { m_Inner.SetValue(target, value ?? Create(m_Type)); }
 		}
 	}
 }

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+// Paired play (job J31), in the host's scene: its WifiDirectReceiver advertises; a peer device in the same process connects.
+public class WifiTests : IDisposable
+{
+	static readonly string[] s_Settings = { "UNITY_PERSISTENT_DATA_PATH", "UNITY_HOST_MAP", "WIFI_DIRECT_DIR" };
+	readonly string[] m_Saved = s_Settings.Select(Environment.GetEnvironmentVariable).ToArray();
+	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "wifi-tests-" + Guid.NewGuid());
+	readonly List<string> m_Errors = new List<string>();
+	GameObject m_Box;
+
+	// The other device: it keeps every message the scene's device sends it.
+	class Peer : WifiDirectBase
+	{
+		public List<string> m_Messages = new List<string>();
+		public override void onMessage(string message) { m_Messages.Add(message); }
+	}
+
+	public WifiTests()
+	{
+		Engine.Reset();
+		Directory.CreateDirectory(m_Dir);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + m_Dir);
+		Environment.SetEnvironmentVariable("WIFI_DIRECT_DIR", Path.Combine(m_Dir, "wifi"));
+		GravityManager.m_FallingObjects.Clear();
+		GameHUD.m_IsInGame = false;
+		Intro.m_Enabled = true;
+		Intro.SetInIntro(true);
+		Application.logMessageReceived += (message, stack, type) =>
+		{
+			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + "\n" + stack);
+		};
+		Scenes.Register();
+		Engine.LoadScene(Scenes.Main);
+		Engine.Run(0.5f);
+		m_Box = RegisterManager.GetAllElements().Single(e => e.m_Object.name == "Box").m_Object;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		for (int i = 0; i < s_Settings.Length; i++)
+			Environment.SetEnvironmentVariable(s_Settings[i], m_Saved[i]);
+		Directory.Delete(m_Dir, true);
+	}
+
+	[Fact]
+	public void DragSentToThePeerMovesTheSameObjectAndLevelSyncLoadsTheWorld()
+	{
+		Peer peer = new GameObject("Peer").AddComponent<Peer>();
+		peer.discoverServices();
+		peer.connectToService(peer.m_ServiceRecords.Keys.Single());
+		// The advertiser loads its world, leaves the intro and sends the world as the first message.
+		RunUntil(() => peer.m_Messages.Count == 1);
+		Assert.False(Intro.m_Enabled);
+		string levelSync = peer.m_Messages[0];
+		Assert.Equal(ActionType.LevelSync, Events(levelSync).Single().eventType);
+		Engine.Run(2f);
+		Vector3 before = m_Box.transform.position;
+
+		Touch(before, TouchPhase.Began);
+		Touch(new Vector2(0f, 5f), TouchPhase.Moved);
+		Touch(new Vector2(-4f, 6f), TouchPhase.Moved);
+		Touch(new Vector2(-4f, 6f), TouchPhase.Ended);
+		RunUntil(() => Events(peer.m_Messages.Last()).Any(e => e.eventType == ActionType.Up));
+		Engine.Run(2f);
+		Vector3 after = m_Box.transform.position;
+		Assert.Equal(-4f, after.x, 2);
+
+		// The peer's events replayed here move the box from where it was to where the drag left it.
+		m_Box.transform.position = before;
+		foreach (string message in peer.m_Messages.Skip(1))
+		{
+			Assert.All(Events(message), e => Assert.Equal(RegisterManager.GetRegisteredObjectID(m_Box), e.objectID));
+			WifiDirectManager.OnMessageReceived(message);
+			Engine.Step();
+		}
+		Engine.Run(2f);
+		Assert.Equal(after.x, m_Box.transform.position.x, 2);
+		Assert.Equal(after.y, m_Box.transform.position.y, 2);
+
+		// The world sent on connecting puts it back where it was then.
+		WifiDirectManager.OnMessageReceived(levelSync);
+		Engine.Run(3f);
+		SaveData world = JsonUtility.FromJson<SaveData>(Events(levelSync)[0].data);
+		Vector3 then = world.m_ObjectData.Single(o => o.id == RegisterManager.GetRegisteredObjectID(m_Box)).p;
+		Assert.Equal(then.x, m_Box.transform.position.x, 2);
+		Assert.Equal(then.y, m_Box.transform.position.y, 2);
+		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
+	public void UnknownObjectsAreSkippedAndEventsAfterALevelSyncAreDropped()
+	{
+		// The room is shown and its box has landed, so no fall of its own moves it afterwards.
+		CameraControll.CallSwitchFloorFast(0);
+		Engine.Run(2f);
+		int box = RegisterManager.GetRegisteredObjectID(m_Box);
+		WifiDirectManager.OnMessageReceived(Message(Hold(99999, 0f, 5f), Hold(box, -2f, 5f)));
+		Assert.Equal(new Vector2(-2f, 5f), (Vector2)m_Box.transform.position);
+
+		// The world loads after the fade; the event behind it is never applied.
+		string world = JsonConvert.SerializeObject(SaveManager.GetData());
+		m_Box.transform.position = new Vector3(4f, 5f, 0f);
+		WifiDirectManager.OnMessageReceived(Message(new WifiJSON { eventType = ActionType.LevelSync, data = world }, Hold(box, 6f, 5f)));
+		Assert.Equal(new Vector2(4f, 5f), (Vector2)m_Box.transform.position);
+		Engine.Run(3f);
+		Assert.Equal(new Vector2(-2f, 5f), (Vector2)m_Box.transform.position);
+		Assert.Empty(m_Errors);
+	}
+
+	static WifiJSON Hold(int objectID, float x, float y)
+	{
+		return new WifiJSON { objectID = objectID, eventType = ActionType.Hold, data = JsonConvert.SerializeObject(new float3(x, y, 0f)) };
+	}
+
+	static string Message(params WifiJSON[] events) { return JsonConvert.SerializeObject(events); }
+
+	static List<WifiJSON> Events(string message) { return JsonConvert.DeserializeObject<List<WifiJSON>>(message); }
+
+	static void Touch(Vector2 world, TouchPhase phase)
+	{
+		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
+		Engine.Step();
+	}
+
+	// The plug-in's connection and reader threads hand over to the next frames, so frames run until they have.
+	static void RunUntil(Func<bool> done)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!done())
+		{
+			Assert.True(watch.Elapsed.TotalSeconds < 10, "timed out");
+			Engine.Step();
+			Thread.Sleep(1);
+		}
+	}
+}
