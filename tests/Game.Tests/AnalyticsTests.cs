@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Core;
 using Firebase.Analytics;
@@ -23,20 +22,6 @@ public class AnalyticsTests : IDisposable
 	readonly TextWriter m_Out = Console.Out;
 	readonly StringWriter m_Printed = new StringWriter();
 	string m_Version = Guid.NewGuid().ToString();
-
-	// Every main-scene load asks the cross-promotion and side-banner servers, so the whole test assembly sends both
-	// hosts to the stand-in server's folder: no test leaves this machine.
-	[ModuleInitializer]
-	internal static void MapServers()
-	{
-		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_HOST_MAP")))
-			Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.studio.example=" + Server() + ";functions.example=" + Server());
-	}
-
-	static string Server([CallerFilePath] string here = "")
-	{
-		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "stubs", "Server"));
-	}
 
 	public AnalyticsTests()
 	{
@@ -94,7 +79,7 @@ public class AnalyticsTests : IDisposable
 		Launch();
 		CrossPromoteVideo promo = CrossPromoteVideo.m_Instance;
 		Assert.Equal(m_Version, PlayerPrefs.GetString("CrossPromoteVersion"));
-		Assert.Equal(File.ReadAllText(Path.Combine(Server(), "CrossPromote")), PlayerPrefs.GetString("CrossPromoteInfo"));
+		Assert.Equal(File.ReadAllText(Path.Combine(Settings.Server, "CrossPromote")), PlayerPrefs.GetString("CrossPromoteInfo"));
 		Assert.Equal(new[] { "FarmBackground", "FarmIcon", "ShipBackground", "ShipIcon" }, Files(Path.Combine(m_Dir, "CrossPromo", m_Version)));
 		Assert.Equal(2, promo.m_Components[1].m_Icon.width);
 

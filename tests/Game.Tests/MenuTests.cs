@@ -19,7 +19,7 @@ public class MenuTests : IDisposable
 		string dir = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid());
 		Directory.CreateDirectory(dir);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + dir);
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + dir + ";functions.studio.example=" + dir);
 		Environment.SetEnvironmentVariable("WIFI_DIRECT_DIR", Path.Combine(dir, "wifi"));
 		AppStore.ClearPurchasesForTest();
 		FirebaseAnalytics.ClearRecorded();

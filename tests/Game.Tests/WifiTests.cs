@@ -29,7 +29,7 @@ public class WifiTests : IDisposable
 		Engine.Reset();
 		Directory.CreateDirectory(m_Dir);
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + m_Dir);
+		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + m_Dir + ";functions.studio.example=" + m_Dir);
 		Environment.SetEnvironmentVariable("WIFI_DIRECT_DIR", Path.Combine(m_Dir, "wifi"));
 		GravityManager.m_FallingObjects.Clear();
 		GameHUD.m_IsInGame = false;
