@@ -108,9 +108,10 @@ public static class Room
 				Make("Idle", button.transform, Vector3.zero).AddComponent<SpriteRenderer>();
 			}
 
-		// Floor 0 also holds the snapping corner and the character.
+		// Floor 0 also holds the snapping corner and the character; floor 1 the food and drinks.
 		RoomSnapping.Build(floors[0].transform);
 		RoomCharacters.Build(floors[0].transform);
+		RoomFood.Build(floors[1].transform);
 	}
 
 	static GameObject Make(string name, Transform parent, Vector3 localPosition)

@@ -203,11 +203,7 @@ public class FoodTests : IDisposable
 		{
 			Room.Build();
 			Gui.Build();
-			Transform room = Object.FindObjectOfType<CameraControll>().m_FloorObjects[1].transform;
-			// Until Room.Build calls it for floor 1.
-			if (room.Find("Princess") == null)
-				RoomFood.Build(room);
-			extra?.Invoke(room);
+			extra?.Invoke(Object.FindObjectOfType<CameraControll>().m_FloorObjects[1].transform);
 		});
 		Engine.LoadScene("Food");
 		Engine.Step();
