@@ -13,33 +13,23 @@ using Object = UnityEngine.Object;
 
 // Analytics, remote config, the cross-promotion video and the side banner (jobs J32 to J34), in the host's scene with
 // the stand-in server (stubs/Server).
-public class AnalyticsTests : IDisposable
+public class AnalyticsTests : GameTest
 {
-	static readonly string[] s_Settings = { "UNITY_PERSISTENT_DATA_PATH", "UNITY_HOST_MAP", "FIREBASE_REMOTE_CONFIG" };
-	readonly string[] m_Saved = s_Settings.Select(Environment.GetEnvironmentVariable).ToArray();
-	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "analytics-tests-" + Guid.NewGuid());
-	readonly List<string> m_Errors = new List<string>();
 	readonly TextWriter m_Out = Console.Out;
 	readonly StringWriter m_Printed = new StringWriter();
 	string m_Version = Guid.NewGuid().ToString();
 
 	public AnalyticsTests()
 	{
-		Engine.Reset();
-		Directory.CreateDirectory(m_Dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
-		Environment.SetEnvironmentVariable("FIREBASE_REMOTE_CONFIG", Path.Combine(m_Dir, "remote-config.json"));
+		Set("FIREBASE_REMOTE_CONFIG", Path.Combine(m_Dir, "remote-config.json"));
 		RemoteConfig();
-		FirebaseAnalytics.ClearRecorded();
 		Console.SetOut(m_Printed);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Console.SetOut(m_Out);
-		for (int i = 0; i < s_Settings.Length; i++)
-			Environment.SetEnvironmentVariable(s_Settings[i], m_Saved[i]);
-		Directory.Delete(m_Dir, true);
+		base.Dispose();
 	}
 
 	[Fact]
@@ -141,7 +131,7 @@ public class AnalyticsTests : IDisposable
 		// The server is gone: the same remote version loads both lists and their images from the cache.
 		string nowhere = Path.Combine(m_Dir, "no-server");
 		Directory.CreateDirectory(nowhere);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.studio.example=" + nowhere + ";functions.example=" + nowhere);
+		Set("UNITY_HOST_MAP", "functions.studio.example=" + nowhere + ";functions.example=" + nowhere);
 		Launch();
 		Assert.Equal(new[] { "Farm", "Ship" }, CrossPromoteVideo.m_Instance.m_Components.Select(c => c.m_AppName));
 		Assert.All(CrossPromoteVideo.m_Instance.m_Components, c => Assert.True(c.m_Icon != null && c.m_Background != null));
@@ -188,10 +178,7 @@ public class AnalyticsTests : IDisposable
 	void Launch(Action extra = null)
 	{
 		Engine.Reset();
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
+		CollectErrors();
 		Scenes.Register();
 		Engine.AddScene(Scenes.Main, () => { Scenes.BuildMain(); extra?.Invoke(); });
 		Engine.LoadScene(Scenes.Main);
@@ -223,14 +210,6 @@ public class AnalyticsTests : IDisposable
 	{
 		GameHUD.CallGetGUI().transform.Find("KidLock/Panel/Answer").GetComponent<InputField>().text = value.ToString();
 		Assert.True(Program.Press("KidLock/Panel/Ok"));
-	}
-
-	static void Tap(Vector3 world)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), TouchPhase.Began);
-		Engine.Step();
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), TouchPhase.Ended);
-		Engine.Step();
 	}
 
 	// The requests run off the main thread, so frames go on until they are answered.

@@ -1,27 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class CharacterTests
+public class CharacterTests : GameTest
 {
-	readonly List<string> m_Errors = new List<string>();
-
-	public CharacterTests()
-	{
-		Engine.Reset();
-		InputProcess.EnableInputs(true);
-		GravityManager.m_FallingObjects.Clear();
-		FirebaseAnalytics.ClearRecorded();
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
-	}
-
 	[Fact]
 	public void HudButtonOpensThePanelAndACharacterDraggedOutOfItLandsInTheRoomAtItsSize()
 	{
@@ -263,23 +248,8 @@ public class CharacterTests
 	// The main scene (its room holds the character), entered as the room list hands over to the game.
 	static Character Load(Action<Transform> extra = null)
 	{
-		Engine.AddScene("Characters", () =>
-		{
-			Scenes.BuildMain();
-			extra?.Invoke(Object.FindObjectOfType<CameraControll>().m_FloorObjects[0].transform);
-		});
-		Engine.LoadScene("Characters");
-		Engine.Step();
-		CameraControll.CallSwitchFloorFast(0, 0);
-		GameHUD.CallReactivateButtons();
-		InputProcess.EnableInputs(true);
-		Engine.Run(1f);
+		LoadRoom(0, extra);
 		return Find<Character>("Knight");
-	}
-
-	static T Find<T>(string name) where T : Component
-	{
-		return Object.FindObjectsOfType<T>().Single(c => c.name == name);
 	}
 
 	static ClothesSnapper Clothes(string name)
@@ -302,28 +272,5 @@ public class CharacterTests
 		GravityObject food = apple.AddComponent<GravityObject>();
 		food.m_ParameterObject = data;
 		return food;
-	}
-
-	static void Touch(Vector2 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
-	}
-
-	// Drags the held finger to `to` over 20 frames and keeps it there a quarter of a second.
-	static void Move(Vector2 from, Vector2 to)
-	{
-		for (int i = 1; i <= 20; i++)
-			Touch(Vector2.Lerp(from, to, i / 20f), TouchPhase.Moved);
-		for (int i = 0; i < 15; i++)
-			Touch(to, TouchPhase.Stationary);
-	}
-
-	static void Drag(Vector2 from, Vector2 to, bool press = true)
-	{
-		if (press)
-			Touch(from, TouchPhase.Began);
-		Move(from, to);
-		Touch(to, TouchPhase.Ended);
 	}
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
@@ -8,27 +6,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // Eating, pouring and drinking, washing (jobs J17 to J19), in the room RoomFood builds on the empty floor 1.
-public class FoodTests : IDisposable
+public class FoodTests : GameTest
 {
 	static readonly Vector2 Lift = new Vector2(0f, 0.6f);
-	readonly List<string> m_Errors = new List<string>();
-	readonly string m_DataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-
-	public FoodTests()
-	{
-		Engine.Reset();
-		InputProcess.EnableInputs(true);
-		GravityManager.m_FallingObjects.Clear();
-		FirebaseAnalytics.ClearRecorded();
-		// Single-time analytics are remembered in PlayerPrefs, so each test gets its own store.
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "food-tests-" + Guid.NewGuid()));
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
-	}
-
-	public void Dispose() { Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath); }
 
 	[Fact]
 	public void FoodReleasedAtAMouthIsEatenAndInedibleFoodMakesTheMouthMad()
@@ -199,18 +179,7 @@ public class FoodTests : IDisposable
 
 	static Character Load(Action<Transform> extra = null)
 	{
-		Engine.AddScene("Food", () =>
-		{
-			Room.Build();
-			Gui.Build();
-			extra?.Invoke(Object.FindObjectOfType<CameraControll>().m_FloorObjects[1].transform);
-		});
-		Engine.LoadScene("Food");
-		Engine.Step();
-		CameraControll.CallSwitchFloorFast(1, 0);
-		GameHUD.CallReactivateButtons();
-		InputProcess.EnableInputs(true);
-		Engine.Run(1f);
+		LoadRoom(1, extra);
 		return Find<Character>("Princess");
 	}
 
@@ -222,11 +191,6 @@ public class FoodTests : IDisposable
 	static Transform Mouth(Character c)
 	{
 		return c.transform.Find("Body1/Spine1/Spine2/Spine3/Head 1/Mouth");
-	}
-
-	static T Find<T>(string name) where T : Component
-	{
-		return Object.FindObjectsOfType<T>().Single(c => c.name == name);
 	}
 
 	static GameObject Body(string name, Transform room, float x, Vector2 size)
@@ -291,12 +255,6 @@ public class FoodTests : IDisposable
 		}).ToArray();
 	}
 
-	static void Touch(Vector2 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
-	}
-
 	static void Hold(Vector2 at, float seconds)
 	{
 		for (int i = 0; i < seconds * 60f; i++)
@@ -311,7 +269,7 @@ public class FoodTests : IDisposable
 	}
 
 	// Drags the held finger to `to` over 20 frames and keeps it there 0.7 s.
-	static void Move(Vector2 from, Vector2 to)
+	static new void Move(Vector2 from, Vector2 to)
 	{
 		for (int i = 1; i <= 20; i++)
 			Touch(Vector2.Lerp(from, to, i / 20f), TouchPhase.Moved);

@@ -1,38 +1,13 @@
 // Issue 12: gates, doors, drawers and chests, tap gadgets and critters, and the ship (jobs J23 to J25).
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class GadgetTests : IDisposable
+public class GadgetTests : GameTest
 {
-	readonly string m_SavedDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-	readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "GadgetTests-" + Guid.NewGuid());
-	readonly List<string> m_Errors = new List<string>();
-
-	public GadgetTests()
-	{
-		Engine.Reset();
-		// Single-time analytics are remembered in PlayerPrefs, so each test gets its own store.
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath);
-		FirebaseAnalytics.ClearRecorded();
-		InputProcess.EnableInputs(true);
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + "\n" + stack);
-		};
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_SavedDataPath);
-		if (Directory.Exists(m_DataPath)) Directory.Delete(m_DataPath, true);
-	}
-
 	// J23
 
 	[Fact]
@@ -261,11 +236,6 @@ public class GadgetTests : IDisposable
 		NoErrors();
 	}
 
-	void NoErrors()
-	{
-		Assert.True(m_Errors.Count == 0, string.Join("\n", m_Errors));
-	}
-
 	// The host's whole scene with a test's objects, entered through the menus as a player does: Play, island, room.
 	static void LoadGame(Action build)
 	{
@@ -277,30 +247,12 @@ public class GadgetTests : IDisposable
 		});
 		Engine.LoadScene("Gadgets");
 		Engine.Run(0.5f);
-		Assert.True(Program.Press("Intro/Background/PlayScale/PlayButton"));
-		Engine.Run(1.5f);
-		Assert.True(Program.Press("Map/MapParent/Island0"));
-		Engine.Run(1.5f);
-		Assert.True(Program.Press("LevelSelect/Background_Bounce/SelectionParent/Floor1 Outside"));
-		Engine.Run(1.5f);
-		Assert.True(GameHUD.m_IsInGame);
-	}
-
-	static void Touch(Vector3 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
+		EnterRoom("Floor1 Outside");
 	}
 
 	static void Stay(Vector3 world, float seconds)
 	{
 		for (int i = 0; i < Mathf.RoundToInt(seconds * 60f); i++) Touch(world, TouchPhase.Stationary);
-	}
-
-	static void Tap(Vector3 world)
-	{
-		Touch(world, TouchPhase.Began);
-		Touch(world, TouchPhase.Ended);
 	}
 
 	// Moves the finger from one point to another over half a second, rests there a moment and lifts.
@@ -323,14 +275,6 @@ public class GadgetTests : IDisposable
 	}
 
 	// Objects
-
-	static GameObject Make(string name, Transform parent, Vector3 localPosition)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.transform.localPosition = localPosition;
-		return go;
-	}
 
 	static GameObject Box(string name, Transform parent, Vector3 localPosition, Vector2 size, bool trigger = false)
 	{

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -10,37 +9,26 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class GrownUpsTests : IDisposable
+public class GrownUpsTests : GameTest
 {
 	const string Content = "GrownUps/UI/Panel/Scroll View/SlideContent/";
 	const string Sign = Content + "Subscribe/ButtonSubscribe";
 	const string Mail = Content + "Subscribe/InputSubscribe";
-	static readonly string[] s_Settings = { "UNITY_PERSISTENT_DATA_PATH", "UNITY_HOST_MAP" };
-	readonly string[] m_Saved = s_Settings.Select(Environment.GetEnvironmentVariable).ToArray();
 	readonly CultureInfo m_Culture = CultureInfo.CurrentUICulture;
-	readonly List<string> m_Errors = new List<string>();
-	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "grownups-tests-" + Guid.NewGuid());
 
 	public GrownUpsTests()
 	{
-		Engine.Reset();
-		// Newsletter list and saves in a fresh folder; the servers are a local empty folder, so nothing leaves the machine.
-		Directory.CreateDirectory(m_Dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + m_Dir + ";functions.studio.example=" + m_Dir + ";www.studio.example=" + m_Dir);
-		FirebaseAnalytics.ClearRecorded();
-		GameHUD.m_IsInGame = false;
-		Intro.m_Enabled = true;
-		Intro.SetInIntro(true);
+		// The newsletter list goes to the test's folder; the servers are a local empty folder, so nothing leaves the machine.
+		Set("UNITY_HOST_MAP", "functions.example=" + m_Dir + ";functions.studio.example=" + m_Dir + ";www.studio.example=" + m_Dir);
+		AtIntro();
 		LanguageManager.Instance.ChangeLanguage("en");
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		CultureInfo.CurrentUICulture = m_Culture;
 		LanguageManager.Instance.ChangeLanguage("en");
-		for (int i = 0; i < s_Settings.Length; i++)
-			Environment.SetEnvironmentVariable(s_Settings[i], m_Saved[i]);
+		base.Dispose();
 	}
 
 	[Fact]
@@ -90,6 +78,7 @@ public class GrownUpsTests : IDisposable
 
 		// With no entry for the language, the first entry is shown.
 		Engine.Reset();
+		CollectErrors();
 		Load("fr", g => g.m_JsonData = new TextAsset("{\"GrownUpStuff\":[{\"Language\":\"lt\",\"Title\":\"Suaugusiems\",\"Content\":\"a\"},{\"Language\":\"de\",\"Title\":\"Erwachsene\",\"Content\":\"b\"}]}"));
 		Press("Intro/GrownUps");
 		Answer(true);
@@ -156,10 +145,6 @@ public class GrownUpsTests : IDisposable
 	void Load(string language, Action<GrownUps> edit = null)
 	{
 		CultureInfo.CurrentUICulture = new CultureInfo(language);
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
 		Engine.AddScene("GrownUps", () =>
 		{
 			Scenes.BuildMain();

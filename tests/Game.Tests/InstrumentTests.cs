@@ -1,24 +1,14 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class InstrumentTests
+public class InstrumentTests : GameTest
 {
-	readonly List<string> m_Errors = new List<string>();
-
 	public InstrumentTests()
 	{
-		Engine.Reset();
-		InputProcess.EnableInputs(true);
-		GravityManager.m_FallingObjects.Clear();
 		DataSoundManager.m_Instruments.Clear();
 		DataSoundManager.m_InstrumentCount = 0;
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
 	}
 
 	[Fact]
@@ -26,9 +16,8 @@ public class InstrumentTests
 	{
 		InstrumentAM pipes = null;
 		Character princess = null, guard = null;
-		Engine.AddScene("Instrument", () =>
+		LoadRoom(0, room =>
 		{
-			Scenes.BuildMain();
 			GameObject[] floors = Object.FindObjectOfType<CameraControll>().m_FloorObjects.ToArray();
 			princess = RoomCharacters.BuildCharacter("Princess", floors[0].transform, new Vector3(9.5f, 1.5f, 0f));
 			guard = RoomCharacters.BuildCharacter("Guard", floors[1].transform, new Vector3(0f, 1.5f, 0f));
@@ -37,12 +26,6 @@ public class InstrumentTests
 			data.m_SoundType = new SoundType(CastleSounds.Floor1.PiemensDudele);
 			data.m_AnimationStateName = "Pipes";
 		});
-		Engine.LoadScene("Instrument");
-		Engine.Step();
-		CameraControll.CallSwitchFloorFast(0, 0);
-		GameHUD.CallReactivateButtons();
-		InputProcess.EnableInputs(true);
-		Engine.Run(1f);
 		Character knight = Object.FindObjectsOfType<Character>().Single(c => c.name == "Knight");
 
 		Drag(pipes.transform.position, knight.m_RightTrigger.transform.position - new Vector3(0f, 0.6f, 0f));
@@ -69,21 +52,5 @@ public class InstrumentTests
 		Assert.False(princess.m_Animator.GetBool("Dance"));
 		Assert.Equal(princess.m_IdleIndex, princess.m_Animator.GetInteger("IdleIndex"));
 		Assert.Empty(m_Errors);
-	}
-
-	static void Touch(Vector2 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
-	}
-
-	static void Drag(Vector2 from, Vector2 to)
-	{
-		Touch(from, TouchPhase.Began);
-		for (int i = 1; i <= 20; i++)
-			Touch(Vector2.Lerp(from, to, i / 20f), TouchPhase.Moved);
-		for (int i = 0; i < 15; i++)
-			Touch(to, TouchPhase.Stationary);
-		Touch(to, TouchPhase.Ended);
 	}
 }

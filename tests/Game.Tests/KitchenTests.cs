@@ -8,25 +8,12 @@ using Xunit;
 using Mode = UnityEngine.AnimatorController.ConditionMode;
 
 // Jobs J20 to J22: the fire and the oven, the forge with the anvil and hammer, the cannon.
-public class KitchenTests : IDisposable
+public class KitchenTests : GameTest
 {
-    readonly List<string> m_Errors = new List<string>();
-    readonly string m_DataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-
     public KitchenTests()
     {
-        Engine.Reset();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "kitchen-tests-" + Guid.NewGuid()));
-        Firebase.Analytics.FirebaseAnalytics.ClearRecorded();
-        GravityManager.m_FallingObjects.Clear();
-        InputProcess.EnableInputs(true);
         ((List<InteractableObject[]>)typeof(InputProcess).GetField("m_Components", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-        Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + stack); };
     }
-
-    public void Dispose() { Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath); }
-
-    void NoErrors() { Assert.True(m_Errors.Count == 0, string.Join("\n", m_Errors)); }
 
     [Fact]
     public void WoodInTheFireRaisesItsLevelUntilTheBurnTimeRunsOut()
@@ -215,12 +202,6 @@ public class KitchenTests : IDisposable
     }
 
     // ---- touches ----
-
-    static void Touch(Vector3 world, TouchPhase phase)
-    {
-        Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-        Engine.Step();
-    }
 
     static void Drag(Vector3 from, Vector3 to, float hold = 0f)
     {

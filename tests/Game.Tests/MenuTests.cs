@@ -1,45 +1,27 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests : IDisposable
+public class MenuTests : GameTest
 {
-	static readonly string[] s_Settings = { "UNITY_PERSISTENT_DATA_PATH", "UNITY_HOST_MAP", "WIFI_DIRECT_DIR" };
-	readonly string[] m_Saved = s_Settings.Select(Environment.GetEnvironmentVariable).ToArray();
-	readonly List<string> m_Errors = new List<string>();
-
 	public MenuTests()
 	{
-		Engine.Reset();
-		// Save and plug-in files in a fresh folder; the banner server is a local empty folder, so nothing leaves the machine.
-		string dir = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid());
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + dir + ";functions.studio.example=" + dir);
-		Environment.SetEnvironmentVariable("WIFI_DIRECT_DIR", Path.Combine(dir, "wifi"));
+		// The banner server is a local empty folder, so nothing leaves the machine.
+		Set("UNITY_HOST_MAP", "functions.example=" + m_Dir + ";functions.studio.example=" + m_Dir);
+		Set("WIFI_DIRECT_DIR", Path.Combine(m_Dir, "wifi"));
 		AppStore.ClearPurchasesForTest();
-		FirebaseAnalytics.ClearRecorded();
-		GameHUD.m_IsInGame = false;
-		Intro.m_Enabled = true;
-		Intro.SetInIntro(true);
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
+		AtIntro();
 		Scenes.Register();
 		Engine.LoadScene(Scenes.Boot);
 		Engine.Run(0.5f);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		AppStore.ClearPurchasesForTest();
-		for (int i = 0; i < s_Settings.Length; i++)
-			Environment.SetEnvironmentVariable(s_Settings[i], m_Saved[i]);
+		base.Dispose();
 	}
 
 	static Transform Gui(string path) { return GameHUD.CallGetGUI().transform.Find(path); }

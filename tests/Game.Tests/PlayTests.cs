@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
@@ -8,31 +6,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // Touch, dragging, camera, gravity, depth, elevator, sounds and effects (jobs J03 to J08, J27, J28), in the host's room.
-public class PlayTests : IDisposable
+public class PlayTests : GameTest
 {
-    readonly string m_SavedDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "play-tests-" + Guid.NewGuid());
-    readonly List<string> m_Errors = new List<string>();
     GravityObject m_Box;
-
-    public PlayTests()
-    {
-        Engine.Reset();
-        // Single-time analytics are remembered in PlayerPrefs, so each test gets its own store.
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath);
-        GravityManager.m_FallingObjects.Clear();
-        FirebaseAnalytics.ClearRecorded();
-        Application.logMessageReceived += (message, stack, type) =>
-        {
-            if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + "\n" + stack);
-        };
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_SavedDataPath);
-        if (Directory.Exists(m_DataPath)) Directory.Delete(m_DataPath, true);
-    }
 
     [Fact]
     public void TapIsAClickAndALongPressIsNot()
@@ -238,18 +214,6 @@ public class PlayTests : IDisposable
     static AudioSource Sound(string key)
     {
         return Object.FindObjectsOfType<AudioSource>().SingleOrDefault(s => s.clip != null && s.clip.name == key);
-    }
-
-    static void Touch(Vector2 world, TouchPhase phase, int finger = 0)
-    {
-        Engine.Touch(finger, Camera.main.WorldToScreenPoint(world), phase);
-        Engine.Step();
-    }
-
-    static void Tap(Vector2 world)
-    {
-        Touch(world, TouchPhase.Began);
-        Touch(world, TouchPhase.Ended);
     }
 
     // Moves the finger to `to` over 20 frames, then holds it there a quarter of a second.

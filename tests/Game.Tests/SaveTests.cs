@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -7,28 +5,17 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // Saving the castle when the app quits or pauses and putting it back at the next start (job J30), in the host's main scene.
-public class SaveTests : IDisposable
+public class SaveTests : GameTest
 {
 	// The item rides this far above the finger once the pick offset has eased in.
 	static readonly Vector2 Lift = new Vector2(0f, 0.6f);
-	readonly string m_SavedDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-	readonly string m_DataPath = Path.Combine(Path.GetTempPath(), "save-tests-" + Guid.NewGuid());
-	readonly List<string> m_Errors = new List<string>();
 
 	public SaveTests()
 	{
-		Engine.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_DataPath);
 		SaveManager.m_Data = null;
 	}
 
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_SavedDataPath);
-		if (Directory.Exists(m_DataPath)) Directory.Delete(m_DataPath, true);
-	}
-
-	string SaveFile { get { return Path.Combine(m_DataPath, "LevelData.dat"); } }
+	string SaveFile { get { return Path.Combine(m_Dir, "LevelData.dat"); } }
 
 	[Fact]
 	public void TheWorldLeftAtQuitIsBackAtTheNextStartAndTheFirstStartGetsTheDefault()
@@ -37,7 +24,7 @@ public class SaveTests : IDisposable
 		Assert.False(File.Exists(SaveFile));
 		Assert.Empty(SaveManager.m_Data.m_ObjectData);
 		Assert.Equal(new Vector3(0f, 5f, -50f), (Vector3)SaveManager.m_Data.m_CameraPosition);
-		EnterRoom();
+		EnterRoom("Floor1 Left");
 		Transform box = Find("Box"), cup = Find("Cup"), shelf = Find("Shelf");
 		int boxId = Id(box), cupId = Id(cup), shelfId = Id(shelf);
 
@@ -71,7 +58,7 @@ public class SaveTests : IDisposable
 	{
 		// A first run hands out an apple and quits.
 		Start();
-		EnterRoom();
+		EnterRoom("Floor1 Left");
 		Drop(Find("AppleBasket").position, new Vector2(0.5f, 4f));
 		Engine.Run(1f);
 		int firstId = Id(Apples().Single());
@@ -79,7 +66,7 @@ public class SaveTests : IDisposable
 
 		// The next run hands out a second apple, throws the first away, moves two objects by hand and is paused.
 		Start();
-		EnterRoom();
+		EnterRoom("Floor1 Left");
 		Transform box = Find("Box"), cup = Find("Cup"), first = Registered(firstId);
 		int boxId = Id(box), cupId = Id(cup);
 		Vector2 boxHome = box.position;
@@ -100,7 +87,7 @@ public class SaveTests : IDisposable
 		Assert.Equal(new[] { secondId }, saved.m_InstanceData.Select(e => e.id));
 
 		Start();
-		EnterRoom();
+		EnterRoom("Floor1 Left");
 		Assert.True(Vector2.Distance(boxHome, Registered(boxId).position) < 0.002f);
 		Assert.True(Vector2.Distance(new Vector2(-2.999f, 1.234f), Registered(cupId).position) < 0.0001f);
 		second = Registered(secondId);
@@ -114,24 +101,10 @@ public class SaveTests : IDisposable
 	{
 		Engine.Reset();
 		GravityManager.m_FallingObjects.Clear();
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + "\n" + stack);
-		};
+		CollectErrors();
 		Scenes.Register();
 		Engine.LoadScene(Scenes.Main);
 		Engine.Run(1f);
-	}
-
-	// From the intro through the map and the room list into the room on the left of floor 1.
-	static void EnterRoom()
-	{
-		Assert.True(Program.Press("Intro/Background/PlayScale/PlayButton"));
-		Engine.Run(2f);
-		Assert.True(Program.Press("Map/MapParent/Island0"));
-		Engine.Run(2f);
-		Assert.True(Program.Press("LevelSelect/Background_Bounce/SelectionParent/Floor1 Left"));
-		Engine.Run(2f);
 	}
 
 	static Transform Find(string name)
@@ -151,17 +124,6 @@ public class SaveTests : IDisposable
 	// Presses at `from`, carries what was picked there to `to` over 20 frames and lets go.
 	static void Drop(Vector2 from, Vector2 to)
 	{
-		Touch(from, TouchPhase.Began);
-		for (int i = 1; i <= 20; i++)
-			Touch(Vector2.Lerp(from, to - Lift, i / 20f), TouchPhase.Moved);
-		for (int i = 0; i < 15; i++)
-			Touch(to - Lift, TouchPhase.Stationary);
-		Touch(to - Lift, TouchPhase.Ended);
-	}
-
-	static void Touch(Vector2 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
+		Drag(from, to - Lift);
 	}
 }

@@ -5,21 +5,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class SnappingTests
+public class SnappingTests : GameTest
 {
-	readonly List<string> m_Errors = new List<string>();
-
-	public SnappingTests()
-	{
-		Engine.Reset();
-		InputProcess.EnableInputs(true);
-		GravityManager.m_FallingObjects.Clear();
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + "\n" + stack);
-		};
-	}
-
 	[Fact]
 	public void PressingTheBasketPutsANewRegisteredAppleInTheFingerAndTheBinDestroysIt()
 	{
@@ -169,48 +156,14 @@ public class SnappingTests
 	// checked from here on.
 	void Load(Action<Transform> extra = null)
 	{
-		Engine.AddScene("Snapping", () =>
-		{
-			Room.Build();
-			Gui.Build();
-			extra?.Invoke(Object.FindObjectOfType<CameraControll>().m_FloorObjects[0].transform);
-		});
-		Engine.LoadScene("Snapping");
-		Engine.Step();
-		CameraControll.CallSwitchFloorFast(0, 0);
-		GameHUD.CallReactivateButtons();
-		InputProcess.EnableInputs(true);
-		Engine.Run(1f);
+		LoadRoom(0, extra);
 		m_Errors.Clear();
-	}
-
-	static void Touch(Vector2 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
-	}
-
-	// Drags the held finger to `to` over 20 frames and keeps it there a quarter of a second.
-	static void Move(Vector2 from, Vector2 to)
-	{
-		for (int i = 1; i <= 20; i++)
-			Touch(Vector2.Lerp(from, to, i / 20f), TouchPhase.Moved);
-		for (int i = 0; i < 15; i++)
-			Touch(to, TouchPhase.Stationary);
 	}
 
 	// Presses the item at grip (from its pivot), carries it to `to` and lets go.
 	static void Drop(Component item, Vector3 to, Vector3 grip = default)
 	{
-		Vector2 from = item.transform.position + grip;
-		Touch(from, TouchPhase.Began);
-		Move(from, to - Lift);
-		Touch(to - Lift, TouchPhase.Ended);
-	}
-
-	static T Find<T>(string name) where T : Component
-	{
-		return Object.FindObjectsOfType<T>().Single(c => c.name == name);
+		Drag(item.transform.position + grip, to - Lift);
 	}
 
 	static Snapper Item(string name, Transform room, Vector3 position)
@@ -286,7 +239,8 @@ public class SnappingTests
 		return root;
 	}
 
-	static GameObject Make(string name, Transform parent, Vector3 position)
+	// At a world position, unlike GameTest.Make.
+	static new GameObject Make(string name, Transform parent, Vector3 position)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent, false);

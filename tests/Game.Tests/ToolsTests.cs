@@ -1,25 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class ToolsTests
+public class ToolsTests : GameTest
 {
-	readonly List<string> m_Errors = new List<string>();
-
-	public ToolsTests()
-	{
-		Engine.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "tools-tests-" + Guid.NewGuid()));
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message);
-		};
-	}
-
 	[Fact]
 	public void TapPlaysTheSoundAndTheAnimationAndShowsTheObjectForItsTime()
 	{
@@ -119,18 +106,15 @@ public class ToolsTests
 	[Fact]
 	public void LogFileAppendsLinesAndClearsTheFile()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "tools-tests-" + Guid.NewGuid());
-		Directory.CreateDirectory(dir);
-		string path = Path.Combine(dir, "log.txt");
+		string path = Path.Combine(m_Dir, "log.txt");
 
 		LogFile.Log(path, "first");
 		LogFile.Log(path, "second");
 		Assert.Equal("first\nsecond\n", File.ReadAllText(path));
 		LogFile.Clear(path);
 		Assert.Equal("", File.ReadAllText(path));
-		LogFile.Log(Path.Combine(dir, "missing", "log.txt"), "lost");
-		Assert.False(Directory.Exists(Path.Combine(dir, "missing")));
-		Directory.Delete(dir, true);
+		LogFile.Log(Path.Combine(m_Dir, "missing", "log.txt"), "lost");
+		Assert.False(Directory.Exists(Path.Combine(m_Dir, "missing")));
 	}
 
 	[Fact]
@@ -186,25 +170,11 @@ public class ToolsTests
 		InputProcess.EnableInputs(true);
 	}
 
-	static void Touch(Vector3 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
-	}
-
 	static SpriteRenderer Sprite2D(string name, Transform parent, Vector3 position, Sprite sprite, Color color)
 	{
 		SpriteRenderer r = Make(name, parent, position).AddComponent<SpriteRenderer>();
 		r.sprite = sprite;
 		r.color = color;
 		return r;
-	}
-
-	static GameObject Make(string name, Transform parent, Vector3 position)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.transform.localPosition = position;
-		return go;
 	}
 }

@@ -9,12 +9,8 @@ using UnityEngine;
 using Xunit;
 
 // Paired play (job J31), in the host's scene: its WifiDirectReceiver advertises; a peer device in the same process connects.
-public class WifiTests : IDisposable
+public class WifiTests : GameTest
 {
-	static readonly string[] s_Settings = { "UNITY_PERSISTENT_DATA_PATH", "UNITY_HOST_MAP", "WIFI_DIRECT_DIR" };
-	readonly string[] m_Saved = s_Settings.Select(Environment.GetEnvironmentVariable).ToArray();
-	readonly string m_Dir = Path.Combine(Path.GetTempPath(), "wifi-tests-" + Guid.NewGuid());
-	readonly List<string> m_Errors = new List<string>();
 	GameObject m_Box;
 
 	// The other device: it keeps every message the scene's device sends it.
@@ -26,31 +22,19 @@ public class WifiTests : IDisposable
 
 	public WifiTests()
 	{
-		Engine.Reset();
-		Directory.CreateDirectory(m_Dir);
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
-		Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "functions.example=" + m_Dir + ";functions.studio.example=" + m_Dir);
-		Environment.SetEnvironmentVariable("WIFI_DIRECT_DIR", Path.Combine(m_Dir, "wifi"));
-		GravityManager.m_FallingObjects.Clear();
-		GameHUD.m_IsInGame = false;
-		Intro.m_Enabled = true;
-		Intro.SetInIntro(true);
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error || type == LogType.Exception) m_Errors.Add(message + "\n" + stack);
-		};
+		Set("UNITY_HOST_MAP", "functions.example=" + m_Dir + ";functions.studio.example=" + m_Dir);
+		Set("WIFI_DIRECT_DIR", Path.Combine(m_Dir, "wifi"));
+		AtIntro();
 		Scenes.Register();
 		Engine.LoadScene(Scenes.Main);
 		Engine.Run(0.5f);
 		m_Box = RegisterManager.GetAllElements().Single(e => e.m_Object.name == "Box").m_Object;
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Engine.Reset();
-		for (int i = 0; i < s_Settings.Length; i++)
-			Environment.SetEnvironmentVariable(s_Settings[i], m_Saved[i]);
-		Directory.Delete(m_Dir, true);
+		base.Dispose();
 	}
 
 	[Fact]
@@ -126,12 +110,6 @@ public class WifiTests : IDisposable
 	static string Message(params WifiJSON[] events) { return JsonConvert.SerializeObject(events); }
 
 	static List<WifiJSON> Events(string message) { return JsonConvert.DeserializeObject<List<WifiJSON>>(message); }
-
-	static void Touch(Vector2 world, TouchPhase phase)
-	{
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(world), phase);
-		Engine.Step();
-	}
 
 	// The plug-in's connection and reader threads hand over to the next frames, so frames run until they have.
 	static void RunUntil(Func<bool> done)
