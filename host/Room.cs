@@ -39,7 +39,8 @@ public static class Room
 		control.m_FloorObjects = floors;
 		control.m_SideXPositions = new[] { new Vector3(0f, -3f, 3f), new Vector3(0f, -3f, 3f), new Vector3(0f, -3f, 3f) };
 
-		Make("Input", null, Vector3.zero).AddComponent<InputProcess>().m_MaskToProcess = 1 << (int)LayerManager.Layers.Default;
+		// Pressed objects stay touchable: a spawner stays pressed after handing its press to the copy it made.
+		Make("Input", null, Vector3.zero).AddComponent<InputProcess>().m_MaskToProcess = (1 << (int)LayerManager.Layers.Default) | (1 << (int)LayerManager.Layers.Pressed);
 
 		GameObject sound = Make("SoundManager", null, Vector3.zero);
 		sound.AddComponent<AudioSource>();

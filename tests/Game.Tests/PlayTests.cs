@@ -180,7 +180,7 @@ public class PlayTests : GameTest
         Assert.True(m_Box.m_Bottom.GetRightSidePoint().x <= 6.5f + 1e-3f);
         Assert.Empty(GravityManager.m_FallingObjects);
 
-        // A second finger on the held object finds it on the Pressed layer and pans the view instead.
+        // A second finger on the held object pans the view; the object stays with the first finger.
         Vector2 right = (Vector2)m_Box.transform.position + new Vector2(3f, 0f);
         Vector3 grip = Camera.main.WorldToScreenPoint(m_Box.transform.position);
         Touch(m_Box.transform.position, TouchPhase.Began);
