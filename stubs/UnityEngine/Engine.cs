@@ -155,8 +155,6 @@ namespace UnityEngine
 			Time.Reset();
 			Random.InitState(0);
 			Input.Reset();
-			Screen.width = 1280;
-			Screen.height = 720;
 			Physics2D.Reset();
 			Application.ResetState();
 		}
