@@ -352,11 +352,28 @@ namespace UnityEngine
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
 	}
 
-	// An event calls the function by name on the components of the Animation's object when the clip passes its time.
+	// An event calls the function by name on the components of the Animation's object when the clip passes its time,
+	// with the parameter that the receiving method takes.
 	public sealed class AnimationEvent
 	{
 		public string functionName { get; set; }
 		public float time { get; set; }
+		public string stringParameter { get; set; }
+		public float floatParameter { get; set; }
+		public int intParameter { get; set; }
+
+		internal object ArgumentFor(GameObject target)
+		{
+			foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
+			{
+				System.Reflection.MethodInfo m = Engine.FindMessage(mb.GetType(), functionName);
+				if (m == null || m.GetParameters().Length == 0) continue;
+				Type type = m.GetParameters()[0].ParameterType;
+				return type == typeof(string) ? stringParameter : type == typeof(float) ? floatParameter : type == typeof(int) ? intParameter
+					: type == typeof(AnimationEvent) ? this : (object)null;
+			}
+			return null;
+		}
 	}
 
 	public class TrackedReference
@@ -459,7 +476,7 @@ namespace UnityEngine
 					{
 						float t = loop ? e.time + (float)Math.Floor((s.m_EventTime - e.time) / s.length + 1f) * s.length : e.time;
 						for (; t > s.m_EventTime && t <= now && a.isActiveAndEnabled; t = loop ? t + s.length : float.PositiveInfinity)
-							a.gameObject.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
+							a.gameObject.SendMessage(e.functionName, e.ArgumentFor(a.gameObject), SendMessageOptions.RequireReceiver);
 					}
 					s.m_EventTime = now;
 				}

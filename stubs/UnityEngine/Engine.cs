@@ -115,6 +115,7 @@ namespace UnityEngine
 				Animation.StepAll();
 				Physics2D.StepTriggers();
 				CallAll("LateUpdate");
+				CallAll("OnGUI");
 				Renderer.StepVisibility();
 				StepDestroys();
 				if (s_PendingScene != null)

@@ -494,10 +494,12 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
+	// Nothing is drawn; the last label's text is kept so that it can be read.
 	public class GUI
 	{
 		public static Color color { get; set; } = Color.white;
-		public static void Label(Rect position, string text) { }
+		public static string lastLabel { get; private set; }
+		public static void Label(Rect position, string text) { lastLabel = text; }
 	}
 
 	public sealed class ParticleSystem : Component

@@ -41,6 +41,36 @@ public class ToolsTests : GameTest
 	}
 
 	[Fact]
+	public void AClipEventPlaysTheSoundNamedByItsText()
+	{
+		Animation animation = null;
+		Load(room =>
+		{
+			GameObject bell = Make("Bell", room, Front);
+			bell.AddComponent<PlaySound>();
+			animation = bell.AddComponent<Animation>();
+			animation.clip = new AnimationClip { name = "Ring", length = 1f };
+			animation.clip.AddEvent(new AnimationEvent { functionName = "PlaySoundEffect", stringParameter = DropSounds.Metal, time = 0.5f });
+		});
+
+		animation.Play();
+		Engine.Run(0.6f);
+
+		Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name == DropSounds.Metal);
+		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
+	public void ShowFpsLabelsTheFramesTimeAndRate()
+	{
+		new GameObject("FPS").AddComponent<ShowFPS>().m_DeltaTime = 1f / 60f;
+
+		Engine.Step();
+
+		Assert.Equal("16.7 ms (60 fps)", GUI.lastLabel);
+	}
+
+	[Fact]
 	public void SpritesUnderTheOptimizerBecomeMeshesOfTheSameColourSharingOneMaterialPerTexture()
 	{
 		Material source = new Material(Shader.Find("Sprites/Default"));
