@@ -14,6 +14,12 @@ public class AnalyticsManagerUnityLog : AnalyticsManagerUserInitialization
         base.Start();
     }
 
+    protected override void OnDestroy()
+    {
+        Application.logMessageReceived -= GameLogMessageReceived;
+        base.OnDestroy();
+    }
+
     /// <summary>
     /// Cuts the first "File.cs:line)" piece out of s and returns it; s loses that piece so a second
     /// call finds the next frame.

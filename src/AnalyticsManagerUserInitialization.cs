@@ -92,6 +92,11 @@ public class AnalyticsManagerUserInitialization : MonoBehaviour
         DispatchAll();
     }
 
+    protected virtual void OnDestroy()
+    {
+        Application.quitting -= ApplicationQuit;
+    }
+
     protected virtual void FirstTimeStarted()
     {
         Debug.Log("First time !!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");

@@ -357,10 +357,10 @@ public class CharacterStanding : CharacterInGUI
 		{
 			m_FoamEffect = new GameObject[4]
 			{
-				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1")),
-				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1/Spine1")),
-				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1/Spine1/Spine2")),
-				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1/Spine1/Spine2/Spine3"))
+				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1"), -1f),
+				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1/Spine1"), -1f),
+				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1/Spine1/Spine2"), -1f),
+				ParticleManager.CreateEffect(ParticleType.FoamParticles, new Vector3(0f, 0f, -0.1f), Vector3.one * m_FoamSize, base.transform.Find("Body1/Spine1/Spine2/Spine3"), -1f)
 			};
 		}
 		if (!value && m_FoamEffect != null)

@@ -30,6 +30,8 @@ public class CharacterTrigger : InteractableObject, IDataLoader
 
 	private float m_Timer = 0.5f;
 
+	private bool m_StateApplied;
+
 	private void Awake()
 	{
 		LayerManager.SetLayer(base.gameObject, LayerManager.Layers.CharacterTrigger);
@@ -38,7 +40,8 @@ public class CharacterTrigger : InteractableObject, IDataLoader
 	public override void Start()
 	{
 		base.Start();
-		if (m_StartingMount != null)
+		// A restored state, applied before Start, already holds what the character had.
+		if (m_StartingMount != null && !m_StateApplied)
 		{
 			Mount(m_StartingMount, false);
 		}
@@ -176,6 +179,7 @@ public class CharacterTrigger : InteractableObject, IDataLoader
 	public override void PreApplyState()
 	{
 		// Force-removes items before a saved state is applied.
+		m_StateApplied = true;
 		for (int i = 0; i < m_MountedObjects.Keys.Count; i++)
 		{
 			UnMount(m_MountedObjects.ElementAt(i).Value, true);

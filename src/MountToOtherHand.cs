@@ -27,7 +27,7 @@ public class MountToOtherHand : AnimatingMount
 		{
 			if (!t.name.Contains("Left"))
 			{
-				m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LefttArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
+				m_OtherHand = t.GetComponent<CharacterTrigger>().m_Parent.transform.Find("Body1/Spine1/Spine2/Spine3/LeftArm1 1/LeftArm2 1/LeftArm3 1").GetComponent<CharacterTrigger>();
 				transform.SetParent(m_OtherHand.transform);
 			}
 			else

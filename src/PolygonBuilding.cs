@@ -51,7 +51,14 @@ public class PolygonBuilding : MonoBehaviour
 
 	private void AddPoint(ref List<Transform> list, IconManager.LabelIcon icon)
 	{
-
+		// The new point starts on the last one, or at the building's origin when there is none.
+		Vector3 pos = list.Count > 0 ? list[list.Count - 1].localPosition : Vector3.zero;
+		GameObject point = new GameObject();
+		list.Add(point.transform);
+		point.name = list.Count.ToString();
+		point.transform.parent = gameObject.transform;
+		point.transform.localPosition = pos;
+		IconManager.SetIcon(point, icon);
 	}
 
 	public void CreateContour(List<Transform> points)

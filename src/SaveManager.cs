@@ -94,6 +94,17 @@ public class SaveManager : MonoBehaviour
 		// Load the camera Position and Floor
 		CameraControll.CallSwitchFloorFast( m_Data.m_Floor);
 		CameraControll.CallGetCamera().transform.position = m_Data.m_CameraPosition;
+		//Load Instances
+		for( int i = 0; i < m_Data.m_InstanceData.Count; i++)
+		{
+			// Missing copies are recreated first, as holders' states name them; later passes find them by saved number, so
+			// recreated copies must end up with the numbers they were saved under.
+			if( RegisterManager.GetRegisteredObject( m_Data.m_InstanceData[i].id) == null)
+			{
+				RegisterManager.CreateNewInstance( m_Data.m_InstanceData[i].id);
+			}
+		}
+
 		// Apply the pre-loaded state for all IDataLoader
 
 		for( int i = 0; i < m_Data.m_ObjectData.Count; i++)
@@ -126,17 +137,6 @@ public class SaveManager : MonoBehaviour
 				{
 					inter.ApplyState( values);
 				}
-			}
-		}
-
-		//Load Instances
-		for( int i = 0; i < m_Data.m_InstanceData.Count; i++)
-		{
-			// Missing copies are recreated first; the next pass finds them by saved number, so
-			// recreated copies must end up with the numbers they were saved under.
-			if( RegisterManager.GetRegisteredObject( m_Data.m_InstanceData[i].id) == null)
-			{
-				RegisterManager.CreateNewInstance( m_Data.m_InstanceData[i].id);
 			}
 		}
 

@@ -153,6 +153,20 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
+	public void AnItemForTheLeftHandDroppedOnTheRightHandGoesToTheLeftHand()
+	{
+		MountToOtherHand shield = null;
+		Character knight = Load(room => shield = RoomCharacters.BuildMount<MountToOtherHand>("Shield", MountType.RightHand, room, new Vector3(-6f, 1.5f, 0f)));
+		shield.m_HandType = MountToOtherHand.HandType.Left;
+		((DataAnimatingMount)shield.m_ParameterObject).m_AnimationStateName = "Book";
+
+		Drag(shield.transform.position, knight.m_RightTrigger.transform.position - Lift);
+		Engine.Run(0.5f);
+		Assert.Same(knight.m_LeftTrigger.transform, shield.transform.parent);
+		Assert.True(m_Errors.Count == 0, string.Join("\n", m_Errors));
+	}
+
+	[Fact]
 	public void TriggersRefuseOtherMountTypesAndAHatSitsAtTheCharactersHatOffset()
 	{
 		Character knight = Load();

@@ -98,7 +98,7 @@ public class FoodTests : GameTest
 	}
 
 	[Fact]
-	public void SoapFoamsAStandingCharacterTheSpongeClearsTheFoamAndTheTowelDriesIt()
+	public void SoapFoamsAStandingCharacterTheSpongeClearsTheFoamLaterAndTheTowelDriesIt()
 	{
 		Soap soap = null;
 		Kempine sponge = null;
@@ -116,6 +116,8 @@ public class FoodTests : GameTest
 		Assert.True(princess.m_IsFoamed);
 		ParticleSystem[] foam = foamed.Select(p => princess.transform.Find(p + "/FoamParticles(Clone)").GetComponent<ParticleSystem>()).ToArray();
 		Assert.Contains(FirebaseAnalytics.Events, e => e.Parameters.ContainsKey("Stt_Soap_used"));
+		Engine.Run(3f);
+		Assert.All(foam, f => Assert.True(f != null));
 
 		Drag(sponge.transform.position, body - Lift);
 		Assert.False(princess.m_IsFoamed);

@@ -96,14 +96,67 @@ public class SaveTests : GameTest
 		Assert.True(m_Errors.Count == 0, string.Join("\n", m_Errors));
 	}
 
-	// A start of the app: the engine's objects and the game's static state are fresh, the main scene is loaded.
-	void Start()
+	[Fact]
+	public void AnAppleLeftOnTheShelfIsOnTheShelfAtTheNextStart()
+	{
+		Start();
+		EnterRoom("Floor1 Left");
+		Drop(Find("AppleBasket").position, (Vector2)Find("Shelf").position + new Vector2(0.3f, 0f));
+		Engine.Run(1f);
+		int appleId = Id(Apples().Single());
+		Assert.Same(Find("Shelf"), Registered(appleId).parent);
+		Engine.Quit();
+
+		Start();
+		Assert.Same(Find("Shelf"), Registered(appleId).parent);
+		Assert.True(m_Errors.Count == 0, string.Join("\n", m_Errors));
+	}
+
+	[Fact]
+	public void AStartingMountIsNotMountedAgainOverTheRestoredHand()
+	{
+		Start(true);
+		CharacterTrigger hand = Find("Knight").GetComponent<Character>().m_RightTrigger;
+		Mount sword = Find("Sword").GetComponent<Mount>();
+		Assert.Same(sword, hand.GetMountByType(MountType.RightHand));
+		Engine.Quit();
+
+		Start(true);
+		hand = Find("Knight").GetComponent<Character>().m_RightTrigger;
+		sword = Find("Sword").GetComponent<Mount>();
+		Assert.Same(sword, hand.GetMountByType(MountType.RightHand));
+		Assert.Same(hand.transform, sword.transform.parent);
+		EnterRoom("Floor1 Left");
+		Touch(sword.transform.position, TouchPhase.Began);
+		Touch(sword.transform.position, TouchPhase.Ended);
+		Engine.Run(1f);
+		Vector2 left = sword.transform.position;
+		Engine.Quit();
+
+		Start(true);
+		sword = Find("Sword").GetComponent<Mount>();
+		Assert.Empty(Find("Knight").GetComponent<Character>().m_RightTrigger.m_MountedObjects);
+		Assert.True(Vector2.Distance(left, sword.transform.position) < 0.002f);
+		Assert.True(m_Errors.Count == 0, string.Join("\n", m_Errors));
+	}
+
+	// A start of the app: the engine's objects and the game's static state are fresh, the main scene is loaded
+	// (with the knight's sword as the right hand's starting mount, as a designer may set it).
+	void Start(bool startingSword = false)
 	{
 		Engine.Reset();
 		GravityManager.m_FallingObjects.Clear();
 		CollectErrors();
 		Scenes.Register();
-		Engine.LoadScene(Scenes.Main);
+		Engine.AddScene("Sword", () =>
+		{
+			Scenes.BuildMain();
+			Transform[] all = Object.FindObjectsOfType<Transform>();
+			Mount sword = all.First(t => t.name == "Sword").GetComponent<Mount>();
+			((DataGravityObject)sword.m_ParameterObject).m_FallOnStart = false;
+			all.First(t => t.name == "RightArm3 1").GetComponent<CharacterTrigger>().m_StartingMount = sword;
+		});
+		Engine.LoadScene(startingSword ? "Sword" : Scenes.Main);
 		Engine.Run(1f);
 	}
 
