@@ -52,11 +52,11 @@ public static class Program
         Engine.Step();
     }
 
-    // Presses a button under the GUI root as the event system would: an active, interactable Button gets its
+    // Presses a button (under the GUI root or a root object) as the event system would: an active, interactable Button gets its
     // EventTrigger PointerDown, PointerUp and PointerClick entries and its onClick; a room shape gets OnMouseDown.
     public static bool Press(string path)
     {
-        Transform t = GameHUD.CallGetGUI().transform.Find(path);
+        Transform t = Find(path);
         Button button = t != null ? t.GetComponent<Button>() : null;
         bool room = t != null && t.GetComponent<LevelSelectPollygonButton>() != null;
         if (t == null || !t.gameObject.activeInHierarchy || (button == null && !room) || (button != null && (!button.isActiveAndEnabled || !button.interactable)))
@@ -76,19 +76,29 @@ public static class Program
     // Types a word (the last one on the line) into an active InputField under the GUI root, as the keyboard would.
     static void Type(string path, string text)
     {
-        Transform t = GameHUD.CallGetGUI().transform.Find(path);
+        Transform t = Find(path);
         InputField field = t != null ? t.GetComponent<InputField>() : null;
         if (field == null || !field.isActiveAndEnabled) { Console.WriteLine("can't type into " + path); return; }
         field.text = text;
         Engine.Step();
     }
 
-    // Prints what a Text under the GUI root shows (the screen is not drawn), e.g. the gate's question.
+    // Prints what a Text (under the GUI root or a root object) shows (the screen is not drawn), e.g. the gate's question.
     static void Show(string path)
     {
-        Transform t = GameHUD.CallGetGUI().transform.Find(path);
+        Transform t = Find(path);
         Text text = t != null ? t.GetComponent<Text>() : null;
         Console.WriteLine(text != null && text.isActiveAndEnabled ? path + ": " + text.text : "can't show " + path);
+    }
+
+    // A path under the GUI root, or else from a root object of the scene (e.g. CrossPromoteVideo/Panel/Right/AppName).
+    static Transform Find(string path)
+    {
+        Transform t = GameHUD.CallGetGUI().transform.Find(path);
+        string[] parts = path.Split(new[] { '/' }, 2);
+        foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t == null && root.parent == null && root.name == parts[0]) t = parts.Length > 1 ? root.Find(parts[1]) : root;
+        return t;
     }
 
     static void Trigger(Transform t, EventTriggerType type)

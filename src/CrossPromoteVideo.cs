@@ -147,6 +147,8 @@ public class CrossPromoteVideo : MonoBehaviour {
 
   private void Init(bool newRemoteConfigValues)
   {
+    // Loads once per run: the next scene's remote config fires again while this object lives on.
+    InitRemoteConfig.m_OnDataFetched -= Init;
     string currentVersion = FirebaseRemoteConfig.GetValue("CrossPromoteVersion").StringValue;
     // Uses the cache only when the stored version matches the remote one and the fetch brought no
     // new values.

@@ -150,6 +150,12 @@ public class GameHUD : GUIComponent
             audio.Play();
             IslandSelection.Enable(true, fromShip);
             CallFadeToAlpha();
+            // Leaving a room with the map button plays a cross-promotion video over the map, as often as allowed a day.
+            CrossPromoteVideo video = CrossPromoteVideo.m_Instance;
+            if (!fromShip && video != null && video.IsReady() && video.m_Components.Count > 0 && video.CanShowAdToday())
+            {
+                video.Play();
+            }
         });
     }
 

@@ -64,7 +64,7 @@ public class AnalyticsTests : GameTest
 	}
 
 	[Fact]
-	public void NewVersionFetchesTheVideoAppsAndTheDailyCountLimitsTheVideo()
+	public void NewVersionFetchesTheVideoAppsAndTheMapButtonPlaysAVideoAsOftenAsTheDailyCountAllows()
 	{
 		Launch();
 		CrossPromoteVideo promo = CrossPromoteVideo.m_Instance;
@@ -73,22 +73,43 @@ public class AnalyticsTests : GameTest
 		Assert.Equal(new[] { "FarmBackground", "FarmIcon", "ShipBackground", "ShipIcon" }, Files(Path.Combine(m_Dir, "CrossPromo", m_Version)));
 		Assert.Equal(2, promo.m_Components[1].m_Icon.width);
 
-		// Nothing in the game calls Play: the test does what its caller would, while the remote count (2 a day) allows.
+		// Leaving a room with the map button plays the first app's video, then its banner comes up over the map.
 		Transform panel = promo.transform.Find("Panel");
-		foreach (string app in new[] { "farm", "ship" })
-		{
-			Assert.True(promo.IsReady() && promo.CanShowAdToday());
-			promo.Play();
-			Until(() => panel.gameObject.activeSelf);
-			Assert.Contains("PlayFullScreenMovie: https://www.youtube.com/videoplayback?v=" + app + "video01&itag=18", m_Printed.ToString());
-			panel.Find("Right/ButtonDownload").GetComponent<Button>().onClick.Invoke();
-			Assert.False(panel.gameObject.activeSelf);
-		}
-		Assert.Equal("Ship", panel.Find("Right/AppName").GetComponent<Text>().text);
-		Assert.False(promo.CanShowAdToday());
-		Assert.Equal(new[] { "https://store.example/app/farm", "https://store.example/app/ship" }, Opened());
-		Assert.Equal(2, Events("Cross_promote_video_open_store").Count);
+		EnterRoom("Floor1 Left");
+		Assert.True(Program.Press("MapButton"));
+		Until(() => panel.gameObject.activeSelf);
+		Assert.Contains("PlayFullScreenMovie: https://www.youtube.com/videoplayback?v=farmvideo01&itag=18", m_Printed.ToString());
+		Assert.Equal("Farm", panel.Find("Right/AppName").GetComponent<Text>().text);
+		Assert.Equal(1, promo.m_AdsToday);
+		Assert.True(Program.Press("CrossPromoteVideo/Panel/Right/ButtonDownload"));
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(new[] { "https://store.example/app/farm" }, Opened());
+
+		// The remote count allows one a day: the next visit shows nothing.
+		Assert.True(Program.Press("Map/MapParent/Island0"));
+		Engine.Run(1.5f);
+		Assert.True(Program.Press("LevelSelect/Background_Bounce/SelectionParent/Floor1 Left"));
+		Engine.Run(1.5f);
+		Assert.True(Program.Press("MapButton"));
+		Engine.Run(3f);
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Single(m_Printed.ToString().Split('\n'), l => l.StartsWith("PlayFullScreenMovie"));
 		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
+	public void TheMapsReloadKeepsTheVideoAppsLoadedOnce()
+	{
+		Launch();
+		EnterRoom("Floor1 Left");
+		Assert.True(Program.Press("MapButton"));
+		Engine.Run(1.5f);
+		Assert.True(Program.Press("Map/Reload"));
+		Until(() => Object.FindObjectOfType<InitRemoteConfig>() != null);
+		Engine.Run(2f);
+
+		Assert.Equal(new[] { "Farm", "Ship" }, CrossPromoteVideo.m_Instance.m_Components.Select(c => c.m_AppName));
+		Assert.Single(CrossPromoteVideo.m_Instance.GetComponents<YoutubeLight.RequestResolver>());
 	}
 
 	[Fact]
@@ -203,7 +224,7 @@ public class AnalyticsTests : GameTest
 	void RemoteConfig()
 	{
 		File.WriteAllText(Environment.GetEnvironmentVariable("FIREBASE_REMOTE_CONFIG"),
-			"{\"CrossPromoteVersion\": \"" + m_Version + "\", \"SideBanerVersion\": \"" + m_Version + "\", \"CrossPromoteVideoCountPerDay\": 2}");
+			"{\"CrossPromoteVersion\": \"" + m_Version + "\", \"SideBanerVersion\": \"" + m_Version + "\", \"CrossPromoteVideoCountPerDay\": 1}");
 	}
 
 	static void Answer(int value)
