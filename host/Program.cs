@@ -95,10 +95,11 @@ public static class Program
     static Transform Find(string path)
     {
         Transform t = GameHUD.CallGetGUI().transform.Find(path);
+        if (t != null) return t;
         string[] parts = path.Split(new[] { '/' }, 2);
         foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (t == null && root.parent == null && root.name == parts[0]) t = parts.Length > 1 ? root.Find(parts[1]) : root;
-        return t;
+            if (root.parent == null && root.name == parts[0]) return parts.Length > 1 ? root.Find(parts[1]) : root;
+        return null;
     }
 
     static void Trigger(Transform t, EventTriggerType type)

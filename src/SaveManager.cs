@@ -97,8 +97,9 @@ public class SaveManager : MonoBehaviour
 		//Load Instances
 		for( int i = 0; i < m_Data.m_InstanceData.Count; i++)
 		{
-			// Missing copies are recreated first, as holders' states name them; later passes find them by saved number, so
-			// recreated copies must end up with the numbers they were saved under.
+			// Missing copies are recreated first, as holders' states name them; later passes find
+			// them by saved number, so recreated copies must end up with the numbers they were saved
+			// under.
 			if( RegisterManager.GetRegisteredObject( m_Data.m_InstanceData[i].id) == null)
 			{
 				RegisterManager.CreateNewInstance( m_Data.m_InstanceData[i].id);
