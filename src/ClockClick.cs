@@ -100,8 +100,11 @@ public class ClockClick : InteractableObject
             m_Face.SetTrigger("Spin");
         }
 
-        if (!m_DoorOpen)
+        // Not while a tap's open or close is still running; the chime's own opening takes the
+        // click lock like a tap.
+        if (!m_DoorOpen && m_CanClick)
         {
+            DisableClick();
             OpenDoor();
         }
     }
@@ -190,6 +193,8 @@ public class ClockClick : InteractableObject
             };
             m_FairyPosTween.Reset();
             m_FairyPosTween.Play(forward: true);
+            // The shrink's door-closing handler must not fire again when the scale-up ends.
+            m_FairyScaleTween.onFinished = null;
         }
         else
         {

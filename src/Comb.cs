@@ -39,7 +39,7 @@ public class Comb : LoopSoundWhileDragging
 
     void OnTriggerExit2D(Collider2D c)
     {
-        if (c.CompareTag("Character"))
+        if (c.CompareTag("Character") || c.CompareTag("EggCreature"))
         {
             EnableDragSound(false);
             if (m_Audio != null)
@@ -48,8 +48,6 @@ public class Comb : LoopSoundWhileDragging
             }
             
         }
-        // Egg creatures turn the sound on but only Character-tagged colliders or the hen turn it
-        // off.
         if (c == m_Target)
         {
             EnableDragSound(false);

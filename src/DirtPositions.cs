@@ -14,7 +14,8 @@ public class DirtPositions : MonoBehaviour
 
     private void OnEnable() 
     {
-        // The index list is appended to on every enable, so it grows with duplicates each time.
+        // The index list is rebuilt on every enable, so it holds each position once.
+        m_Indexes.Clear();
         for (int i = 0; i < m_Positions.Length; i++)
         {
             m_Indexes.Add(i);

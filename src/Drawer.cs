@@ -47,7 +47,7 @@ public class Drawer : InteractableObject
 		m_DrawerTween.to   = open ? m_OpenPosition  : m_StartPosition;
 
 		// HoldParent hides only after closing finishes and shows at once on opening. The callback
-		// clears itself.
+		// clears itself, and opening drops it so a quick reopen is not hidden.
 		if(!open) m_DrawerTween.onFinished = () => 
 		{
 			transform.Find("HoldParent").gameObject.SetActive(false);
@@ -56,6 +56,7 @@ public class Drawer : InteractableObject
 		};
 		else
 		{
+			m_DrawerTween.onFinished = null;
 			transform.Find("HoldParent").gameObject.SetActive(true);
 		}
 

@@ -64,7 +64,6 @@ public class Flag : ArmsUpMount {
     public override void ResetVisual(CharacterTrigger ct)
     {
         base.ResetVisual(ct);
-        // Unlike ActionUp, a mounted reset shows the pressed art, not the waving one.
-        m_CurrentState = m_IsMounted ? FlagStates.Pressed : FlagStates.Folded;
+        m_CurrentState = m_IsMounted ? FlagStates.Mounted : FlagStates.Folded;
     }
 }

@@ -86,8 +86,9 @@ public class HatchingHen : InteractableObject
         if (!other.CompareTag("HatchableEgg"))
             return;
 
-        // Keeps the egg-over pose while a hatch is in progress.
-        if (!m_Animator.GetBool("Hatch"))
+        // Keeps the egg-over pose while a hatch is pending or in progress; the trigger is
+        // consumed once the Hatch state starts.
+        if (!m_Animator.GetBool("Hatch") && !m_Animator.GetCurrentAnimatorStateInfo(0).IsName("Hatch"))
             m_Animator.SetBool("EggOverHen", false);
 
         GravityObject ReplacedObject = other.GetComponent<GravityObject>();

@@ -158,9 +158,10 @@ public class Kepykla : SnapperHolder
 
    public void BakeEnded()
    {
-      // m_NewObj is only set by ObjectSwap, so BakeEnded relies on a swap having taken place
-      // first.
+      // m_NewObj is only set by ObjectSwap; food that matched no recipe stays and is unlocked.
       m_Cooking = false;
+      if (m_NewObj == null)
+         m_NewObj = m_Current.gameObject;
       m_NewObj.GetComponent<Collider2D>().enabled = true;
       m_NewObj = null;
    }

@@ -28,6 +28,8 @@ public class Soap : Snapper
 		if(c.GetComponent<CharacterStanding>())
 		{
 			m_EnteredOnCharacter = false;
+			// A later contact must not finish this contact's check early.
+			StopAllCoroutines();
 		}
 	}
 

@@ -236,6 +236,40 @@ public class GadgetTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void DrawerAndClockReopenedAfterAClosingStayOpen()
+	{
+		Drawer drawer = null;
+		ClockClick clock = null;
+		LoadGame(() => { drawer = SlideDrawer(new Vector3(3f, 7f, -30f)); clock = Clock(new Vector3(-5f, 7.5f, -30f)); });
+		// The drawer is opened, then tapped shut and open again before it has closed.
+		Tap(drawer.transform.position);
+		Engine.Run(0.5f);
+		Tap(drawer.transform.position);
+		Engine.Run(0.1f);
+		Tap(drawer.transform.position);
+		Engine.Run(0.5f);
+		Assert.True(drawer.m_IsOpened);
+		Assert.True(drawer.transform.Find("HoldParent").gameObject.activeSelf);
+
+		// The fairy is put into the open clock, the doors are shut on her, and opening them again flies her out.
+		GameObject fairy = clock.m_Fairy.gameObject;
+		Vector3 face = clock.transform.position + new Vector3(0f, 0.6f, 0f);
+		Tap(face);
+		Engine.Run(2f);
+		Drag(fairy.transform.position, clock.m_FairySH.transform.position);
+		Engine.Run(0.5f);
+		Assert.Same(clock.m_Fairy, clock.m_FairySH.GetFirstSnapped());
+		Tap(face);
+		Engine.Run(2f);
+		Tap(face);
+		Engine.Run(3f);
+		Assert.Equal("{\"m_BoolValue\":true}", clock.GetState());
+		Assert.True(Quaternion.Angle(Quaternion.Euler(0f, 100f, 0f), clock.m_RightDoorTween.transform.localRotation) < 0.1f);
+		Near(clock.m_FairyOutPoint.position, fairy.transform.position);
+		NoErrors();
+	}
+
 	// The host's whole scene with a test's objects, entered through the menus as a player does: Play, island, room.
 	static void LoadGame(Action build)
 	{
@@ -407,13 +441,14 @@ public class GadgetTests : GameTest
 		clock.m_Arrows = arrows;
 		clock.m_LeftDoorTween = Hinge("LeftDoor", go.transform, -100f);
 		clock.m_RightDoorTween = Hinge("RightDoor", go.transform, 100f);
-		clock.m_FairySH = Box("FairySH", go.transform, new Vector3(0f, -0.8f, 1f), new Vector2(0.5f, 0.5f)).AddComponent<SnapperHolder>();
+		clock.m_FairySH = Box("FairySH", go.transform, new Vector3(0f, -0.8f, 1f), new Vector2(0.5f, 0.5f), true).AddComponent<SnapperHolder>();
 		clock.m_FairySH.m_ParameterObject = Holder("Fairy");
 		clock.m_RaktasSH = Box("RaktasSH", go.transform, new Vector3(0.5f, -0.8f, 1f), new Vector2(0.3f, 0.3f)).AddComponent<SnapperHolder>();
 		clock.m_RaktasSH.m_ParameterObject = Holder("Key");
 		clock.m_FairyOutPoint = Make("FairyOut", go.transform, new Vector3(0f, -2f, 0f)).transform;
-		// The fairy is out in the room, not in the clock.
-		GameObject fairy = Box("Fairy", null, position + new Vector3(0f, 2f, 0f), new Vector2(0.5f, 0.5f));
+		// The fairy flies about the room, not in the clock.
+		GameObject fairy = Item("Fairy", position + new Vector3(0f, 2f, 0f));
+		fairy.AddComponent<FlyingObject>().m_ParameterObject = Data<DataMovingObject>();
 		Controller(fairy, "Idle");
 		clock.m_Fairy = fairy.AddComponent<FejaS>();
 		clock.m_Fairy.m_ParameterObject = Data<DataSnapper>();
@@ -542,6 +577,19 @@ public class GadgetTests : GameTest
 		GameObject contents = Make("Contents", go.transform, Vector3.zero);
 		contents.SetActive(false);
 		drawer.m_ComponentsToToggle.Add(contents);
+		return drawer;
+	}
+
+	static Drawer SlideDrawer(Vector3 position)
+	{
+		GameObject go = Box("SlideDrawer", null, position, new Vector2(1.5f, 0.6f));
+		go.AddComponent<TweenLocalPosition>().duration = 0.3f;
+		go.GetComponent<TweenLocalPosition>().enabled = false;
+		go.AddComponent<AudioSource>();
+		Make("HoldParent", go.transform, Vector3.zero).SetActive(false);
+		Drawer drawer = go.AddComponent<Drawer>();
+		drawer.m_ParameterObject = Data<DataObject>();
+		drawer.m_OpenPosition = position + new Vector3(0f, -0.4f, 0f);
 		return drawer;
 	}
 

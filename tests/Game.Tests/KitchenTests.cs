@@ -74,6 +74,32 @@ public class KitchenTests : GameTest
     }
 
     [Fact]
+    public void FoodMatchingNoRecipeIsLeftInTheOvenAndCanBeTakenOut()
+    {
+        Kepykla oven = null;
+        GameObject bread = null;
+        Load(() =>
+        {
+            GameObject cake = Item("BakedCake", Vector3.zero);
+            cake.SetActive(false);
+            oven = Oven(new Vector3(0, 5, 0), "Bread", cake);
+            // The oven takes bread but its only recipe is for cake.
+            oven.m_Changables[0].m_Input = "Cake";
+            bread = Item("Bread", new Vector3(3, 5, 0));
+            AddSnapper<Snapper>(bread);
+        });
+
+        Drag(bread.transform.position, oven.transform.position);
+        Engine.Run(3.5f);
+        Assert.Same(bread.GetComponent<Snapper>(), oven.GetFirstSnapped());
+        Assert.True(bread.GetComponent<Collider2D>().enabled);
+        Assert.False(oven.m_Cooking);
+        Drag(bread.transform.position, new Vector3(3, 5, 0));
+        Assert.Null(oven.GetFirstSnapped());
+        NoErrors();
+    }
+
+    [Fact]
     public void MetalHeatedInTheForgeIsHammeredIntoAWeaponOnTheAnvil()
     {
         KalveSH forge = null;
