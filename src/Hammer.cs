@@ -38,6 +38,12 @@ public class Hammer : ObjectInstanceCreator
     public override void ActionUp(Vector3 mousePosition)
     {
         base.ActionUp(mousePosition);
+        // As on leaving the target, a metal whose forge run is cut short can take stacked items
+        // again.
+        if (m_Target != null && m_Target.GetComponent<MetalStackSH>() != null)
+        {
+            m_Target.GetComponent<MetalStackSH>().m_CanBeSH = true;
+        }
         m_Target = null;
         EnableAnimation(false);
         if (m_ForgeProcess != null)
@@ -51,6 +57,10 @@ public class Hammer : ObjectInstanceCreator
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (!m_Pressed)
+            return;
+
+        // The hammer keeps its target while a forge run is going.
+        if (m_ForgeProcess != null)
             return;
 
         // An anvil that already holds something is left alone, so the hammer only reacts to the
@@ -155,7 +165,13 @@ public class Hammer : ObjectInstanceCreator
         // or stacked meanwhile.
         yield return new WaitForSeconds(0.8f);
         if (!CheckMetalAvailability(m_Target))
+        {
+            // The run ends: a later trigger may start a new one, and the metal stacks again unless
+            // it now sits on another metal.
+            m_Target.GetComponent<MetalStackSH>().m_CanBeSH = m_Target.parent == null || !m_Target.parent.CompareTag("Metal");
+            m_ForgeProcess = null;
             yield break;
+        }
         
         ParticleManager.CreateEffect(ParticleType.KalveCreation, m_Target.transform.position - Vector3.forward, 2f);
         SoundManager.CreateAudio(CastleSounds.MagicDust, 0, false, transform);

@@ -59,6 +59,6 @@ public class Kalve : SnapperHolder
         
         m_Components.Add(1, transform.Find("FlameBurst").GetComponent<ParticleSystem>());
         m_Components.Add(2, transform.Find("FlameTopBurst").GetComponent<ParticleSystem>());
-        m_Components.Add(3, transform.Find("SparksParticle").GetComponent<ParticleSystem>());
+        m_Components.Add(3, transform.Find("SparksParticle")?.GetComponent<ParticleSystem>());
     }
 }

@@ -16,6 +16,8 @@ public class Metal : Snapper
 		base.Start();
 		if (m_IsRed)
 		{
+			// Cleared first, as SetRed skips a piece that is already red.
+			m_IsRed = false;
 			SetRed();
 		}
 	}

@@ -58,8 +58,11 @@ public class ScrollWepCloset : InteractableObject
 
 		if (IsWithinBounds(m_Dir))
 		{
-			// Stops any trail-off still running from the last release so two slides do not stack.
+			// Stops any trail-off or bounce still running from the last release so two slides do not
+			// stack; their timer and handle start over.
 			StopAllCoroutines();
+			m_SlideTimer = 0;
+			m_ExtraSlider = null;
 			if (m_Audio == null)
 				m_Audio = SoundManager.CreateAudio(m_PressSound.m_SoundEnum, 0, true, transform);
 			SoundManager.PlayAudio(m_ButtonDown.m_SoundEnum);

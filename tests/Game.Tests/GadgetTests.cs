@@ -59,6 +59,35 @@ public class GadgetTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void APressDuringTheClosetsTrailOffStillGetsTheWholeTrailOffOnRelease()
+	{
+		ScrollWepCloset arrow = null;
+		LoadGame(() => arrow = ClosetArrow(new Vector3(0f, 7f, -30f)));
+		FloatVariable factor = arrow.m_Closet.m_Factor;
+
+		Touch(arrow.transform.position, TouchPhase.Began);
+		Stay(arrow.transform.position, 0.5f);
+		Touch(arrow.transform.position, TouchPhase.Ended);
+		float released = factor.m_FloatValue;
+		Engine.Run(0.5f);
+		float whole = factor.m_FloatValue - released;
+
+		Touch(arrow.transform.position, TouchPhase.Began);
+		Stay(arrow.transform.position, 0.3f);
+		Touch(arrow.transform.position, TouchPhase.Ended);
+		Engine.Run(0.1f);
+		Touch(arrow.transform.position, TouchPhase.Began);
+		Stay(arrow.transform.position, 0.3f);
+		Touch(arrow.transform.position, TouchPhase.Ended);
+		released = factor.m_FloatValue;
+		Engine.Run(0.5f);
+
+		Assert.True(whole > 0.04f);
+		Assert.Equal(whole, factor.m_FloatValue - released, 3);
+		NoErrors();
+	}
+
 	// J24
 
 	[Fact]
@@ -324,6 +353,25 @@ public class GadgetTests : GameTest
 	static void OnTrigger(AnimatorController controller, string from, string to, string parameter)
 	{
 		controller.AddTransition(from, to).AddCondition(AnimatorController.ConditionMode.If, 0f, parameter);
+	}
+
+	// The wardrobe slides 0.2 of its width a second while its arrow is held, between factors 0 and 2.
+	static ScrollWepCloset ClosetArrow(Vector3 position)
+	{
+		GameObject wardrobe = Make("Closet", null, position + new Vector3(0f, 2f, 0f));
+		Closet closet = wardrobe.AddComponent<Closet>();
+		closet.m_ParameterObject = Data<DataObject>();
+		closet.m_LeftEdge = Make("LeftEdge", wardrobe.transform, new Vector3(-1f, 0f, 0f)).transform;
+		closet.m_RightEdge = Make("RightEdge", wardrobe.transform, new Vector3(1f, 0f, 0f)).transform;
+		Make("BG", wardrobe.transform, Vector3.zero);
+		closet.m_MaxFactor = 2f;
+		GameObject go = Box("Arrow", null, position, new Vector2(0.6f, 0.6f));
+		go.AddComponent<SVGImporter.SVGRenderer>();
+		ScrollWepCloset arrow = go.AddComponent<ScrollWepCloset>();
+		arrow.m_ParameterObject = Data<DataObject>();
+		arrow.m_Closet = closet;
+		arrow.m_Dir = 0.2f;
+		return arrow;
 	}
 
 	static CastleGate Gate(string name, Vector3 position)

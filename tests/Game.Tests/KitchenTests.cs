@@ -184,6 +184,79 @@ public class KitchenTests : GameTest
     }
 
     [Fact]
+    public void MetalSetRedInTheSceneStartsHotAndSteaming()
+    {
+        Metal metal = null;
+        Load(() => { metal = MetalPiece(new Vector3(4, 5, 0)); metal.m_IsRed = true; metal.transform.Find("HotMetalSteamParticle").GetComponent<ParticleSystem>().EnableEmission(false); });
+
+        Engine.Run(1.6f);
+
+        Assert.Equal((Color)new Color32(255, 141, 141, 255), metal.GetComponentInChildren<SVGRenderer>().GetComponent<Renderer>().material.GetColor("_Color"));
+        Assert.True(metal.transform.Find("HotMetalSteamParticle").GetComponent<ParticleSystem>().emission.enabled);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheFireBurnsWhatIsDroppedInEvenWithoutSparks()
+    {
+        Kalve fire = null;
+        GameObject log = null;
+        Load(() =>
+        {
+            fire = Holder<Kalve>("Lauzas", new Vector3(0, 5, 0), "Malka");
+            Child(fire.gameObject, "FlameBurst").AddComponent<ParticleSystem>();
+            Child(fire.gameObject, "FlameTopBurst").AddComponent<ParticleSystem>();
+            log = Item("Malka", new Vector3(3, 5, 0));
+            AddSnapper<Snapper>(log);
+        });
+
+        Drag(log.transform.position, fire.transform.position);
+        Engine.Step();
+
+        Assert.True(log == null);
+        Assert.True(fire.transform.Find("FlameBurst").GetComponent<ParticleSystem>().isPlaying);
+        NoErrors();
+    }
+
+    // A second metal the hammer touches during a forge run is left alone; a run cut short by letting go leaves the
+    // metal open to stacking.
+    [Fact]
+    public void TheHammerForgesTheMetalItFirstTouchesAndLettingGoEarlyLeavesTheMetalAsItWas()
+    {
+        SnapperHolder anvil = null;
+        Metal first = null, second = null, third = null, fourth = null;
+        Hammer hammer = null;
+        Load(() =>
+        {
+            KalveSH forge = Holder<KalveSH>("Kalve", new Vector3(-12, 5, 0), "Metal");
+            anvil = Holder<SnapperHolder>("Priekalas", new Vector3(0, 5, 0), "Metal");
+            first = MetalPiece(new Vector3(4, 5, 0));
+            second = MetalPiece(new Vector3(0.8f, 5, 0));
+            third = MetalPiece(new Vector3(-6, 5, 0));
+            // Its stack takes pieces dropped on this trigger.
+            third.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            fourth = MetalPiece(new Vector3(-8, 5, 0));
+            hammer = HammerAt(new Vector3(-4, 7, 0), forge, Weapon("Sword"), Weapon("GoldSword"));
+        });
+        Drag(first.transform.position, anvil.transform.position);
+        Engine.Run(0.5f);
+
+        Drag(hammer.transform.position, new Vector3(0.4f, 5.3f, 0), 1.1f);
+        Assert.True(first == null);
+        Assert.Equal("Sword", anvil.GetFirstSnapped().name);
+        Assert.True(second != null);
+        Assert.Equal(new Vector2(0.8f, 5), (Vector2)second.transform.position);
+
+        Engine.Run(1f);
+        Drag(hammer.transform.position, third.transform.position + new Vector3(0, 0.3f, 0), 0.2f);
+        Engine.Run(1f);
+        Assert.True(third != null);
+        Drag(fourth.transform.position, third.transform.position);
+        Assert.Same(third.GetComponent<MetalStackSH>(), fourth.m_Parent);
+        NoErrors();
+    }
+
+    [Fact]
     public void CannonRefusesALoadWhileItIsNotIdle()
     {
         CannonSnapperHolder cannon = null;
