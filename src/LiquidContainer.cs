@@ -82,8 +82,8 @@ public class LiquidContainer : InteractableObject
         }
 
 
-        // Half a second of hovering must pass before pouring starts. The timer is reset only when
-        // a target leaves the trigger.
+        // Half a second of hovering must pass before pouring starts. The timer is reset when a
+        // target leaves the trigger and on release.
         if (m_Timer < 0.5f)
         {
             m_Timer += Time.deltaTime;
@@ -134,6 +134,9 @@ public class LiquidContainer : InteractableObject
     public override void ActionUp(Vector3 mousePosition)
     {
         EndPour(true);
+        // Targets are gathered afresh on the next press, with its own half second of hovering.
+        m_Targets.Clear();
+        m_Timer = 0f;
         RotateToIdle();
         m_ActionToDo = LiquidActionType.None;
         base.ActionUp(mousePosition);

@@ -13,6 +13,8 @@ public class LoopSoundWhileDragging : EnableAudioOnDown
         // Distance fading is turned off so it does not overwrite the drag-speed volume set below
         // each frame.
         m_Audio.GetComponent<AudioController>().enabled = false;
+        // The speed of a new drag is measured from where it starts.
+        m_LastPosition = transform.position;
     }
 
     public override void ActionStay(Vector3 mousePosition)

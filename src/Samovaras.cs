@@ -101,7 +101,8 @@ public class Samovaras : InteractableObject
     {
         if(m_IsOpen.m_BoolValue && m_GlassSnapper.GetFirstSnapped() != null)
         {
-            // A second start while running would leave the previous coroutine untracked.
+            // A fill still running is stopped first, so the handle always tracks the one running.
+            StopFill();
             m_Co = StartCoroutine(FillLiquidContainer());
         }
     }

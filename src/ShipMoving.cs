@@ -28,10 +28,8 @@ public class ShipMoving : MovingObject
         if (newPosition.x > m_InitialPozition.x) newPosition.x = m_InitialPozition.x;
         transform.position = newPosition;
 
-        // This adds the whole offset from the start every frame, not the movement since the last
-        // frame, so holding the ship off the start quickly passes 0.15 and switches off the anchor
-        // and sail.
-        m_Dragged += Mathf.Abs(newPosition.x - m_InitialPozition.x);
+        // Once the ship is more than 0.15 off the start, the anchor and sail are switched off.
+        m_Dragged = Mathf.Abs(newPosition.x - m_InitialPozition.x);
         if(m_Dragged > 0.15f)
         {
             m_Anchior.SwitchState(false);

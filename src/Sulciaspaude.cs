@@ -130,7 +130,9 @@ public class Sulciaspaude : InteractableObject
 			// The food object is destroyed only after its move tween completes, and pouring starts
 			// then.
 			Destroy(g);
-			m_Co = StartCoroutine(EnableParticles());
+			// A pour already running goes on with the new colour; a second one would clear its handle.
+			if (m_Co == null)
+				m_Co = StartCoroutine(EnableParticles());
 		};
 		
 		TweenScale.Begin(g, 0.6f, Vector3.one * 0.8f);

@@ -98,6 +98,9 @@ public class Towel : LoopSoundWhileDragging
 	{
 		if (other.CompareTag("Character") || other.GetComponent<CharacterBase>() != null)
 		{
+			// A character that leaves after release is not dried either.
+			if (!m_Pressed) m_TriggeredCharacters.Remove(other.GetComponent<CharacterBase>());
+
 			if (m_Pressed)
 			{
 				EnableDragSound(false);
@@ -124,7 +127,7 @@ public class Towel : LoopSoundWhileDragging
 	{
 		yield return new WaitForSeconds(0.5f);
 
-		if (m_TriggeredCharacters.Contains(c) && c.m_IsWet)
+		if (c != null && m_TriggeredCharacters.Contains(c) && c.m_IsWet)
 		{
 			ParticleManager.CreateEffect(
 				ParticleType.MagicDust,
