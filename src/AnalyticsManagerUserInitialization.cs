@@ -13,12 +13,18 @@ public class AnalyticsManagerUserInitialization : MonoBehaviour
     /// </summary>
     protected DependencyStatus m_DependencyStatus = DependencyStatus.UnavailableOther;
     protected float m_Time = 0f;
+    protected bool m_FirstStart = false;
 
     protected virtual void Update()
     {
         m_Time += Time.deltaTime;
         // Polled every frame since Firebase readiness is set on a background continuation.
         GenerateUserIdIfNeeded();
+        if (m_FirstStart && m_FirebaseInitialized)
+        {
+            m_FirstStart = false;
+            FirstTimeStarted();
+        }
     }
 
     protected void GenerateUserIdIfNeeded()
@@ -69,14 +75,13 @@ public class AnalyticsManagerUserInitialization : MonoBehaviour
             }
         });
 
-        // Counted before Firebase is known to be ready, so the first-run event can fire before
+        // Counted before Firebase is known to be ready; the first-run event waits in Update until
         // setup ends.
         int gc = PlayerPrefs.GetInt("GameStartCount", 0);
         PlayerPrefs.SetInt("GameStartCount", gc + 1);
         PlayerPrefs.Save();
 
-        if (gc == 0)
-            FirstTimeStarted();
+        m_FirstStart = gc == 0;
     }
 
     /// <summary>

@@ -174,9 +174,8 @@ public class CrossPromoteVideo : MonoBehaviour {
 
     yield return null;
 
-    // Set even when the download failed and no ads exist; callers that then call Play will index
-    // an empty or null array.
-    m_AdsReady = true;
+    // Ready only with ads to play: a failed download leaves no ad data for Play.
+    m_AdsReady = m_CrossPromoteInfo != null && m_CrossPromoteInfo.Length > 0;
   }
 
   IEnumerator DownloadAds()
@@ -271,7 +270,8 @@ public class CrossPromoteVideo : MonoBehaviour {
       // Files go in a folder named after the remote version, which LoadLocalImage reads back
       // through the cached version.
       SaveFile(Application.persistentDataPath + "/CrossPromo/" + FirebaseRemoteConfig.GetValue("CrossPromoteVersion").StringValue + "/", www.bytes, name);
-      Texture2D newTexture = new Texture2D(www.texture.width, www.texture.height, www.texture.format, false);
+      // Reading www.texture would make a new texture each time; LoadImageIntoTexture sizes this one.
+      Texture2D newTexture = new Texture2D(2, 2, TextureFormat.RGB24, false);
       www.LoadImageIntoTexture(newTexture);
       // The encoded PNG is discarded; the call has no effect on the texture.
       newTexture.EncodeToPNG();

@@ -48,11 +48,11 @@ namespace Core
         }
 
         /// <summary>
-        /// Nothing is shown until the banners have loaded, each with a screenshot, as SetupGrid needs.
+        /// Nothing is shown until the banners have loaded and one of them has a screenshot.
         /// </summary>
         public override void ShowBanners()
         {
-            if (m_Shown || !m_IsCreated || m_Components.Count == 0 || m_Components.Exists(x => x.m_Object == null))
+            if (m_Shown || !m_IsCreated || !m_Components.Exists(x => x.m_Object != null))
             {
                 return;
             }

@@ -9,9 +9,9 @@ public class ShowFPS : MonoBehaviour
 
 	void Update()
 	{
-		// An exponential moving average with weight 0.1 smooths the value. Dividing by timeScale
-		// gives real frame time, but a timeScale of 0 makes it divide by zero.
-		m_DeltaTime += (Time.deltaTime / Time.timeScale - m_DeltaTime) * 0.1f;
+		// An exponential moving average with weight 0.1 smooths the value. The unscaled delta is
+		// the real frame time, also while the game is paused with a timeScale of 0.
+		m_DeltaTime += (Time.unscaledDeltaTime - m_DeltaTime) * 0.1f;
 		m_MiliSec = m_DeltaTime * 1000.0f;
 		m_FPS = 1.0f / m_DeltaTime;
 	}

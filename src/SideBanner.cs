@@ -161,9 +161,13 @@ public class SideBanner : MonoBehaviour
 
         bc.m_Object.transform.Find("Outline/AppName").GetComponent<Text>().text = bc.m_AppName;
 
-        Image icom = bc.m_Object.transform.Find("Outline/Icon").GetComponent<Image>();
-        icom.sprite = Sprite.Create(bc.m_Icon, new Rect(0, 0, bc.m_Icon.width, bc.m_Icon.height), new Vector2(0.5f, 0.5f));
-        icom.SetNativeSize();
+        // A failed or missing icon leaves the banner's icon empty.
+        if (bc.m_Icon != null)
+        {
+            Image icom = bc.m_Object.transform.Find("Outline/Icon").GetComponent<Image>();
+            icom.sprite = Sprite.Create(bc.m_Icon, new Rect(0, 0, bc.m_Icon.width, bc.m_Icon.height), new Vector2(0.5f, 0.5f));
+            icom.SetNativeSize();
+        }
 
         // The lambda captures bc, so each button opens its own app's link.
         bc.m_Object.transform.Find("Outline/Button").GetComponent<Button>().onClick.AddListener(() => OpenStore(bc.m_AppName, bc.m_Applink));
@@ -196,12 +200,16 @@ public class SideBanner : MonoBehaviour
 
         Debug.Log("change size to " + Mathf.Clamp(height * 1f * Screen.width / Screen.height, 0, 1920));
 
+        // Banners without screenshots have no object and stay out of the grid.
         for (int i = 0; i < m_Components.Count; i++)
-            m_Components[i].m_Object.SetActive(true);
+            if (m_Components[i].m_Object != null)
+                m_Components[i].m_Object.SetActive(true);
 
-        // The cell size comes from the first component's first screenshot, so at least one banner
-        // with a screenshot must exist before ShowBanners.
-        Vector2 m_Size = new Vector2(m_Components[0].m_ScreenShots[0].width, m_Components[0].m_ScreenShots[0].height);
+        // The cell size comes from the first banner with a screenshot; with none the grid is left
+        // as it is.
+        BannerComponents first = m_Components.Find(x => x.m_ScreenShots.Count > 0);
+        if (first == null) return;
+        Vector2 m_Size = new Vector2(first.m_ScreenShots[0].width, first.m_ScreenShots[0].height);
 
         m_Layout.GetComponent<GridLayoutGroup>().cellSize = m_Size + new Vector2(34, 182);
     }
@@ -216,15 +224,15 @@ public class SideBanner : MonoBehaviour
                 if (m_Components[i].m_ScreenShots.Count < 2) continue;
 
                 // The current screenshot slides left by one width while the next one, wrapping to
-                // index 0, slides in from the right. The width of the first banner is used for all
-                // banners.
+                // index 0, slides in from the right. Each banner slides by its first screenshot's
+                // width, the size CreateBanner gives its screens.
                 m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].from = Vector3.zero;
-                m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].to = new Vector3(-1 * m_Components[0].m_ScreenShots[0].width, 0, 0);
+                m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].to = new Vector3(-1 * m_Components[i].m_ScreenShots[0].width, 0, 0);
                 m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Reset();
                 m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Play(true);
 
                 m_Components[i].m_TweenIndex = (m_Components[i].m_TweenIndex + 1) % m_Components[i].m_Tweens.Count;
-                m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].from = new Vector3(1 * m_Components[0].m_ScreenShots[0].width, 0, 0);
+                m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].from = new Vector3(1 * m_Components[i].m_ScreenShots[0].width, 0, 0);
                 m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].to = Vector3.zero;
                 m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Reset();
                 m_Components[i].m_Tweens[m_Components[i].m_TweenIndex].Play(true);
@@ -272,7 +280,8 @@ public class SideBanner : MonoBehaviour
             // Files are written under the remote version folder but read from the cached version
             // folder. The two match only after SetCachedVersion.
             SaveFile(Application.persistentDataPath + "/SideBanner/" + FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue + "/", www.bytes, imgName + ".png");
-            Texture2D tex = new Texture2D(www.texture.width, www.texture.height, www.texture.format, false);
+            // Reading www.texture would make a new texture each time; LoadImageIntoTexture sizes this one.
+            Texture2D tex = new Texture2D(2, 2, TextureFormat.RGB24, false);
             www.LoadImageIntoTexture(tex);
             tex.EncodeToPNG();
             tex.filterMode = FilterMode.Bilinear;

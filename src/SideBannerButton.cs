@@ -23,14 +23,14 @@ public class SideBannerButton : MonoBehaviour
     {
         for (int i = 0; i < m_Banner.m_Components.Count; i ++)
         {
-            GameObject sign = Instantiate(m_SignReference, transform);
             Texture2D icon = m_Banner.m_Components[i].m_Icon;
-            // On a missing icon the method returns before the collider and background are set up.
+            // An app without an icon gets no sign; the others are still set up.
             if(icon == null)
             {
                 Debug.Log("Icon null");
-                return;
+                continue;
             }
+            GameObject sign = Instantiate(m_SignReference, transform);
             sign.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite = Sprite.Create(icon, new Rect(0, 0, icon.width, icon.height), new Vector2(0.5f, 0.5f));
             sign.transform.Find("AppName").GetComponent<TextMesh>().text = m_Banner.m_Components[i].m_AppName;
             m_Signs.Add(sign);

@@ -142,6 +142,31 @@ public class AnalyticsTests : GameTest
 	}
 
 	[Fact]
+	public void BannersWithoutAScreenshotOrAnIconLeaveTheOthersToShow()
+	{
+		// The first app's screenshot and the second app's icon are not on the server.
+		string server = Path.Combine(m_Dir, "server");
+		Directory.CreateDirectory(server);
+		File.WriteAllText(Path.Combine(server, "SideAdds"), "[{\"AppName\": \"Farm\", \"IconURL\": \"https://functions.studio.example/images/FarmIcon.png\", " +
+			"\"ImageURL\": [\"https://functions.studio.example/images/None.png\"], \"Link\": \"https://store.example/app/farm\"}, " +
+			"{\"AppName\": \"Ship\", \"IconURL\": \"https://functions.studio.example/images/None.png\", \"ImageURL\": " +
+			"[\"https://functions.studio.example/images/ShipScreen1.png\", \"https://functions.studio.example/images/FarmScreen1.png\"], \"Link\": \"https://store.example/app/ship\"}]");
+		Set("UNITY_HOST_MAP", "functions.studio.example=" + Settings.Server + ";functions.example=" + server);
+		Launch();
+
+		// The more-apps button shows the second app's banner, with no icon, and its screenshots slide.
+		Assert.True(Program.Press("MoreApps/Button"));
+		Transform layout = MoreAppsIOS.m_Instance.transform.Find("Layout");
+		Transform ship = Assert.Single(layout.Cast<Transform>());
+		Assert.True(ship.gameObject.activeSelf);
+		Assert.Equal("Ship", ship.Find("Outline/AppName").GetComponent<Text>().text);
+		Assert.Null(ship.Find("Outline/Icon").GetComponent<Image>().sprite);
+		Assert.Equal(new Vector2(36f, 186f), layout.GetComponent<GridLayoutGroup>().cellSize);
+		Engine.Run(5.5f);
+		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
 	public void UnchangedVersionFetchesNothingAndAFailedRequestKeepsTheCache()
 	{
 		Launch();
@@ -158,10 +183,12 @@ public class AnalyticsTests : GameTest
 		Assert.All(CrossPromoteVideo.m_Instance.m_Components, c => Assert.True(c.m_Icon != null && c.m_Background != null));
 		Assert.Equal(new[] { 2, 1 }, MoreAppsIOS.m_Instance.m_Components.Select(c => c.m_ScreenShots.Count));
 
-		// A new version while the server is gone: the requests fail and the cache stays as it was.
+		// A new version while the server is gone: the requests fail, the cache stays as it was and no video is ready.
 		m_Version = Guid.NewGuid().ToString();
 		RemoteConfig();
-		Launch();
+		Launch(null, () => MoreAppsIOS.m_Instance.m_IsCreated && m_Printed.ToString().Split('\n').Count(l => l.Trim() == "404 Not Found") == 2);
+		Engine.Run(0.1f);
+		Assert.False(CrossPromoteVideo.m_Instance.IsReady());
 		Assert.Empty(CrossPromoteVideo.m_Instance.m_Components);
 		Assert.Empty(MoreAppsIOS.m_Instance.m_Components);
 		Assert.Equal(first, PlayerPrefs.GetString("CrossPromoteVersion"));
@@ -195,15 +222,15 @@ public class AnalyticsTests : GameTest
 		Assert.Matches(@"^\[OrderedObject\.cs:\d+\]\[OrderedObject\.cs:\d+\]Exeption: NullReferenceException", (string)Assert.Single(Events("Exp_Own")).Parameters["StackTrace"]);
 	}
 
-	// A new launch of the game on this install: the main scene, then frames until both servers' answers are in.
-	void Launch(Action extra = null)
+	// A new launch of the game on this install: the main scene, then frames until both servers' answers are in (or loaded).
+	void Launch(Action extra = null, Func<bool> loaded = null)
 	{
 		Engine.Reset();
 		CollectErrors();
 		Scenes.Register();
 		Engine.AddScene(Scenes.Main, () => { Scenes.BuildMain(); extra?.Invoke(); });
 		Engine.LoadScene(Scenes.Main);
-		Until(() => CrossPromoteVideo.m_Instance.IsReady() && MoreAppsIOS.m_Instance.m_IsCreated);
+		Until(loaded ?? (() => CrossPromoteVideo.m_Instance.IsReady() && MoreAppsIOS.m_Instance.m_IsCreated));
 	}
 
 	// The first room, as the room list leaves it.
