@@ -26,13 +26,20 @@ public class CreateCube : MonoBehaviour
             gameObject.AddComponent<MeshFilter>();
             m_MeshFilter = GetComponent<MeshFilter>();
         }
+        else if (m_MeshFilter == null)
+        {
+            m_MeshFilter = GetComponent<MeshFilter>();
+        }
     }
 
     /// <summary>
-    /// Each run of Start adds four more sample children, at local (0,0), (2,0), (1,1) and (0,1).
+    /// Start adds four sample children, at local (0,0), (2,0), (1,1) and (0,1), unless the object
+    /// already has its points (Start runs again in the editor and on a loaded or copied object).
     /// </summary>
     void Start()
     {
+        if (m_GroundVertexes.Count > 0)
+            return;
         //For example
         AddPoint(ref m_GroundVertexes, new Vector3(0, 0, 0), IconManager.LabelIcon.Gray);
         AddPoint(ref m_GroundVertexes, new Vector3(2, 0, 0), IconManager.LabelIcon.Gray);

@@ -36,12 +36,15 @@ public class GravityManager : MainComponent
 
     public static float GetMinimumDistance(GravityObject go)
     {
-        return GetRays(go, Vector3.zero).Min(x => x.distance);
+        return GetMinimumDistance(GetRays(go, Vector3.zero));
     }
 
+    /// <summary>
+    /// A ray that hit nothing reports distance 0, so it counts as infinitely far here.
+    /// </summary>
     public static float GetMinimumDistance(List<RaycastHit2D> rays)
     {
-        return rays.Min(x => x.distance);
+        return rays.Min(x => x.collider == null ? float.MaxValue : x.distance);
     }
 
     public static float GetMaximumDistance(List<RaycastHit2D> rays)
@@ -58,7 +61,7 @@ public class GravityManager : MainComponent
 
     public static RaycastHit2D GetMinimumDistanceRay(List<RaycastHit2D> rays)
     {
-        return rays.FirstOrDefault(x => x.distance == GetMinimumDistance(rays));
+        return rays.FirstOrDefault(x => x.collider != null && x.distance == GetMinimumDistance(rays));
     }
 
     /// <summary>
@@ -127,7 +130,8 @@ public class GravityManager : MainComponent
     private static void TweenVertical(GravityObject go, float distance, Vector2 target, RaycastHit2D hit, bool useSound)
     {
         go.SetFalling(true);
-        var floorZ = hit.collider.transform.position.z;
+        // A fall that found no surface has no collider and, as in OrderObject, adds no z.
+        var floorZ = hit.collider == null ? 0f : hit.collider.transform.position.z;
         // BounceIn passes its landing callback one argument later than the other fall methods and
         // uses a slower rate: 5 units gives 1 second instead of 0.5, clamped to 0.1 to 2 seconds.
         if (go.m_Parameters.m_FallMethod == UITweener.Method.BounceIn)
@@ -255,7 +259,7 @@ public class GravityManager : MainComponent
 
         var dirMin = 0;
         var realMin = 0;
-        var realMinDis = float.MaxValue;
+        var realMinDis = 0f;
         var dirMinDis = 0f;
 
         for (int i = 0; i < hits.Count; i++)

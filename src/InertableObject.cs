@@ -119,11 +119,11 @@ public class InertableObject : GravityObject {
 		while(m_DragPowerList.Count < 4) {
 			m_DragPowerList.Add(0);
 		}
-		// The initial power is the last live value, taken before padding. ApplyGravity and Update
-		// test this value.
-		m_InitialDragPower = m_DragPower;
+		// The initial power is the padded value at release, so Update sees it unchanged on the
+		// first frame. ApplyGravity and Update test this value.
 		m_DragPower = GetAvarageDragPower();
 		m_DragPower = Mathf.Clamp(m_DragPower, -1f, 1f);
+		m_InitialDragPower = m_DragPower;
 		base.ActionUp(mousePosition);
 	}
 

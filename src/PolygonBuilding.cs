@@ -26,8 +26,8 @@ public class PolygonBuilding : MonoBehaviour
 	#region Generate
 
 	/// <summary>
-	/// Each reference is refreshed only when its component had to be added, so an assigned field
-	/// stays as it is.
+	/// Each reference is refreshed when its component had to be added, and the mesh filter also
+	/// when its field is empty; an assigned field stays as it is.
 	/// </summary>
 	private void CheckComponents()
 	{
@@ -40,6 +40,10 @@ public class PolygonBuilding : MonoBehaviour
 		if (GetComponent<MeshFilter>() == null)
 		{
 			this.gameObject.AddComponent<MeshFilter>();
+			m_MeshFilter = this.GetComponent<MeshFilter>();
+		}
+		else if (m_MeshFilter == null)
+		{
 			m_MeshFilter = this.GetComponent<MeshFilter>();
 		}
 	}
@@ -85,6 +89,9 @@ public class PolygonBuilding : MonoBehaviour
 		Transform firstPoint = null;
 
 		int index = 0;
+
+		// A new call makes a new outline, so the points of an earlier one are not kept in it.
+		m_RoundedGroundVertexes.Clear();
 
 		for (int i = 0; i < m_GroundVertexes.Count; i++)
 		{
@@ -377,7 +384,8 @@ public class PolygonBuilding : MonoBehaviour
 	{
 		Mesh meshes = this.GetComponent<MeshFilter>().sharedMesh;
 
-		Vector2[] uvs = meshes.uv;
+		// One UV per vertex, also for a mesh built without UVs (OptimizedMeshCreation).
+		Vector2[] uvs = new Vector2[meshes.vertexCount];
 		Vector3[] points = meshes.vertices;
 
 		Vector3 minPoints = points[0];

@@ -124,9 +124,27 @@ public class RegisterManager : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>
+	/// Static objects are searched first, then each creator's copies; returns -1 if the interface is
+	/// not registered.
+	/// </summary>
 	public int _GetRegisteredObjectID( IDataLoader value)
 	{
-		return m_Elements.FirstOrDefault( x => x.m_Interface.Contains( value)).m_ID;
+		GameElement e = m_Elements.FirstOrDefault( x => x.m_Interface.Contains( value));
+		if( e != null)
+		{
+			return e.m_ID;
+		}
+		for( int i = 0, imax = m_Instances.Count; i < imax; i++)
+		{
+			// Places kept empty for destroyed copies have no interfaces.
+			e = m_Instances[i].m_Elements.FirstOrDefault( x => x.m_Interface != null && x.m_Interface.Contains( value));
+			if( e != null)
+			{
+				return e.m_ID;
+			}
+		}
+		return -1;
 	}
 	public int _GetRegisteredObjectID( GameObject value)
 	{

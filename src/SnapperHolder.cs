@@ -26,7 +26,8 @@ public class SnapperHolder : InteractableObject
 
         for (int i = 0; i < m_ObjectsToSnapOnStart.Count; i++) 
         {
-            if (m_ObjectsToSnapOnStart[i] != null)
+            // Objects beyond the free spots stay where they are.
+            if (m_ObjectsToSnapOnStart[i] != null && HasFreeSpot())
             {
                 // Start-up snaps are instant and silent.
                 Snap(m_ObjectsToSnapOnStart[i], false,false);

@@ -35,7 +35,7 @@ public class TweenPositionX : UITweener
 #else
             if (finished != null) { finished(); }
 #endif
-            Destroy(go.GetComponent<TweenPositionX>());
+            if (destroyafter) { Destroy(go.GetComponent<TweenPositionX>()); }
         };
 
         if (duration <= 0)

@@ -40,7 +40,7 @@ public class TweenPositionY : UITweener
         comp.FinalZ = (go.GetComponent<OrderedObject>().GetOrderedPosition(new Vector3(go.transform.position.x, to, 0), ZLayer.Idle, floor) + new Vector3(0f, 0f, groundZ)).z;
         comp.onFinished = () => {                
             if (finished != null) { finished(); }
-            Destroy(go.GetComponent<TweenPositionY>());
+            if (destroyafter) { Destroy(go.GetComponent<TweenPositionY>()); }
         };
 
         if (duration <= 0)
@@ -67,7 +67,7 @@ public class TweenPositionY : UITweener
 #else
             if (finished != null) { finished(); }
 #endif
-            Destroy(go.GetComponent<TweenPositionY>());
+            if (destroyafter) { Destroy(go.GetComponent<TweenPositionY>()); }
         };
         comp.onMaxValue = maxValue;
 

@@ -13,7 +13,7 @@ public class TweenPositionY_NoOrder : UITweener
 
     public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 
-    public float positiony { get { return cachedTransform.position.y; } set { cachedTransform.localPosition = new Vector3(cachedTransform.localPosition.x, value, cachedTransform.localPosition.z); } }
+    public float positiony { get { return cachedTransform.localPosition.y; } set { cachedTransform.localPosition = new Vector3(cachedTransform.localPosition.x, value, cachedTransform.localPosition.z); } }
 
     protected override void OnUpdate(float factor, bool isFinished) { positiony = from * (1f - factor) + to * factor; }
 

@@ -19,20 +19,21 @@ public class TweenScaleWithIgnore : UITweener
     protected override void OnUpdate(float factor, bool isFinished)
     {
         cachedTransform.localScale = from * (1f - factor) + to * factor;
-        // Runs on every update. The ignore transform must be set, because no Begin overload here
-        // leaves it null.
-        mIgnoreTransform.localScale = DivideVector(new Vector3(1.0f, 1.0f, 1.0f), GetLossyScale());
+        // Runs on every update. With no ignore transform (added by hand, or a Begin given null) it
+        // is a plain scale tween.
+        if (mIgnoreTransform != null)
+            mIgnoreTransform.localScale = DivideVector(new Vector3(1.0f, 1.0f, 1.0f), GetLossyScale());
     }
 
     /// <summary>
-    /// Divides per component with no check. A zero in b gives infinity or NaN, so a parent scaled
-    /// to zero on any axis breaks the ignore child.
+    /// Divides per component. A zero in b (a parent scaled to zero on that axis, as at the start
+    /// of a pop-in) leaves a's value, so the ignore child gets no infinity or NaN.
     /// </summary>
     protected Vector3 DivideVector(Vector3 a, Vector3 b)
     {
         Vector3 result;
 
-        result = new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
+        result = new Vector3(b.x == 0f ? a.x : a.x / b.x, b.y == 0f ? a.y : a.y / b.y, b.z == 0f ? a.z : a.z / b.z);
 
         return result;
     }

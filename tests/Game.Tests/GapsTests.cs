@@ -42,5 +42,12 @@ public class GapsTests
         Assert.Equal(65 * 65, mesh.vertices.Length);
         Assert.All(mesh.vertices, v => Assert.InRange(v.x, 0f, 1f));
         Assert.Contains(new Vector3(0.5f, 0.5f, 0), mesh.vertices);
+
+        // A copy already has its points; its Start adds none, so its mesh builds from four corners again.
+        CreateCube copy = Object.Instantiate(cube);
+        Engine.Step();
+        Assert.Equal(4, copy.m_GroundVertexes.Count);
+        copy.CreateMesh();
+        Assert.Equal(65 * 65, copy.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
     }
 }

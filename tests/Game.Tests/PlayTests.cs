@@ -193,6 +193,65 @@ public class PlayTests : GameTest
         Assert.Empty(m_Errors);
     }
 
+    [Fact]
+    public void AnEdgeOverThePitLandsOnTheGroundAndAFallWithNothingBelowEndsOnTheFloorLine()
+    {
+        Load(0, 0);
+        // Only the left edge is over the ground: the box lands on it (top y 1), not in the pit.
+        Drag(m_Box.transform.position, new Vector2(6.6f, 5f));
+        Touch(new Vector2(6.6f, 5f), TouchPhase.Ended);
+        Engine.Run(1f);
+        Assert.Equal("Ground", m_Box.transform.parent.name);
+        Assert.Equal(1f, m_Box.m_Bottom.GetCenterPoint().y, 3);
+
+        // An object that lands only on tables, away from the table, finds no surface at all: it falls to the floor line.
+        GravityObject ball = Body("Ball", new Vector3(-5f, 6f, 0f)).AddComponent<GravityObject>();
+        DataGravityObject data = ScriptableObject.CreateInstance<DataGravityObject>();
+        data.m_FallOnStart = true;
+        data.m_Mask = 1 << (int)LayerManager.Layers.GroundTable;
+        ball.m_ParameterObject = data;
+        Engine.Run(1.5f);
+        Assert.Empty(GravityManager.m_FallingObjects);
+        Assert.False(ball.m_IsFalling);
+        Assert.Equal(0f, ball.m_Bottom.GetCenterPoint().y, 3);
+        Assert.Empty(m_Errors);
+    }
+
+    [Fact]
+    public void ASlidingObjectReleasedAfterAShortDragStartsItsRide()
+    {
+        Load(0, 0);
+        InertableObject sled = Body("Sled", new Vector3(-7f, 6f, 0f)).AddComponent<InertableObject>();
+        DataGravityObject data = ScriptableObject.CreateInstance<DataGravityObject>();
+        data.m_Mask = 1 << (int)LayerManager.Layers.Ground;
+        sled.m_ParameterObject = data;
+        sled.m_CanSlide = true;
+        int rides = 0;
+        sled.m_StartRide = () => rides++;
+        Engine.Step();
+
+        // Two frames of drag, fewer than the four samples averaged.
+        Touch(new Vector2(-7f, 6f), TouchPhase.Began);
+        Touch(new Vector2(-6.9f, 6f), TouchPhase.Moved);
+        Touch(new Vector2(-6.8f, 6f), TouchPhase.Moved);
+        Touch(new Vector2(-6.8f, 6f), TouchPhase.Ended);
+        Engine.Run(0.5f);
+        Assert.Equal(1, rides);
+        Assert.Empty(m_Errors);
+    }
+
+    // A body on floor 0 as the host builds its box: collider, rigidbody and a bottom line 0.5 below, 0.8 wide.
+    static GameObject Body(string name, Vector3 position)
+    {
+        GameObject go = Make(name, Object.FindObjectOfType<CameraControll>().m_FloorObjects[0].transform, position);
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<Rigidbody2D>();
+        ObjectBottom bottom = go.AddComponent<ObjectBottom>();
+        bottom.m_Center = new Vector3(0f, -0.5f, 0f);
+        bottom.m_Width = 0.8f;
+        return go;
+    }
+
     // The host's main scene, entered on a floor and side as the room list hands over to the game.
     void Load(int floor, int side)
     {

@@ -21,6 +21,7 @@ public class SnappingTests : GameTest
 		int id = RegisterManager.GetRegisteredObjectID(apple.gameObject);
 		Assert.Equal(RegisterManager.GetRegisteredInstances().Single(c => c.m_Parent == basket).m_ID, id);
 		Assert.Same(apple.gameObject, RegisterManager.GetRegisteredObject(id));
+		Assert.Equal(id, RegisterManager.GetRegisteredObjectID((IDataLoader)apple));
 
 		Move(basket.transform.position, bin.position - Lift);
 		Assert.True(Vector2.Distance(bin.position, apple.transform.position) < 0.1f);

@@ -134,6 +134,25 @@ public class ToolsTests : GameTest
 	}
 
 	[Fact]
+	public void PolygonBuildingFillsTheMeshFilterItHasAndRoundsItsCornersAfresh()
+	{
+		PolygonBuilding floor = new GameObject("Floor").AddComponent<PolygonBuilding>();
+		MeshFilter filter = floor.gameObject.AddComponent<MeshFilter>();
+		foreach (Vector2 p in new[] { new Vector2(0, 0), new Vector2(2, 0), new Vector2(2, 2), new Vector2(0, 2) })
+			floor.m_GroundVertexes.Add(Make("P", floor.transform, p).transform);
+
+		floor.CreateMesh(floor.m_GroundVertexes);
+		Assert.Equal(2 * 3, filter.sharedMesh.triangles.Length);
+
+		// Rounded twice, the outline has three points a corner, none of the first outline's.
+		floor.CreateRoundCorners();
+		floor.CreateRoundCorners();
+		Assert.Equal(4 * 3, floor.m_RoundedGroundVertexes.Count);
+		Assert.Equal(4 * 3 + 1, floor.GetComponentsInChildren<LineRenderer>().Last().positionCount);
+		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
 	public void LogFileAppendsLinesAndClearsTheFile()
 	{
 		string path = Path.Combine(m_Dir, "log.txt");

@@ -46,4 +46,15 @@ public class TweenTests
         TweenPosition.Begin(m_Go, 0f, new Vector3(0, 3, 0), Vector3.zero);
         Assert.Equal(new Vector3(0, 3, 0), m_Go.transform.position);
     }
+
+    [Fact]
+    public void ScaleWithIgnoreGivenNoIgnoredChildScalesAloneAndFinishes()
+    {
+        int finished = 0;
+        TweenScaleWithIgnore t = TweenScaleWithIgnore.Begin(m_Go, null, 0.5f, Vector3.one, new Vector3(2, 4, 1), () => finished++);
+        Engine.Run(1f);
+        Assert.Equal(new Vector3(2, 4, 1), m_Go.transform.localScale);
+        Assert.False(t.enabled);
+        Assert.Equal(1, finished);
+    }
 }
