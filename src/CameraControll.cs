@@ -172,8 +172,8 @@ public class CameraControll : MainComponent
 				return;
 
 			m_WasDown = true;
-            // A touchID of -1 means mouse input; otherwise the indexed touch is read.
-            m_CameraStartPosition = m_Camera.ScreenToWorldPoint(touchID == -1 ? (Vector2)Input.mousePosition : Input.GetTouch(touchID).position);
+            // A touchID of -1 means mouse input; otherwise the touch of that finger id is read.
+            m_CameraStartPosition = m_Camera.ScreenToWorldPoint(touchID == -1 ? (Vector2)Input.mousePosition : GetTouchPosition(touchID));
 		}
 
         if (hold)
@@ -191,7 +191,7 @@ public class CameraControll : MainComponent
 			if (touchID == -1)
                 m_Diference = m_Camera.ScreenToWorldPoint(Input.mousePosition) - m_CameraStartPosition;
             else
-                m_Diference = m_Camera.ScreenToWorldPoint(Input.GetTouch(touchID).position) - m_CameraStartPosition;
+                m_Diference = m_Camera.ScreenToWorldPoint(GetTouchPosition(touchID)) - m_CameraStartPosition;
 				
 			// Drag power is the mean of the last horizontal mouse moves, clamped to 0..1 below.
 			AddDragPower (Mathf.Abs(Input.GetAxis("Mouse X")));
@@ -224,13 +224,13 @@ public class CameraControll : MainComponent
 	{	
 		if(v.x > 0.85f)
 		{ 
-			float dis = (1-v.x/0.85f)/2*m_MoveSpeed.m_Float*Time.deltaTime*intensity*intensity;
-            m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, LimitPosition(new Vector3(-Screen.width, m_Camera.transform.position.y, m_Camera.transform.position.z),true), dis);
+			float dis = (v.x/0.85f-1)/2*m_MoveSpeed.m_Float*Time.deltaTime*intensity*intensity;
+            m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, LimitPosition(new Vector3(Screen.width, m_Camera.transform.position.y, m_Camera.transform.position.z),true), dis);
         }
         else if (v.x < 0.15f)
         {
-			float dis = ((1-(1-v.x)/0.85f))/2*m_MoveSpeed.m_Float*Time.deltaTime*intensity*intensity;
-            m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, LimitPosition(new Vector3(Screen.width, m_Camera.transform.position.y, m_Camera.transform.position.z), true), dis);
+			float dis = ((1-v.x)/0.85f-1)/2*m_MoveSpeed.m_Float*Time.deltaTime*intensity*intensity;
+            m_Camera.transform.position = Vector3.MoveTowards(m_Camera.transform.position, LimitPosition(new Vector3(-Screen.width, m_Camera.transform.position.y, m_Camera.transform.position.z), true), dis);
         }
         // Marks as pressed so the coasting in Update does not also move the camera.
         m_WasDown = true;
@@ -380,6 +380,19 @@ public class CameraControll : MainComponent
 	float GetAvarageDragPower()
 	{
         return m_DragPowerList.Count == 0 ? 0 : m_DragPowerList.Average();
+	}
+
+	/// <summary>
+	/// A touch's index in Input's list differs from its finger id once a lower finger has lifted.
+	/// </summary>
+	static Vector2 GetTouchPosition(int fingerID)
+	{
+		for (int i = 0; i < Input.touchCount; i++)
+		{
+			if (Input.GetTouch(i).fingerId == fingerID)
+				return Input.GetTouch(i).position;
+		}
+		return Input.mousePosition;
 	}
 	
 	public int m_Floor{get{return m_CurrentFloor;}}

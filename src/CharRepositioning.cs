@@ -29,16 +29,15 @@ public class CharRepositioning: MainComponent
 	{
 		AddSortingCharacters();
 
-		// The list is sorted by z, highest first. After each push, the loop restarts from index 1,
-		// since i = 0 is followed by i++. Index 0 is not rechecked after a restart. Each push
-		// moves a character back by 0.07.
+		// The list is sorted by z, highest first. After each push, the loop restarts from index 0
+		// (i = -1 is followed by i++). Each push moves a character back by 0.07.
 		for (int i = 0; i < m_SortingCharacterList.Count - 1; i++)
 		{
 			if (Mathf.Abs(m_SortingCharacterList[i].transform.position.z - m_SortingCharacterList[i + 1].transform.position.z) < 0.12f)
 			{
 				m_SortingCharacterList[i + 1].transform.position -= new Vector3 (0, 0, 0.07f);
 
-				i = 0;
+				i = -1;
 			}
 		}
 	}

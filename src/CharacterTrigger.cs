@@ -178,9 +178,10 @@ public class CharacterTrigger : InteractableObject, IDataLoader
 
 	public override void PreApplyState()
 	{
-		// Force-removes items before a saved state is applied.
+		// Force-removes items before a saved state is applied, walking backwards as each removal
+		// shrinks the dictionary.
 		m_StateApplied = true;
-		for (int i = 0; i < m_MountedObjects.Keys.Count; i++)
+		for (int i = m_MountedObjects.Keys.Count - 1; i >= 0; i--)
 		{
 			UnMount(m_MountedObjects.ElementAt(i).Value, true);
 		}

@@ -96,11 +96,11 @@ public class CharacterTriggerBody : CharacterTrigger
 		// Animator layers 4 and 5 are touched only for empty hands, so a held item keeps its pose.
 		if (m_LeftTrigger.m_MountedObjects.Values.Count == 0)
 		{
-			m_Parent.m_Animator.SetLayerWeight(4, weight);
+			m_Parent.m_Animator.SetLayerWeight(5, weight);
 		}
 		if (m_RightTrigger.m_MountedObjects.Values.Count == 0)
 		{
-			m_Parent.m_Animator.SetLayerWeight(5, weight);
+			m_Parent.m_Animator.SetLayerWeight(4, weight);
 		}
 	}
 

@@ -109,7 +109,7 @@ public class InputProcess : MainComponent
         for (int i = 0; i < Input.touchCount; i++)
         {
             var t = Input.GetTouch(i);
-            m_MousePos[t.fingerId] = t.position;
+            m_MousePos[t.fingerId] = GetCamera().ScreenPointToRay(t.position).origin;
             // All flags are cleared before MouseUp, so the next Update can't send a hold to the
             // released object.
             down[t.fingerId] = false;
@@ -227,7 +227,7 @@ public class InputProcess : MainComponent
                 m_MousePos[t.fingerId] = GetCamera().ScreenPointToRay(t.position).origin;
                 // A touch that starts over a UI element never counts as down, so it can't grab a
                 // world object under the UI.
-                down[t.fingerId] = (!EventSystem.current.IsPointerOverGameObject(i) && t.phase == TouchPhase.Began);
+                down[t.fingerId] = (!EventSystem.current.IsPointerOverGameObject(t.fingerId) && t.phase == TouchPhase.Began);
                 hold[t.fingerId] = (t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved);
                 up[t.fingerId] = t.phase == TouchPhase.Ended;
                 if (down[t.fingerId])

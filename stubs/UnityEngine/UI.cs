@@ -76,14 +76,14 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	// current: the enabled EventSystem of the scene, else one kept outside the scene; a pointer is over
-	// UI only when a test or the host says so through pointerOverGameObject.
+	// current: the enabled EventSystem of the scene, else one kept outside the scene; a pointer (a touch's
+	// finger id) is over UI only when a test or the host puts it in pointersOverGameObject.
 	public class EventSystem : UIBehaviour
 	{
 		static EventSystem m_Current;
 		static EventSystem m_Detached;
 
-		public static bool pointerOverGameObject;
+		public static readonly HashSet<int> pointersOverGameObject = new HashSet<int>();
 
 		public static EventSystem current
 		{
@@ -91,7 +91,7 @@ namespace UnityEngine.EventSystems
 			set { m_Current = value; }
 		}
 
-		public bool IsPointerOverGameObject(int pointerId) { return pointerOverGameObject; }
+		public bool IsPointerOverGameObject(int pointerId) { return pointersOverGameObject.Contains(pointerId); }
 
 		void OnEnable() { m_Current = this; }
 
@@ -104,7 +104,7 @@ namespace UnityEngine.EventSystems
 		internal static void ResetState()
 		{
 			m_Current = null;
-			pointerOverGameObject = false;
+			pointersOverGameObject.Clear();
 		}
 	}
 }

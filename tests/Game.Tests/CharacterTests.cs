@@ -153,6 +153,24 @@ public class CharacterTests : GameTest
 	}
 
 	[Fact]
+	public void ABodyItemHeldCloseRaisesOnlyTheEmptyHandsLayer()
+	{
+		AnimatingMount cape = null;
+		Character knight = Load(room => cape = RoomCharacters.BuildMount<AnimatingMount>("Cape", MountType.Body, room, new Vector3(-6f, 1.5f, 0f)));
+		Drag(Find<Mount>("Sword").transform.position, knight.m_RightTrigger.transform.position - Lift);
+		Engine.Run(0.5f);
+		Assert.Equal(1f, knight.m_Animator.GetLayerWeight(4));
+
+		Vector2 at = cape.transform.position;
+		Touch(at, TouchPhase.Began);
+		Move(at, knight.m_BodyTrigger.transform.position - Lift);
+		Engine.Run(0.5f);
+		Assert.Equal(1f, knight.m_Animator.GetLayerWeight(4));
+		Assert.Equal(0.5f, knight.m_Animator.GetLayerWeight(5));
+		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
 	public void AnItemForTheLeftHandDroppedOnTheRightHandGoesToTheLeftHand()
 	{
 		MountToOtherHand shield = null;
@@ -185,6 +203,27 @@ public class CharacterTests : GameTest
 		Assert.Same(hat, head.m_MountedObjects[MountType.Hat]);
 		Assert.Equal(new Vector3(0.3f, 0.3f, -0.5f), hat.transform.localPosition);
 		Assert.Equal(Vector3.one, hat.transform.localScale);
+		Assert.Empty(m_Errors);
+	}
+
+	[Fact]
+	public void AWorldLoadedOverATriggerHoldingTwoItemsPutsBothBack()
+	{
+		Mount glasses = null;
+		Character knight = Load(room => glasses = RoomCharacters.BuildMount<Mount>("Glasses", MountType.Glasses, room, new Vector3(-6f, 1.5f, 0f)));
+		Mount hat = Find<Mount>("Hat");
+		HatTrigger head = knight.GetComponentInChildren<HatTrigger>();
+		head.m_AvailableTypes.Add(MountType.Glasses);
+		Drag(hat.transform.position, head.transform.position - Lift);
+		Drag(glasses.transform.position, head.transform.position - Lift);
+		Engine.Run(0.5f);
+		Assert.Equal(2, head.m_MountedObjects.Count);
+
+		// A paired device's world (level sync) is loaded over the live one.
+		SaveManager.LoadData(JsonUtility.ToJson(SaveManager.GetData()));
+		Assert.Same(hat, head.GetMountByType(MountType.Hat));
+		Assert.Same(glasses, head.GetMountByType(MountType.Glasses));
+		Assert.Same(head.transform, glasses.transform.parent);
 		Assert.Empty(m_Errors);
 	}
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -70,6 +71,27 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void HoldingAnObjectAtAScreenEdgeScrollsTheViewThatWayUpToTheFloorsSoftEdge()
+    {
+        Load(0, 0);
+        Transform camera = Camera.main.transform;
+        Transform sword = Object.FindObjectsOfType<Mount>().Single(m => m.name == "Sword").transform;
+        float halfWidth = Camera.main.orthographicSize * Camera.main.aspect;
+        float softLimit = 12f - halfWidth + 1f;
+
+        // The finger stays at 97% of the screen's width while the view moves under it.
+        Drag(sword.position, new Vector2(0.94f * halfWidth, 4f));
+        Engine.Run(7f);
+        Assert.Equal(softLimit, camera.position.x, 2);
+
+        Move(new Vector2(softLimit + 0.94f * halfWidth, 4f), new Vector2(softLimit - 0.94f * halfWidth, 4f));
+        Engine.Run(13f);
+        Assert.Equal(-softLimit, camera.position.x, 2);
+        Touch(new Vector2(-softLimit - 0.94f * halfWidth, 4f), TouchPhase.Ended);
+        Assert.Empty(m_Errors);
+    }
+
+    [Fact]
     public void ReleasedObjectFallsOntoTheTableBelowNotTheGround()
     {
         Load(0, 0);
@@ -102,6 +124,28 @@ public class PlayTests : GameTest
         Assert.Equal("Ground", m_Box.transform.parent.name);
         Assert.Equal(Depth(m_Box.transform.position, ZLayer.Idle), m_Box.transform.position.z, 3);
         Assert.Equal(0, m_Box.m_Floor);
+        Assert.Empty(m_Errors);
+    }
+
+    [Fact]
+    public void ACharacterDroppedAtAnothersDepthIsSpreadFromItByTheFullGap()
+    {
+        Character knight = null, squire = null;
+        LoadRoom(0, room =>
+        {
+            knight = Object.FindObjectsOfType<Character>().Single(c => c.name == "Knight");
+            squire = RoomCharacters.BuildCharacter("Squire", room, new Vector3(-4f, 1.5f, 0f));
+            // Characters that can sit snap into seats; those on the floor are spread in depth.
+            knight.gameObject.AddComponent<Snapper>().m_ParameterObject = ScriptableObject.CreateInstance<DataSnapper>();
+            squire.gameObject.AddComponent<Snapper>().m_ParameterObject = ScriptableObject.CreateInstance<DataSnapper>();
+        });
+        // The squire lands a step beside the knight, almost at its depth.
+        Vector2 grip = squire.transform.position + Vector3.up;
+        Vector2 to = grip + new Vector2(knight.transform.position.x - squire.transform.position.x + 0.05f, 1f);
+        Drag(grip, to);
+        Touch(to, TouchPhase.Ended);
+        Engine.Run(1f);
+        Assert.True(Mathf.Abs(knight.transform.position.z - squire.transform.position.z) >= 0.12f);
         Assert.Empty(m_Errors);
     }
 
@@ -190,6 +234,27 @@ public class PlayTests : GameTest
         Assert.Equal(Camera.main.ScreenToWorldPoint(grip).x, m_Box.transform.position.x, 1);
         Touch(right, TouchPhase.Ended, 1);
         Touch(Camera.main.ScreenToWorldPoint(grip), TouchPhase.Ended);
+        Assert.Empty(m_Errors);
+    }
+
+    [Fact]
+    public void AFingerIsKnownByItsIdNotByItsPlaceInTheTouchList()
+    {
+        Load(0, 0);
+        Transform camera = Camera.main.transform;
+
+        // Finger 1 alone is the list's first touch: over the GUI its press grabs nothing below.
+        EventSystem.pointersOverGameObject.Add(1);
+        Touch(m_Box.transform.position, TouchPhase.Began, 1);
+        Assert.False(m_Box.m_Pressed);
+        Touch(m_Box.transform.position, TouchPhase.Ended, 1);
+        EventSystem.pointersOverGameObject.Clear();
+
+        // Over empty space it pans the view.
+        Touch(new Vector2(9f, 7f), TouchPhase.Began, 1);
+        Move(new Vector2(9f, 7f), new Vector2(2f, 7f), 1);
+        Assert.True(camera.position.x > 2f);
+        Touch(new Vector2(2f, 7f), TouchPhase.Ended, 1);
         Assert.Empty(m_Errors);
     }
 

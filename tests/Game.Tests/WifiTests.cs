@@ -102,6 +102,30 @@ public class WifiTests : GameTest
 		Assert.Empty(m_Errors);
 	}
 
+	[Fact]
+	public void AnObjectLetGoByAFloorSwitchSendsItsUpAtTheFingersWorldPoint()
+	{
+		Peer peer = new GameObject("Peer").AddComponent<Peer>();
+		peer.discoverServices();
+		peer.connectToService(peer.m_ServiceRecords.Keys.Single());
+		RunUntil(() => peer.m_Messages.Count == 1);
+		Engine.Run(2f);
+		int box = RegisterManager.GetRegisteredObjectID(m_Box);
+
+		// A second finger takes the elevator while the first holds the box: the switch lets the box go.
+		Vector2 at = m_Box.transform.position;
+		Vector2 button = CameraControll.CallGetCurrentFloorObject().transform.Find("ElevatorButton2").position;
+		Touch(at, TouchPhase.Began);
+		Touch(button, TouchPhase.Began, 1);
+		Touch(button, TouchPhase.Ended, 1);
+		RunUntil(() => peer.m_Messages.Any(m => Events(m).Any(e => e.objectID == box && e.eventType == ActionType.Up)));
+		WifiJSON up = peer.m_Messages.SelectMany(Events).First(e => e.objectID == box && e.eventType == ActionType.Up);
+		float3 sent = JsonConvert.DeserializeObject<float3>(up.data);
+		Assert.Equal(at.x, sent.x, 2);
+		Assert.Equal(at.y, sent.y, 2);
+		Assert.Empty(m_Errors);
+	}
+
 	static WifiJSON Hold(int objectID, float x, float y)
 	{
 		return new WifiJSON { objectID = objectID, eventType = ActionType.Hold, data = JsonConvert.SerializeObject(new float3(x, y, 0f)) };
