@@ -116,11 +116,12 @@ public class CharacterDragging
     }
 
     /// <summary>
-    /// Clears the sample history, then eases the sway to zero and layer 3 toward the target weight,
-    /// one step per frame.
+    /// Clears the sample history and the last position, then eases the sway to zero and layer 3
+    /// toward the target weight, one step per frame.
     /// </summary>
     public IEnumerator MoveToLayerWeight(float weight)
     {
+        m_LastPosition = Vector2.zero;
         FillDragSpeed(0, ref m_HorizontalValues);
         FillDragSpeed(0, ref m_VertivalValues);
         m_DragLayerWeight = m_Animator.GetLayerWeight(3);
@@ -143,7 +144,7 @@ public class CharacterDragging
 
     public void SetLayerWeight(float weight)
     {
-        m_Animator.SetLayerWeight(3, 0);
+        m_Animator.SetLayerWeight(3, weight);
     }
 
 }

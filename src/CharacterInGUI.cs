@@ -148,6 +148,8 @@ public class CharacterInGUI : CharacterBase
 		}
 		m_SyncPosition = test.m_Float3Variable;
 		m_NetworkData.data = JsonUtility.ToJson(test);
+		// A move is sent once, so later holds don't replay it.
+		test.m_IntVariable = -1;
 	}
 
 	public override void CollectReceivedData(ActionType type, string data)

@@ -481,7 +481,7 @@ public class CharacterSelectionRefactor : MovingObject
 		// The button rises to y 459.5 with the panel, and its x follows whether the button is
 		// enabled (94.5) or hidden (-94.5).
 		m_ButtonTween.to = new Vector3(m_ButtonEnabled ? 94.5f : -94.5f, value ? 459.5f : 87.5f, 0);
-		m_ButtonTween.from = value ? new Vector3(94.5f, 87.5f, 0) : new Vector3(94.5f, 459.5f, 0);
+		m_ButtonTween.from = new Vector3(m_ButtonEnabled ? 94.5f : -94.5f, value ? 87.5f : 459.5f, 0);
 		m_ButtonTween.Reset();
 		m_ButtonTween.Play(true);
 

@@ -229,7 +229,7 @@ public class InputProcess : MainComponent
                 // world object under the UI.
                 down[t.fingerId] = (!EventSystem.current.IsPointerOverGameObject(t.fingerId) && t.phase == TouchPhase.Began);
                 hold[t.fingerId] = (t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved);
-                up[t.fingerId] = t.phase == TouchPhase.Ended;
+                up[t.fingerId] = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
                 if (down[t.fingerId])
                 {
                     MouseDown(t.fingerId);
