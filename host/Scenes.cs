@@ -8,7 +8,12 @@ public static class Scenes
 
     public static void Register()
     {
-        Engine.AddScene(Boot, () => new GameObject("LevelLoader").AddComponent<LevelLoader>());
+        Engine.AddScene(Boot, () =>
+        {
+            LevelLoader loader = new GameObject("LevelLoader").AddComponent<LevelLoader>();
+            loader.m_Progress = loader.gameObject.AddComponent<MeshRenderer>();
+            loader.m_Progress.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+        });
         Engine.AddScene(Main, BuildMain);
     }
 

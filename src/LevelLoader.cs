@@ -10,7 +10,7 @@ public class LevelLoader : MonoBehaviour
 
     private void Start()
     {
-        SceneManager.LoadSceneAsync("Scene");
+        StartCoroutine(AsynchronousLoad("Scene"));
     }
 
     private System.Collections.IEnumerator AsynchronousLoad(string scene)
