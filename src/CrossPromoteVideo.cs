@@ -229,6 +229,7 @@ public class CrossPromoteVideo : MonoBehaviour {
       m_JSONData = www.text;
       m_CrossPromoteInfo = JsonHelper.getJsonArray<CrossPromoteData>(www.text);
     }
+    www.Dispose();
   }
 
   void ButtonOpenStore(int index)
@@ -283,6 +284,7 @@ public class CrossPromoteVideo : MonoBehaviour {
       else
         vc.m_Background = newTexture;
     }
+    www.Dispose();
   }
 
   private void PlayYoutubeVideo(string _videoId)

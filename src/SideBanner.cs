@@ -264,6 +264,7 @@ public class SideBanner : MonoBehaviour
             m_JSONData = www.text;
             m_BannerInfo = JsonHelper.getJsonArray<BannerInfo>(www.text);
         }
+        www.Dispose();
     }
 
     //DOWNLOAD IMAGE TO DEVICE AND CREATE IMAGE ON RUNTIME----------------------------
@@ -297,6 +298,7 @@ public class SideBanner : MonoBehaviour
                 bc.m_ScreenShots.Add(tex);
             }
         }
+        www.Dispose();
     }
 
     private void LoadLocalImage(BannerComponents bc, bool icon)

@@ -236,7 +236,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : CustomYieldInstruction
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 
@@ -260,17 +260,10 @@ namespace UnityEngine
 		public byte[] bytes { get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 
-		public Texture2D texture
-		{
-			get
-			{
-				Texture2D tex = new Texture2D(2, 2, TextureFormat.RGB24, false);
-				tex.LoadImage(bytes);
-				return tex;
-			}
-		}
-
 		public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
+
+		// Lets go of the downloaded data, as Unity's frees the request's buffers.
+		public void Dispose() { m_Bytes = null; }
 
 		async Task Fetch(string url, byte[] postData)
 		{
