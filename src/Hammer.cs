@@ -78,9 +78,9 @@ public class Hammer : ObjectInstanceCreator
 
             m_Target = collision.transform;
             EnableAnimation(true);
-            // Forging only starts for Metal itself and only if no forge run is already going; the
-            // anvil alone just plays the hit animation.
-            if (m_ForgeProcess == null && collision.transform.CompareTag("Metal"))
+            // Forging only starts for Metal itself (no forge run is going, see above); the anvil
+            // alone just plays the hit animation.
+            if (collision.transform.CompareTag("Metal"))
             {
                 m_EnteredTime = Time.time;
                 // Stops the metal from taking stacked items and snap delegates while it is being
