@@ -40,11 +40,8 @@ public class WifiTests : GameTest
 	[Fact]
 	public void DragSentToThePeerMovesTheSameObjectAndLevelSyncLoadsTheWorld()
 	{
-		Peer peer = new GameObject("Peer").AddComponent<Peer>();
-		peer.discoverServices();
-		peer.connectToService(peer.m_ServiceRecords.Keys.Single());
 		// The advertiser loads its world, leaves the intro and sends the world as the first message.
-		RunUntil(() => peer.m_Messages.Count == 1);
+		Peer peer = ConnectedPeer();
 		Assert.False(Intro.m_Enabled);
 		string levelSync = peer.m_Messages[0];
 		Assert.Equal(ActionType.LevelSync, Events(levelSync).Single().eventType);
@@ -105,10 +102,7 @@ public class WifiTests : GameTest
 	[Fact]
 	public void AnObjectLetGoByAFloorSwitchSendsItsUpAtTheFingersWorldPoint()
 	{
-		Peer peer = new GameObject("Peer").AddComponent<Peer>();
-		peer.discoverServices();
-		peer.connectToService(peer.m_ServiceRecords.Keys.Single());
-		RunUntil(() => peer.m_Messages.Count == 1);
+		Peer peer = ConnectedPeer();
 		Engine.Run(2f);
 		int box = RegisterManager.GetRegisteredObjectID(m_Box);
 
@@ -124,6 +118,16 @@ public class WifiTests : GameTest
 		Assert.Equal(at.x, sent.x, 2);
 		Assert.Equal(at.y, sent.y, 2);
 		Assert.Empty(m_Errors);
+	}
+
+	// A second device that finds the game, connects, and has received the first message (the world).
+	static Peer ConnectedPeer()
+	{
+		Peer peer = new GameObject("Peer").AddComponent<Peer>();
+		peer.discoverServices();
+		peer.connectToService(peer.m_ServiceRecords.Keys.Single());
+		RunUntil(() => peer.m_Messages.Count == 1);
+		return peer;
 	}
 
 	static WifiJSON Hold(int objectID, float x, float y)
