@@ -82,9 +82,9 @@ public class BallisticMotion : InteractableObject
         // destroyed.
         m_HitSound = SoundManager.CreateAudio(GetRandomSound(), false);
 
-        Transform m_CameraTransform = Camera.main.transform;
-        Vector3 pos = m_CameraTransform.position;
-        m_HitSound.transform.SetParent(m_CameraTransform);
+        Transform cameraTransform = Camera.main.transform;
+        Vector3 pos = cameraTransform.position;
+        m_HitSound.transform.SetParent(cameraTransform);
         m_HitSound.transform.position = new Vector3(pos.x, pos.y);
 
 		Destroy (this.gameObject);

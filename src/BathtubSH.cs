@@ -23,10 +23,10 @@ public class BathtubSH : SnapperHolder
             return null;
         }
 
-        Vector3 rot = snapper.position;
+        Vector3 position = snapper.position;
         // The effect spawns half a unit above the snapper and one unit toward the camera, so it
         // draws in front.
-        rot.y += 0.5f;
-        return ParticleManager.CreateEffect(m_Parameters.m_Effect, rot - Vector3.forward, 2);
+        position.y += 0.5f;
+        return ParticleManager.CreateEffect(m_Parameters.m_Effect, position - Vector3.forward, 2);
     }
 }

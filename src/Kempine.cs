@@ -12,12 +12,12 @@ public class Kempine : LoopSoundWhileDragging
 	/// </summary>
 	private bool IsCharClean (Putos[] foams)
 	{
-		var b = true;
+		var clean = true;
 		for (int i=0; i<foams.Length; i++)
 		{
-			b &= !foams[i].m_Active;
+			clean &= !foams[i].m_Active;
 		}
-		return b;
+		return clean;
 	}
 
 	void OnTriggerEnter2D(Collider2D c)
@@ -44,11 +44,11 @@ public class Kempine : LoopSoundWhileDragging
 		}
 
 		// Standing characters keep their foam as a flag instead of as Putos pieces.
-		var snow = c.GetComponent<CharacterStanding>();
+		var standing = c.GetComponent<CharacterStanding>();
 
-		if (snow != null && snow.m_IsFoamed)
+		if (standing != null && standing.m_IsFoamed)
 		{
-			snow.SetFoamed(false);
+			standing.SetFoamed(false);
 			ParticleManager.CreateEffect(ParticleType.MagicDust, Vector3.back, c.transform.transform.Find("Body1"), 2f, 4f);
 			SoundManager.PlayAudio(CastleSounds.MagicDust, 2f);
 			AnalyticsManager.Instance.SingleTimeObject("Sponge_used");

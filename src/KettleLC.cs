@@ -17,11 +17,11 @@ public class KettleLC : LiquidContainer
         EnableParticles(true);
     }
 
-    protected void EnableParticles(bool t)
+    protected void EnableParticles(bool value)
     {
-        Particles.EnableEmission(t);
+        Particles.EnableEmission(value);
 
-        if (t)
+        if (value)
         {
             // Particle colour matches the liquid so the stream blends with what is poured.
             Particles.SetStartColor(m_LiquidColor);

@@ -29,11 +29,11 @@ public class LoopSoundWhileDragging : EnableAudioOnDown
             }
             else
             {
-                Vector3 p = (transform.position - m_LastPosition) / Time.deltaTime;
-                p.z = 0;
+                Vector3 velocity = (transform.position - m_LastPosition) / Time.deltaTime;
+                velocity.z = 0;
                 // Volume eases halfway towards speed/10, capped at 1, on each call: speed 6 from
                 // volume 0 gives 0.3, then 0.45.
-                m_SoundVolume = m_SoundVolume + ((Mathf.Min(p.magnitude / 10, 1) - m_SoundVolume) * 0.5f);
+                m_SoundVolume = m_SoundVolume + ((Mathf.Min(velocity.magnitude / 10, 1) - m_SoundVolume) * 0.5f);
                 m_Audio.volume = m_SoundVolume;
                 m_LastPosition = transform.position;
             }

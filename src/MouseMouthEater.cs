@@ -78,7 +78,7 @@ public class MouseMouthEater : AnimalMouthEater
 			ToggleCoroutine(false);
 			MousePeekOut(true);
 
-			int num = Random.Range(1, m_Sounds.Length);
+			int soundIndex = Random.Range(1, m_Sounds.Length);
 
 			// If the mouse is already partly out, the mouth opens at once. Otherwise the sound
 			// waits 0.3 s and the mouth opens after 0.4 s, while the peek tween runs.
@@ -86,7 +86,7 @@ public class MouseMouthEater : AnimalMouthEater
 			{
 				if (m_AaaSound == null)
 				{
-					m_AaaSound = SoundManager.CreateAudio(m_Sounds[num], 0f, false, transform);
+					m_AaaSound = SoundManager.CreateAudio(m_Sounds[soundIndex], 0f, false, transform);
 				}
 				
 				m_MouthAnimator.SetTrigger("Open");
@@ -95,7 +95,7 @@ public class MouseMouthEater : AnimalMouthEater
 			{				
 				if (m_AaaSound == null)
 				{
-					m_AaaSound = SoundManager.CreateAudio(m_Sounds[num], 0.3f, false, transform);
+					m_AaaSound = SoundManager.CreateAudio(m_Sounds[soundIndex], 0.3f, false, transform);
 				}
 				Invoke("SetMouthTriggerToOpen", 0.4f);
 			}
@@ -218,11 +218,11 @@ public class MouseMouthEater : AnimalMouthEater
 
 	void VocalSounds(bool useAnim = false)
 	{
-		int num = Random.Range(1, m_Sounds.Length);
+		int soundIndex = Random.Range(1, m_Sounds.Length);
 		// No new vocal starts while the previous one's object still exists.
 		if (m_MouseVocal == null)
 		{
-			m_MouseVocal = SoundManager.CreateAudio(m_Sounds[num], 0f, false, transform);
+			m_MouseVocal = SoundManager.CreateAudio(m_Sounds[soundIndex], 0f, false, transform);
 			if (useAnim)
 			{
 				StartCoroutine(MouthShortOpen());

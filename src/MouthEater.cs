@@ -210,7 +210,7 @@ public class MouthEater : MonoBehaviour
 		CloseMouth();
 	}
 
-	protected virtual void ModifySimulationSpace(GameObject ParticleSystem) {}
+	protected virtual void ModifySimulationSpace(GameObject particleObject) {}
 
 	protected virtual bool IsFood(GameObject g)
 	{

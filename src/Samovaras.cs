@@ -124,9 +124,9 @@ public class Samovaras : InteractableObject
     /// <summary>
     /// The loaded state replaces the flag, then the visuals follow.
     /// </summary>
-    public override void ApplyState(string ms)
+    public override void ApplyState(string json)
     {
-        m_IsOpen = JsonUtility.FromJson<BoolVariable>(ms);
+        m_IsOpen = JsonUtility.FromJson<BoolVariable>(json);
         SwitchState(m_IsOpen.m_BoolValue);
     }
 

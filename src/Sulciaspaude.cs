@@ -21,11 +21,11 @@ public class Sulciaspaude : InteractableObject
 		{
 			m_First.m_BoolValue = false;
 			Invoke("HideContent", 1);
-			ParticleSystem.MainModule mainSplash = m_Particle.main;
-			ParticleSystem.MainModule main = m_Splash.main;
+			ParticleSystem.MainModule main = m_Particle.main;
+			ParticleSystem.MainModule mainSplash = m_Splash.main;
 			// The splash copies the current juice colour so the first squeeze matches the particle
 			// stream.
-			main.startColor = mainSplash.startColor;
+			mainSplash.startColor = main.startColor;
 			m_Splash.Play();
 			m_Co = StartCoroutine(EnableParticles());
 		}
