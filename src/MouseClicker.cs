@@ -6,8 +6,8 @@ public class MouseClicker : InteractableObject
 	{
 		base.ActionDown(mousePosition);
 		// Needs a MouseMouthEater on the same object.
-		m_MDM.DoClick();
+		m_MouseMouth.DoClick();
 	}
 
-	private MouseMouthEater m_MDM { get { return GetComponent<MouseMouthEater>(); } }
+	private MouseMouthEater m_MouseMouth { get { return GetComponent<MouseMouthEater>(); } }
 }
