@@ -70,9 +70,7 @@ public abstract class FirePlace : SnapperHolder
 	{
 		base.Start();
 		// Looping burn sound starts silent; ManageIntensity sets its volume from the level.
-		GameObject _Flames = SoundManager.CreateAudio(CastleSounds.FireplaceBurn, 0, true, transform);
-
-		m_FlameAudio = _Flames.GetComponent<AudioController>();
+		m_FlameAudio = SoundManager.CreateAudio(CastleSounds.FireplaceBurn, 0, true, transform).GetComponent<AudioController>();
 		m_FlameAudio.m_MaxVolume = 0;
 
         if (transform.Find("Malka_Glow") != null)

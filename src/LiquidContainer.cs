@@ -94,10 +94,10 @@ public class LiquidContainer : InteractableObject
         {
             // The action is chosen once per contact; None means not yet decided, and Done stops
             // repeated starts until the target changes or the press is released.
-            if ((int)m_ActionToDo == (int)LiquidActionType.None)
+            if (m_ActionToDo == LiquidActionType.None)
             {
                 m_ActionToDo = GetActionToDo();
-                if (m_ActionToDo != LiquidActionType.DoNothing && (int)m_ActionToDo!= (int)LiquidActionType.None)
+                if (m_ActionToDo != LiquidActionType.DoNothing && m_ActionToDo != LiquidActionType.None)
                 {
                     Debug.Log("start: " + m_ActionToDo);
                     StartPour(m_ActionToDo);
@@ -438,7 +438,6 @@ public class LiquidContainer : InteractableObject
 
     public override void ApplyState(string json)
     {
-        FloatVariable fv = JsonUtility.FromJson<FloatVariable>(json);
-        m_LiquidValue = fv;
+        m_LiquidValue = JsonUtility.FromJson<FloatVariable>(json);
     }
 }
