@@ -97,53 +97,53 @@ public class PolygonBuilding : MonoBehaviour
 		{
 			// In C# the % of a negative number stays negative, so when i is 0 this gives -1 and
 			// the next line wraps it to Count - 1.
-			int currentIndex = ((i - 1) % m_GroundVertexes.Count);
+			int prevIndex = ((i - 1) % m_GroundVertexes.Count);
 			int nextIndex = (i + 1) % m_GroundVertexes.Count;
 
-			currentIndex = currentIndex < 0 ? m_GroundVertexes.Count + currentIndex : currentIndex;
+			prevIndex = prevIndex < 0 ? m_GroundVertexes.Count + prevIndex : prevIndex;
 
-			GameObject obj = new GameObject();
+			GameObject prevCut = new GameObject();
 
 			// ClampMagnitude caps the pull-back at m_Offset, so on an edge shorter than that the
 			// point moves at most the full edge length.
-			obj.transform.position = m_GroundVertexes[i].position - Vector3.ClampMagnitude(m_GroundVertexes[i].position - m_GroundVertexes[currentIndex].position, m_Offset);
-			obj.transform.SetParent(this.transform);
+			prevCut.transform.position = m_GroundVertexes[i].position - Vector3.ClampMagnitude(m_GroundVertexes[i].position - m_GroundVertexes[prevIndex].position, m_Offset);
+			prevCut.transform.SetParent(this.transform);
 
-			obj.name = index.ToString();
+			prevCut.name = index.ToString();
 			index++;
 
-			GameObject obj0 = new GameObject();
+			GameObject nextCut = new GameObject();
 
-			obj0.transform.position = m_GroundVertexes[i].position - Vector3.ClampMagnitude(m_GroundVertexes[i].position - m_GroundVertexes[nextIndex].position, m_Offset);
-			obj0.transform.SetParent(this.transform);
+			nextCut.transform.position = m_GroundVertexes[i].position - Vector3.ClampMagnitude(m_GroundVertexes[i].position - m_GroundVertexes[nextIndex].position, m_Offset);
+			nextCut.transform.SetParent(this.transform);
 
-			obj0.name = index.ToString();
+			nextCut.name = index.ToString();
 			index++;
 
-			GameObject obj1 = new GameObject();
+			GameObject bulge = new GameObject();
 
-			Vector3 midPoint = (obj.transform.position + obj0.transform.position) / 2.0f;
+			Vector3 midPoint = (prevCut.transform.position + nextCut.transform.position) / 2.0f;
 
 			// Moves 60% of the way from the corner toward the midpoint of its two cut points. For
 			// corner (0,0) with cuts (0.1,0) and (0,0.1), this gives (0.03,0.03).
-			obj1.transform.position = Vector3.Lerp(m_GroundVertexes[i].position, midPoint, 0.6f);
-			obj1.transform.SetParent(this.transform);
+			bulge.transform.position = Vector3.Lerp(m_GroundVertexes[i].position, midPoint, 0.6f);
+			bulge.transform.SetParent(this.transform);
 
-			obj1.name = index.ToString();
+			bulge.name = index.ToString();
 			index++;
 
 			// The first corner's incoming point is held back and added at the end (line 222), so
 			// the list starts on the bulge and the contour closes.
 			if (i != 0)
 			{
-				m_RoundedGroundVertexes.Add(obj.transform);
+				m_RoundedGroundVertexes.Add(prevCut.transform);
 			}
 			else
 			{
-				firstPoint = obj.transform;
+				firstPoint = prevCut.transform;
 			}
-			m_RoundedGroundVertexes.Add(obj1.transform);
-			m_RoundedGroundVertexes.Add(obj0.transform);
+			m_RoundedGroundVertexes.Add(bulge.transform);
+			m_RoundedGroundVertexes.Add(nextCut.transform);
 		}
 
 		m_RoundedGroundVertexes.Add(firstPoint);
@@ -348,17 +348,17 @@ public class PolygonBuilding : MonoBehaviour
 
 	public void CubicUVMapping()
 	{
-		Mesh meshes = this.GetComponent<MeshFilter>().sharedMesh;
+		Mesh sourceMesh = this.GetComponent<MeshFilter>().sharedMesh;
 
 		// Two triangles built without shared vertices have six vertices, and that is the count
 		// checked here.
-		if (meshes.vertexCount != 6)
+		if (sourceMesh.vertexCount != 6)
 		{
-			Debug.Log("Mesh must have 4 vertices! " + meshes.vertexCount);
+			Debug.Log("Mesh must have 4 vertices! " + sourceMesh.vertexCount);
 			return;
 		}
 
-		Vector2[] uvs = meshes.uv;
+		Vector2[] uvs = sourceMesh.uv;
 
 		for (int i = 0; i < uvs.Length; i++)
 		{
@@ -369,9 +369,9 @@ public class PolygonBuilding : MonoBehaviour
 
 		Mesh msh = new Mesh();
 
-		msh.vertices = meshes.vertices;
+		msh.vertices = sourceMesh.vertices;
 		msh.uv = uvs;
-		msh.triangles = meshes.triangles;
+		msh.triangles = sourceMesh.triangles;
 		msh.RecalculateNormals();
 		msh.RecalculateBounds();
 
@@ -382,11 +382,11 @@ public class PolygonBuilding : MonoBehaviour
 
 	public void PlanarUVMapping()
 	{
-		Mesh meshes = this.GetComponent<MeshFilter>().sharedMesh;
+		Mesh sourceMesh = this.GetComponent<MeshFilter>().sharedMesh;
 
 		// One UV per vertex, also for a mesh built without UVs (OptimizedMeshCreation).
-		Vector2[] uvs = new Vector2[meshes.vertexCount];
-		Vector3[] points = meshes.vertices;
+		Vector2[] uvs = new Vector2[sourceMesh.vertexCount];
+		Vector3[] points = sourceMesh.vertices;
 
 		Vector3 minPoints = points[0];
 		Vector3 maxPoints = points[0];
@@ -422,9 +422,9 @@ public class PolygonBuilding : MonoBehaviour
 
 		Mesh msh = new Mesh();
 
-		msh.vertices = meshes.vertices;
+		msh.vertices = sourceMesh.vertices;
 		msh.uv = uvs;
-		msh.triangles = meshes.triangles;
+		msh.triangles = sourceMesh.triangles;
 		msh.RecalculateNormals();
 		msh.RecalculateBounds();
 		CheckComponents();
