@@ -216,24 +216,24 @@ public class RegisterManager : MonoBehaviour
 	/// </summary>
 	public void Find()
 	{
-		InteractableObject[] m_DataObject = FindObjectsOfType<InteractableObject>().GroupBy( x => x.gameObject, ( key, group) => group.First()).ToArray();
-		m_Elements = new List<GameElement>( m_DataObject.Length);
-		for( int i = 0; i < m_DataObject.Length; i++)
+		InteractableObject[] interactables = FindObjectsOfType<InteractableObject>().GroupBy( x => x.gameObject, ( key, group) => group.First()).ToArray();
+		m_Elements = new List<GameElement>( interactables.Length);
+		for( int i = 0; i < interactables.Length; i++)
 		{
 			GameElement element = new GameElement();
 			element.m_ID = m_Elements.Count;
-			element.m_Interface = System.Array.ConvertAll( m_DataObject[i].GetComponents<InteractableObject>(), x => (IDataLoader)x).ToList();
-			element.m_Object = m_DataObject[i].gameObject;
+			element.m_Interface = System.Array.ConvertAll( interactables[i].GetComponents<InteractableObject>(), x => (IDataLoader)x).ToList();
+			element.m_Object = interactables[i].gameObject;
 			m_Elements.Add( element);
 		}
 
 		// FindObjectsOfType skips inactive objects, so inactive creators come from the hand-filled
 		// list and are appended; the first creator gets 100000, the second 200000.
-		List<ObjectInstanceCreator> activeInstances = FindObjectsOfType<ObjectInstanceCreator>().ToList();
-		activeInstances.AddRange( m_InnactiveInstances);
-		for( int i = 0; i < activeInstances.Count; i++)
+		List<ObjectInstanceCreator> creators = FindObjectsOfType<ObjectInstanceCreator>().ToList();
+		creators.AddRange( m_InnactiveInstances);
+		for( int i = 0; i < creators.Count; i++)
 		{
-			m_Instances.Add( new InstanceCreatorData( activeInstances[i], (i + 1) * 100000));
+			m_Instances.Add( new InstanceCreatorData( creators[i], (i + 1) * 100000));
 		}
 	}
 }
@@ -252,9 +252,9 @@ public class InstanceCreatorData
 	public	ObjectInstanceCreator			m_Parent;
 	public	List<GameElement>				m_Elements = new List<GameElement>();
 
-	public InstanceCreatorData( ObjectInstanceCreator i, int id)
+	public InstanceCreatorData( ObjectInstanceCreator creator, int id)
 	{
-		m_Parent	= i;
+		m_Parent	= creator;
 		m_ID		= id;
 	}
 

@@ -23,47 +23,47 @@ public class SaveManager : MonoBehaviour
 		data.m_Floor 			= CameraControll.CallGetCurrentFloor();
 		data.m_CameraPosition 	= CameraControll.CallGetCamera().transform.position;
 
-		List<GameElement> m_Elements = RegisterManager.GetAllElements();
+		List<GameElement> elements = RegisterManager.GetAllElements();
 
-		for( int i = 0, imax = m_Elements.Count; i < imax; i++)
+		for( int i = 0, imax = elements.Count; i < imax; i++)
 		{
-			if( m_Elements[i].m_Object == null)
+			if( elements[i].m_Object == null)
 			{
 				continue;
 			}
 
 			GameElementData e = new GameElementData();
-			e.id = m_Elements[i].m_ID;
-			for( int j = 0; j < m_Elements[i].m_Interface.Count; j++)
+			e.id = elements[i].m_ID;
+			for( int j = 0; j < elements[i].m_Interface.Count; j++)
 			{
-				if( m_Elements[i].m_Interface[j].SavePosition())
+				if( elements[i].m_Interface[j].SavePosition())
 				{
 					// A position is stored only if an interface asks for it; otherwise p stays
 					// unset and JsonUtility writes it as 0,0,0, which loading treats as no
 					// position.
-					e.p = m_Elements[i].m_Object.transform.position;
+					e.p = elements[i].m_Object.transform.position;
 				}
-				e.o.Add( m_Elements[i].m_Interface[j].GetState());
+				e.o.Add( elements[i].m_Interface[j].GetState());
 			}
 			data.m_ObjectData.Add( e);
 		}
 
-		List<InstanceCreatorData> m_Instances = RegisterManager.GetRegisteredInstances();
-		for( int i = 0; i < m_Instances.Count; i++)
+		List<InstanceCreatorData> instances = RegisterManager.GetRegisteredInstances();
+		for( int i = 0; i < instances.Count; i++)
 		{
-			for( int j = 0; j < m_Instances[i].m_Elements.Count; j++)
+			for( int j = 0; j < instances[i].m_Elements.Count; j++)
 			{
-				if( m_Instances[i].m_Elements[j].m_Object == null)
+				if( instances[i].m_Elements[j].m_Object == null)
 				{
 					continue;
 				}
 
 				GameElementData e = new GameElementData();
-				e.id = m_Instances[i].m_Elements[j].m_ID;
-				e.p = m_Instances[i].m_Elements[j].m_Object.transform.position;
-				for( int k = 0; k < m_Instances[i].m_Elements[j].m_Interface.Count; k++)
+				e.id = instances[i].m_Elements[j].m_ID;
+				e.p = instances[i].m_Elements[j].m_Object.transform.position;
+				for( int k = 0; k < instances[i].m_Elements[j].m_Interface.Count; k++)
 				{
-					e.o.Add( m_Instances[i].m_Elements[j].m_Interface[k].GetState());
+					e.o.Add( instances[i].m_Elements[j].m_Interface[k].GetState());
 				}
 				data.m_InstanceData.Add( e);
 			}
