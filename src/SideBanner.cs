@@ -55,8 +55,8 @@ public class SideBanner : MonoBehaviour
     /// </summary>
     private void Init(bool newRemoteConfigValues)
     {
-        string tmpVersion = FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue;
-        bool useLocal = GetCachedVersion() == tmpVersion && !newRemoteConfigValues;
+        string remoteVersion = FirebaseRemoteConfig.GetValue("SideBanerVersion").StringValue;
+        bool useLocal = GetCachedVersion() == remoteVersion && !newRemoteConfigValues;
 
         StartCoroutine(StartLoadingBanners(useLocal));
     }
@@ -114,7 +114,6 @@ public class SideBanner : MonoBehaviour
     /// </summary>
     private void LoadLocalBanner()
     {
-        string strJSON = GetJSON();
         m_BannerInfo = JsonHelper.getJsonArray<BannerInfo>(GetJSON());
 
         for (int i = 0; i < m_BannerInfo.Length; i++)
@@ -135,11 +134,11 @@ public class SideBanner : MonoBehaviour
         // A banner without screenshots gets no GameObject, which leaves m_Object null.
         if (bc.m_ScreenShots.Count == 0) return;
 
-        Vector2 m_Size = new Vector2(bc.m_ScreenShots[0].width, bc.m_ScreenShots[0].height);
+        Vector2 size = new Vector2(bc.m_ScreenShots[0].width, bc.m_ScreenShots[0].height);
         bc.m_Object = GameObject.Instantiate<GameObject>(m_BannerReference, m_Layout);
         // The outline is the screenshot size plus a fixed frame margin: a 400x700 screenshot gives
         // 434x882. SetupGrid uses the same margin for the cell size.
-        bc.m_Object.transform.Find("Outline").GetComponent<RectTransform>().sizeDelta = m_Size + new Vector2(34, 182);
+        bc.m_Object.transform.Find("Outline").GetComponent<RectTransform>().sizeDelta = size + new Vector2(34, 182);
 
         for (int i = 0; i < bc.m_ScreenShots.Count; i++)
         {
@@ -147,11 +146,11 @@ public class SideBanner : MonoBehaviour
             screen.transform.SetParent(bc.m_Object.transform.Find("Mask"));
             screen.transform.localPosition = Vector3.zero;
             screen.transform.localScale = Vector3.one;
-            screen.AddComponent<RectTransform>().sizeDelta = m_Size;
+            screen.AddComponent<RectTransform>().sizeDelta = size;
             Image img = screen.AddComponent<Image>();
             // Every screenshot's sprite uses the first screenshot's size, so later screenshots
             // must be at least that large.
-            img.sprite = Sprite.Create(bc.m_ScreenShots[i], new Rect(0, 0, m_Size.x, m_Size.y), new Vector2(0.5f, 0.5f));
+            img.sprite = Sprite.Create(bc.m_ScreenShots[i], new Rect(0, 0, size.x, size.y), new Vector2(0.5f, 0.5f));
             img.SetNativeSize();
             TweenAnchorPosition tap = screen.AddComponent<TweenAnchorPosition>();
             tap.duration = 0.7f;
@@ -209,9 +208,9 @@ public class SideBanner : MonoBehaviour
         // as it is.
         BannerComponents first = m_Components.Find(x => x.m_ScreenShots.Count > 0);
         if (first == null) return;
-        Vector2 m_Size = new Vector2(first.m_ScreenShots[0].width, first.m_ScreenShots[0].height);
+        Vector2 size = new Vector2(first.m_ScreenShots[0].width, first.m_ScreenShots[0].height);
 
-        m_Layout.GetComponent<GridLayoutGroup>().cellSize = m_Size + new Vector2(34, 182);
+        m_Layout.GetComponent<GridLayoutGroup>().cellSize = size + new Vector2(34, 182);
     }
 
     private IEnumerator TweenImages()
