@@ -54,8 +54,7 @@ public class CreateCube : MonoBehaviour
     Vector3 GetPointOnLineWithFactor(Vector3 A, Vector3 B, Vector3 P, float t)
     {
         Vector3 AB = B - A;
-        Vector3 AP = A + AB * t;
-        return AP;
+        return A + AB * t;
     }
 
     /// <summary>

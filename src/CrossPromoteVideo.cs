@@ -73,9 +73,7 @@ public class CrossPromoteVideo : MonoBehaviour {
       return true;
     }
 
-    ConfigValue cv = FirebaseRemoteConfig.GetValue("CrossPromoteVideoCountPerDay");
-
-    if (cv.LongValue > m_AdsToday)        
+    if (FirebaseRemoteConfig.GetValue("CrossPromoteVideoCountPerDay").LongValue > m_AdsToday)        
       return true;
     return false;
   }
@@ -300,8 +298,7 @@ public class CrossPromoteVideo : MonoBehaviour {
   /// </summary>
   void FinishLoadingUrls()
   {
-    List<VideoInfo> infos = resolver.videoInfos;
-    foreach (VideoInfo info in infos)
+    foreach (VideoInfo info in resolver.videoInfos)
     {
       if (info.VideoType == VideoType.Mp4)
       {

@@ -263,8 +263,7 @@ public class GrownUps : MonoBehaviour {
 
   string GetLanguegeType()
   {
-    LanguageManager lm = LanguageManager.Instance;
-    SmartCultureInfo devicCultureInfo = lm.GetDeviceCultureIfSupported();
+    SmartCultureInfo devicCultureInfo = LanguageManager.Instance.GetDeviceCultureIfSupported();
     // Unsupported device languages fall back to "en".
     if (devicCultureInfo == null)
       return "en";

@@ -324,8 +324,7 @@ public class PolygonBuilding : MonoBehaviour
 		{
 			// Maps the bounding box to UV 0..1. For example, x from 2 to 6 gives x = 4 a u of 0.5.
 			// A box with zero width or height divides by zero.
-			Vector2 pos = new Vector2((ver.x - minPos.x) / (maxPos.x - minPos.x), (ver.y - minPos.y) / (maxPos.y - minPos.y));
-			uv.Add(pos);
+			uv.Add(new Vector2((ver.x - minPos.x) / (maxPos.x - minPos.x), (ver.y - minPos.y) / (maxPos.y - minPos.y)));
 		}
 
 		Mesh msh = new Mesh();

@@ -38,9 +38,7 @@ public class SkinToMeshOptimization : MonoBehaviour
 			max.x /= texWidth;
 			max.y /= texHeight;
 
-			Material mat = SpriteOptimizationManager.Instance.GetMaterial(tex);
-
-			r.sharedMaterial = mat;
+			r.sharedMaterial = SpriteOptimizationManager.Instance.GetMaterial(tex);
 
 			// This assumes the mesh has at least four vertices, ordered bottom-right, top-right,
 			// top-left, bottom-left.
