@@ -43,7 +43,7 @@ internal static class GOFinder
 
 		Transform[] childTs = GetChildTransforms(t);
 		// GetChildTransforms returns null only for a null transform, and t has already been used
-		// on line 728.
+		// above.
 		foreach (Transform childT in childTs)
 		{
 			if (childT.GetComponent<TE>() == null)

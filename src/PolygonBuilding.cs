@@ -132,7 +132,7 @@ public class PolygonBuilding : MonoBehaviour
 			bulge.name = index.ToString();
 			index++;
 
-			// The first corner's incoming point is held back and added at the end (line 222), so
+			// The first corner's incoming point is held back and added at the end, so
 			// the list starts on the bulge and the contour closes.
 			if (i != 0)
 			{
