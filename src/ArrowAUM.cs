@@ -100,8 +100,8 @@ public class ArrowAUM : ArmsUpMount
 
         if (ct == ct.m_Parent.m_RightTrigger)
         {
-            Mount bothHandsInLeft = ct.m_Parent.m_RightTrigger.GetMountByType(MountType.BothHands);
-            if (bothHandsInLeft != null && bothHandsInLeft.CompareTag("Bow"))
+            Mount bothHandsInRight = ct.m_Parent.m_RightTrigger.GetMountByType(MountType.BothHands);
+            if (bothHandsInRight != null && bothHandsInRight.CompareTag("Bow"))
             {
                 AddEvent(ActionType.Up, ct.gameObject, delegate ()
                 {

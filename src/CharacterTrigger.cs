@@ -133,19 +133,19 @@ public class CharacterTrigger : InteractableObject, IDataLoader
 
 	public virtual void TweenMountDown(Mount mount, Vector3 offset)
 	{
-		Vector3 from = m_Parent.transform.position - Vector3.forward * 0.1f;
-		from.x = mount.transform.position.x;
+		Vector3 target = m_Parent.transform.position - Vector3.forward * 0.1f;
+		target.x = mount.transform.position.x;
 		// Casts straight down from the parent's height, at the item's x, to find where it lands.
-		RaycastHit2D raycastHit2D = Physics2D.Raycast(from, Vector2.down, 100f, (int)mount.m_GravityObject.m_Parameters.m_Mask);
-		from.y -= raycastHit2D.distance;
-		from.y -= mount.m_Bottom.m_Center.y;
+		RaycastHit2D raycastHit2D = Physics2D.Raycast(target, Vector2.down, 100f, (int)mount.m_GravityObject.m_Parameters.m_Mask);
+		target.y -= raycastHit2D.distance;
+		target.y -= mount.m_Bottom.m_Center.y;
 		// If the character is below the current floor rect, the item lands 0.2 above the floor
 		// instead.
 		if (base.transform.position.y < CameraControll.CallGetCurrentFloorRect().y)
 		{
-			from.y = CameraControll.CallGetCurrentFloorRect().y + 0.2f;
+			target.y = CameraControll.CallGetCurrentFloorRect().y + 0.2f;
 		}
-		TweenPosition.Begin(mount.gameObject, 0.2f, from, mount.transform.position + offset, delegate
+		TweenPosition.Begin(mount.gameObject, 0.2f, target, mount.transform.position + offset, delegate
 		{
 			mount.m_GravityObject.ApplyGravity();
 		}, UITweener.Method.EaseOut);

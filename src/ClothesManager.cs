@@ -32,10 +32,10 @@ public class ClothesManager : MainComponent
 		return m_Instance.m_Clothes.m_Clothes.FirstOrDefault(x => x.m_ClothesName == clothesName);
 	}
 
-	public static int CallGetID(DataClothes id)
+	public static int CallGetID(DataClothes clothes)
 	{
 		// Returns -1 when the given DataClothes is not in the list.
-		return m_Instance.m_Clothes.m_Clothes.IndexOf(id);
+		return m_Instance.m_Clothes.m_Clothes.IndexOf(clothes);
 	}
 
 	public static bool CallIsFullBodyClothes(int id)
@@ -118,8 +118,8 @@ public class ClothesManager : MainComponent
 
 		// Lower clothes draw in front only when their priority is strictly higher. On a tie, the
 		// upper clothes win.
-		var frontTexture = m_Clothes.m_Clothes[c.m_ClothesLowerID].m_TexturePriority > m_Clothes.m_Clothes[c.m_ClothesUpperID].m_TexturePriority;
-		c.m_BodySkin.GetComponent<Renderer>().material.SetFloat("_LowerInFront", frontTexture ? 1 : 0);
+		var lowerInFront = m_Clothes.m_Clothes[c.m_ClothesLowerID].m_TexturePriority > m_Clothes.m_Clothes[c.m_ClothesUpperID].m_TexturePriority;
+		c.m_BodySkin.GetComponent<Renderer>().material.SetFloat("_LowerInFront", lowerInFront ? 1 : 0);
 	}
 
 	/// <summary>
@@ -201,9 +201,9 @@ public class ClothesManager : MainComponent
 		SetTransform(c.m_BodySprite, p.m_BodyUpper, p.m_UpperBodySprite);
 	}
 
-	public GameObject GetObject(string p)
+	public GameObject GetObject(string clothesName)
 	{
-		return m_ClothesList.FirstOrDefault(x => x.name == p);
+		return m_ClothesList.FirstOrDefault(x => x.name == clothesName);
 	}
 
 	private void SetTransform(Transform t, TransformStruct ts, Sprite s, bool mirrorSprite = false)

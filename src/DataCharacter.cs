@@ -119,11 +119,11 @@ public class DataCharacter : DataCharacterBase
 
         foreach (Transform t in m_HeadObject.transform.Find(objectPath))
         {
-            GameObject tmt = GameObject.Instantiate(t.gameObject, head.transform.Find(objectPath));
+            GameObject part = GameObject.Instantiate(t.gameObject, head.transform.Find(objectPath));
 
             // Instantiate keeps world position under the new parent, so the template's local
             // offset is reapplied.
-            tmt.transform.localPosition = t.localPosition;
+            part.transform.localPosition = t.localPosition;
         }
     }
 }

@@ -15,10 +15,10 @@ public class ShoeTrigger : CharacterTrigger
         base.Start();
     }
 
-    public override void TweenMountDown(Mount g, Vector3 offset)
+    public override void TweenMountDown(Mount mount, Vector3 offset)
     {
-        g.transform.position = Zorder.GetOrderedPosition(
-            transform.position - Vector3.up * .3f - g.GetComponent<ObjectBottom>().m_Center,
+        mount.transform.position = Zorder.GetOrderedPosition(
+            transform.position - Vector3.up * .3f - mount.GetComponent<ObjectBottom>().m_Center,
             ZLayer.Idle, m_Parent.m_Floor);
     }
 
