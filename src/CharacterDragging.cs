@@ -28,40 +28,40 @@ public class CharacterDragging
     /// Rolling window of at most 10 values: once full, the oldest is shifted out and the new value
     /// goes into index 9.
     /// </summary>
-    public void AddDragSpeed(float value, ref List<float> array)
+    public void AddDragSpeed(float value, ref List<float> values)
     {
 
-        if (array.Count >= 10)
+        if (values.Count >= 10)
         {
-            for (int i = 0; i < array.Count - 1; i++)
+            for (int i = 0; i < values.Count - 1; i++)
             {
-                array[i] = array[i + 1];
+                values[i] = values[i + 1];
             }
-            array[9] = value;
+            values[9] = value;
         }
         else
         {
-            array.Add(value);
+            values.Add(value);
         }
     }
 
-    public void FillDragSpeed (float value, ref List<float> array)
+    public void FillDragSpeed (float value, ref List<float> values)
     {
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < values.Count; i++)
         {
-            array[i] = value;
+            values[i] = value;
         }
     }
 
-    public float GetAvarageDragPower(ref List<float> array)
+    public float GetAvarageDragPower(ref List<float> values)
     {
         float avarage = 0;
-        for (int i = 0; i < array.Count; i++)
+        for (int i = 0; i < values.Count; i++)
         {
-            avarage += array[i];
+            avarage += values[i];
         }
         // An empty list gives 0 instead of dividing by zero.
-        avarage /= array.Count == 0 ? 1 : array.Count;
+        avarage /= values.Count == 0 ? 1 : values.Count;
         return avarage;
     }
 

@@ -17,7 +17,7 @@ public class CharacterInGUI : CharacterBase
 	/// Holds the last move to send or receive: m_IntVariable 1 means moved to game, 2 means moved
 	/// back to the panel, plus a position.
 	/// </summary>
-	private IntAndFloat3 test = new IntAndFloat3();
+	private IntAndFloat3 m_SyncData = new IntAndFloat3();
 
 	public bool m_RealyMovedToGame = true;
 
@@ -80,7 +80,7 @@ public class CharacterInGUI : CharacterBase
 	protected virtual void MoveCharacterToGame(Vector3 mousePosition)
 	{
 		// Marks this move for the network sync read back in OnActionStayReceived.
-		test.m_IntVariable = 1;
+		m_SyncData.m_IntVariable = 1;
 		m_LastToGameTime = Time.realtimeSinceStartup;
 		CharacterSelectionRefactor.CallMoveCharactersToGame(this, base.transform.position);
 		m_Animator.enabled = true;
@@ -90,7 +90,7 @@ public class CharacterInGUI : CharacterBase
 
 	protected virtual void MoveCharacterToGUI(Vector3 mousePosition)
 	{
-		test.m_IntVariable = 2;
+		m_SyncData.m_IntVariable = 2;
 		CharacterSelectionRefactor.CallMoveCharacterToGUI(this, base.transform.position);
 		m_RealyMovedToGame = false;
 	}
@@ -136,37 +136,37 @@ public class CharacterInGUI : CharacterBase
 		switch (type)
 		{
 		case ActionType.Down:
-			test.m_Float3Variable = mousePos;
+			m_SyncData.m_Float3Variable = mousePos;
 			break;
 		case ActionType.Up:
-			test.m_Float3Variable = mousePos;
+			m_SyncData.m_Float3Variable = mousePos;
 			break;
 		case ActionType.Hold:
 			// While holding, the character's position is sent rather than the pointer's.
-			test.m_Float3Variable = base.transform.position;
+			m_SyncData.m_Float3Variable = base.transform.position;
 			break;
 		}
-		m_SyncPosition = test.m_Float3Variable;
-		m_NetworkData.data = JsonUtility.ToJson(test);
+		m_SyncPosition = m_SyncData.m_Float3Variable;
+		m_NetworkData.data = JsonUtility.ToJson(m_SyncData);
 		// A move is sent once, so later holds don't replay it.
-		test.m_IntVariable = -1;
+		m_SyncData.m_IntVariable = -1;
 	}
 
 	public override void CollectReceivedData(ActionType type, string data)
 	{
-		test = JsonUtility.FromJson<IntAndFloat3>(data);
-		m_SyncPosition = test.m_Float3Variable;
+		m_SyncData = JsonUtility.FromJson<IntAndFloat3>(data);
+		m_SyncPosition = m_SyncData.m_Float3Variable;
 	}
 
 	public override void OnActionStayReceived()
 	{
 		base.OnActionStayReceived();
 		// Replays the remote player's move between panel and game.
-		if (test.m_IntVariable == 1)
+		if (m_SyncData.m_IntVariable == 1)
 		{
 			MoveCharacterToGame(m_SyncPosition);
 		}
-		if (test.m_IntVariable == 2)
+		if (m_SyncData.m_IntVariable == 2)
 		{
 			MoveCharacterToGUI(m_SyncPosition);
 		}

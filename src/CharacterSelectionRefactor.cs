@@ -265,14 +265,14 @@ public class CharacterSelectionRefactor : MovingObject
 			if (i == m_IndexToMakeSpace)
 				continue;
 
-			var width2 = m_CharactersInGUI[i].m_WidthInGUI;
-			position.x += width2;
+			var slotWidth = m_CharactersInGUI[i].m_WidthInGUI;
+			position.x += slotWidth;
 
 			// A pressed character keeps the position the drag gives it, but is pulled to z -2 so
 			// it draws in front of the row at z -1.
 			if (!m_CharactersInGUI[i].m_Pressed)
 			{
-				Vector3 newPosition = new Vector3(position.x - 0.5f * width2, position.y, position.z);
+				Vector3 newPosition = new Vector3(position.x - 0.5f * slotWidth, position.y, position.z);
 				if(fast)
 					m_CharactersInGUI[i].transform.localPosition = newPosition;
 				else m_CharactersInGUI[i].transform.localPosition = Vector3.MoveTowards(m_CharactersInGUI[i].transform.localPosition, newPosition, Time.deltaTime * 4);

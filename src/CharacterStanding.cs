@@ -19,9 +19,9 @@ public class CharacterStanding : CharacterInGUI
 
 	protected bool m_ZetLock;
 
-	public void LockZet(bool l)
+	public void LockZet(bool locked)
 	{
-		m_ZetLock = l;
+		m_ZetLock = locked;
 	}
 
 	public bool GetLockZet()

@@ -35,7 +35,7 @@ public class SpiderEyeTracking : InteractableObject
 		StartCoroutine(JumpyEyes());
 		StartCoroutine(LoopVocals());
 
-		m_SpiderEmotions.m_Emotions.PlayFacialExpressionFast(ExpressionType.Neutral);
+		m_Spider.m_Emotions.PlayFacialExpressionFast(ExpressionType.Neutral);
 	}
 
 	public override void ActionUp(Vector3 mousePosition)
@@ -100,11 +100,11 @@ public class SpiderEyeTracking : InteractableObject
 		{
 			float voiceTime = PlayVocal();
 
-			m_SpiderEmotions.m_Emotions.PlayFacialAnimation(ExpressionType.Open);
+			m_Spider.m_Emotions.PlayFacialAnimation(ExpressionType.Open);
 
 			yield return new WaitForSeconds(voiceTime);
 
-			m_SpiderEmotions.m_Emotions.PlayFacialAnimation(ExpressionType.Neutral);
+			m_Spider.m_Emotions.PlayFacialAnimation(ExpressionType.Neutral);
 			yield return new WaitForSeconds(2);
 		}
 	}
@@ -137,5 +137,5 @@ public class SpiderEyeTracking : InteractableObject
     Transform m_LeftEye { get { return Get<Transform>(1); } }
     Transform m_RightEye { get { return Get<Transform>(2); } }
 
-    CharacterBaseSpider m_SpiderEmotions { get { return GetComponent<CharacterBaseSpider>(); } }
+    CharacterBaseSpider m_Spider { get { return GetComponent<CharacterBaseSpider>(); } }
 }
