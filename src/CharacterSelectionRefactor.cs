@@ -114,7 +114,7 @@ public class CharacterSelectionRefactor : MovingObject
 
 		// While any panel character is held, the idle timer stays at 10 seconds, so the panel
 		// never closes mid-drag.
-		if (m_CharactersInGUI.Any(x => { bool a = true; return x.m_Pressed == a; }))
+		if (m_CharactersInGUI.Any(x => x.m_Pressed))
 			m_TimerToClose = 10;
 
 		m_TimerToClose -= Time.deltaTime;

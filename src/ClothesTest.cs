@@ -16,7 +16,7 @@ public class ClothesTest : MonoBehaviour
     }
     Vector2 GetTiling()
     {
-        return new Vector2(m_ClothesSize.x / (float)m_TextureSize.x, m_ClothesSize.y / (float)m_TextureSize.y);
+        return new Vector2(m_ClothesSize.x / m_TextureSize.x, m_ClothesSize.y / m_TextureSize.y);
     }
     #endregion
     

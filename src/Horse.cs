@@ -105,7 +105,6 @@ public class Horse : CharacterInGUI
 		m_WetEffect = ParticleManager.CreateEffect(ParticleType.WetParticle, new Vector3(0.05f, 1.5f, -0.05f), Vector3.one, transform, -1f);
 		var shape = m_WetEffect.GetComponent<ParticleSystem>().shape;
 		var main = m_WetEffect.GetComponent<ParticleSystem>().main;
-		var emission = m_WetEffect.GetComponent<ParticleSystem>().emission;
 
 		shape.scale = new Vector3(1.9f, 0f, 0.01f);
 		main.startLifetime = 1.9f;

@@ -22,7 +22,7 @@ public class Pterodaktylos : EggCreature
 		while (true) {
 			// Integer Range excludes the max, so the wait is 8 to 11 seconds.
 			int WaitSeconds = Random.Range (8, 12);
-			yield return new WaitForSeconds ((float)WaitSeconds);
+			yield return new WaitForSeconds (WaitSeconds);
 
 			float RandomFloat = Random.Range (0f, 1f);
 			if (RandomFloat > 0.5f) {

@@ -47,7 +47,7 @@ public class SpiderEyeTracking : InteractableObject
 
 		if(!CanClick())
 		{
-			float playVocalTime = PlayVocal();
+			PlayVocal();
 			SoundManager.CreateAudio(CastleSounds.Floor1.SpiderRelease, 0, false, this.transform);
 		}
 

@@ -31,11 +31,7 @@ public class TweenScaleWithIgnore : UITweener
     /// </summary>
     protected Vector3 DivideVector(Vector3 a, Vector3 b)
     {
-        Vector3 result;
-
-        result = new Vector3(b.x == 0f ? a.x : a.x / b.x, b.y == 0f ? a.y : a.y / b.y, b.z == 0f ? a.z : a.z / b.z);
-
-        return result;
+        return new Vector3(b.x == 0f ? a.x : a.x / b.x, b.y == 0f ? a.y : a.y / b.y, b.z == 0f ? a.z : a.z / b.z);
     }
 
     /// <summary>
