@@ -107,7 +107,7 @@ public class CharacterInGUI : CharacterBase
 				{
 					// Layer 2 hides mounted items from raycasts while disabled; 0 restores the
 					// default layer.
-					mountTransforms[k].gameObject.layer = ((!value) ? 2 : 0);
+					mountTransforms[k].gameObject.layer = (int)((!value) ? LayerManager.Layers.IgnoreRaycast : LayerManager.Layers.Default);
 				}
 			}
 		}

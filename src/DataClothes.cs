@@ -171,11 +171,7 @@ public class DataClothes : ScriptableObject
     bool IsFullBody() { return m_BodyPart == ClothesType.Full; }
     bool IsUpper() { return m_BodyPart == ClothesType.Upper; }
     bool IsLower() { return m_BodyPart == ClothesType.Lower; }
-    /// <summary>
-    /// Treats enum value 0 as the upper case; this matches Upper only if Upper is the first member
-    /// of ClothesType.
-    /// </summary>
-    bool IsUpperOrFull() { return m_BodyPart == 0 || m_BodyPart == ClothesType.Full; }
+    bool IsUpperOrFull() { return m_BodyPart == ClothesType.Upper || m_BodyPart == ClothesType.Full; }
     bool IsLowerOrFull() { return m_BodyPart == ClothesType.Lower || m_BodyPart == ClothesType.Full; }
 }
 /// <summary>
