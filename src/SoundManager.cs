@@ -91,7 +91,7 @@ public class SoundManager : MonoBehaviour
 	private GameObject CreateAudioShot( string type)
 	{
 		// Parented to the manager and destroyed once the clip length has passed.
-		GameObject obj = Instantiate( m_AudioShot, transform) as GameObject;
+		GameObject obj = Instantiate( m_AudioShot, transform);
 
 		obj.GetComponent<AudioSource>().clip = m_Parameters.GetCustomSound( type);
 		obj.GetComponent<AudioSource>().Play();
@@ -108,7 +108,7 @@ public class SoundManager : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject obj = Instantiate( m_AudioShot, trans) as GameObject;
+		GameObject obj = Instantiate( m_AudioShot, trans);
 		obj.GetComponent<AudioSource>().clip = clip;
 		if( delay > 0)
 		{
@@ -154,7 +154,7 @@ public class SoundManager : MonoBehaviour
 		{
 			return;
 		}
-		GameObject obj = Instantiate( m_AudioShot, null) as GameObject;
+		GameObject obj = Instantiate( m_AudioShot, null);
 		obj.GetComponent<AudioSource>().clip = clip;
 		obj.GetComponent<AudioSource>().volume = volume;
 		obj.GetComponent<AudioSource>().Play();
