@@ -54,9 +54,7 @@ public class BedsideTable : InteractableObject
     /// </summary>
     public override void ApplyState(string json)
     {
-        bool tweenedToOpen = JsonConvert.DeserializeObject<bool>(json);
-        
-        m_TweenToOpen = tweenedToOpen;
+        m_TweenToOpen = JsonConvert.DeserializeObject<bool>(json);
         m_Tween.ApplyPosition(m_TweenToOpen? 1 : 0);
 
         EnableComponents(m_TweenToOpen);

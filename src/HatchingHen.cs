@@ -91,9 +91,8 @@ public class HatchingHen : InteractableObject
         if (!m_Animator.GetBool("Hatch") && !m_Animator.GetCurrentAnimatorStateInfo(0).IsName("Hatch"))
             m_Animator.SetBool("EggOverHen", false);
 
-        GravityObject ReplacedObject = other.GetComponent<GravityObject>();
 		// Leaving the hen removes the pending release action.
-		ReplacedObject.RemoveEvent(ActionType.Up, gameObject);
+		other.GetComponent<GravityObject>().RemoveEvent(ActionType.Up, gameObject);
     }
 
 	public void MarkEggInHints (string title)

@@ -28,8 +28,7 @@ public class ObjectInCloset
         if (m_VisibleSize != Vector2.zero)
         {
             // Bounds are exclusive, so an item exactly on an edge is deactivated.
-            bool iv = newFactor > m_VisibleSize.x && newFactor < m_VisibleSize.y;
-            m_Transform.gameObject.SetActive(iv);
+            m_Transform.gameObject.SetActive(newFactor > m_VisibleSize.x && newFactor < m_VisibleSize.y);
         }
 
         bool cutOff = true;

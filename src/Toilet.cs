@@ -87,8 +87,7 @@ public class Toilet : InteractableObject
 	/// </summary>
 	bool IsCharSeated()
 	{
-		Snapper s = m_SHA.m_SnappedObjects[0];
-		return s != null;
+		return m_SHA.m_SnappedObjects[0] != null;
 	}
 	#endregion
 
