@@ -72,11 +72,11 @@ public class Spyna : SnapperHolder
 			snapper.GetComponent<Renderer>().material.SetFloat("_UseMask", 1);
 
 		// Slides the snapped object 0.2 units in x toward its rest spot over 0.6 seconds.
-		Vector3 toPos = m_SnappedObjects[0].transform.position;
-		Vector3 fromPos = toPos;
-		fromPos.x = toPos.x + 0.2f;
+		Vector3 startPos = m_SnappedObjects[0].transform.position;
+		Vector3 endPos = startPos;
+		endPos.x = startPos.x + 0.2f;
 
-		TweenPosition.Begin(m_SnappedObjects[0].gameObject, 0.6f, fromPos, toPos, delegate()
+		TweenPosition.Begin(m_SnappedObjects[0].gameObject, 0.6f, endPos, startPos, delegate()
 		{
 			// Door opening starts only after the slide, and then the collider is enabled again.
 			m_State = Direction.Open;
@@ -85,20 +85,20 @@ public class Spyna : SnapperHolder
 		});
 	}
 
-	void ToggleDoor(bool b)
+	void ToggleDoor(bool open)
 	{
 		// Opening plays the crumble particles now; closing plays them in DoorDone instead.
 		if(m_State == Direction.Open)
 			ToggleTopParticles();
 
-		m_DoorLT.Play(b);
-		m_DoorRT.Play(b);
+		m_DoorLT.Play(open);
+		m_DoorRT.Play(open);
 
 		// One looping gate sound at a time; it is destroyed in DoorDone.
 		if(m_Audio == null)
 			m_Audio = SoundManager.CreateAudioSource(CastleSounds.GateLoop, true, transform);
 
-		ToggleGroundTweens(b);
+		ToggleGroundTweens(open);
 		// Ground smoke always starts on movement and stops in DoorDone.
 		ToggleGroundParticles(true);
 	}
@@ -128,9 +128,9 @@ public class Spyna : SnapperHolder
 		m_State = Direction.Still;
 	}
 
-	void ToggleGroundParticles(bool b)
+	void ToggleGroundParticles(bool play)
 	{
-		if(b)
+		if(play)
 			foreach(ParticleSystem p in m_Smoke)
 				p.Play();
 		else
@@ -138,10 +138,10 @@ public class Spyna : SnapperHolder
 				p.Stop();
 	}
 
-	void ToggleGroundTweens(bool b)
+	void ToggleGroundTweens(bool forward)
 	{
 		foreach(UITweener t in m_SmokeTweens)
-			t.Play(b);
+			t.Play(forward);
 	}
 
 	void ToggleTopParticles()
