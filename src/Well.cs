@@ -13,9 +13,9 @@ public class Well : CastleGate
 		// stored object.
 		if(m_Values.m_Dir == -1 && m_Snapper.m_SnappedObjects[0] != null)
 		{
-			var wat = m_Snapper.m_SnappedObjects.First().GetComponent<LiquidContainerVisual>();
-			wat.m_LiquidValue.m_FloatValue = wat.m_Parameters.m_MaxValue;
-			wat.ApplyLiquidLevel();
+			var liquid = m_Snapper.m_SnappedObjects.First().GetComponent<LiquidContainerVisual>();
+			liquid.m_LiquidValue.m_FloatValue = liquid.m_Parameters.m_MaxValue;
+			liquid.ApplyLiquidLevel();
 
 			GetObjectFromWell();
 		}
@@ -65,29 +65,29 @@ public class Well : CastleGate
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		var GO = other.GetComponent<GravityObject>();
+		var gravityObject = other.GetComponent<GravityObject>();
 		var snapper = other.GetComponent<Snapper>();
 		
 		// Needs both GravityObject and Snapper; Kibiras and characters are never captured.
-		if(GO == null || snapper == null || GO.gameObject.name == "Kibiras" || GO.GetComponent<CharacterBase>() != null)
+		if(gravityObject == null || snapper == null || gravityObject.gameObject.name == "Kibiras" || gravityObject.GetComponent<CharacterBase>() != null)
 			return;
 
 		// Dropping the object over the well disables gravity and pulls it in; exiting removes this
 		// event.
-		GO.AddEvent(ActionType.Up, this.gameObject, delegate()
+		gravityObject.AddEvent(ActionType.Up, this.gameObject, delegate()
 		{
-			GO.EnableGravity(false);
-			MoveToStart(GO.gameObject);
+			gravityObject.EnableGravity(false);
+			MoveToStart(gravityObject.gameObject);
 		}, float.MaxValue);
 	}
 
 	void OnTriggerExit2D(Collider2D other)
 	{
-		var gameObj = other.GetComponent<GravityObject>();
-		if(gameObj == null)
+		var gravityObject = other.GetComponent<GravityObject>();
+		if(gravityObject == null)
 			return;
 
-		gameObj.RemoveEvent(ActionType.Up, this.gameObject);
+		gravityObject.RemoveEvent(ActionType.Up, this.gameObject);
 	}
 
 	void MoveToStart(GameObject gameObj)
@@ -103,7 +103,7 @@ public class Well : CastleGate
 		if(gameObj == null)
 			return;
 
-        Transform position = m_PositionEnd;
+        Transform endPoint = m_PositionEnd;
         // When the object reaches the bottom it is stored; with offset 0 it goes straight into the
         // bucket, otherwise it is hidden.
         UITweener.OnFinished finish = delegate () { m_ObjectsInWell.Add(gameObj);
@@ -130,11 +130,11 @@ public class Well : CastleGate
 			                                         m_PositionEnd.position.z);
 
 
-            TweenPosition.Begin(gameObj, 0.4f, position.position, gameObj.transform.position, finish, UITweener.Method.EaseInOut);
+            TweenPosition.Begin(gameObj, 0.4f, endPoint.position, gameObj.transform.position, finish, UITweener.Method.EaseInOut);
         }        
         else
         {
-            gameObj.transform.position = position.position;
+            gameObj.transform.position = endPoint.position;
 
 			gameObj.SetActive(false);
 		}

@@ -30,11 +30,11 @@ public class WellSnapperHolder : SnapperHolder
 		// Height check only every tenth physics step.
 		if(m_Time % 10 == 0)
 		{
-			var idkNumHidden = HiddenEdge.transform.position.y;
-			var holdPos = transform.position.y;
+			var hiddenEdgeHeight = HiddenEdge.transform.position.y;
+			var holderHeight = transform.position.y;
 
 			// Interaction is allowed only while the holder is higher than HiddenEdge.
-			m_CanInteract = (holdPos > idkNumHidden);
+			m_CanInteract = (holderHeight > hiddenEdgeHeight);
 		}
 	}
 
