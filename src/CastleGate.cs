@@ -199,15 +199,15 @@ public class CastleGate : InteractableObject
     /// <summary>
     /// Plays the particles from the array
     /// </summary>
-    /// <param name="m_PList">The particle array</param>
-    protected void PlayParticles(ParticleSystem[] m_PList)
+    /// <param name="particles">The particle array</param>
+    protected void PlayParticles(ParticleSystem[] particles)
     {
-        if (m_PList == null)
+        if (particles == null)
         {
             return;
         }
 
-        foreach (ParticleSystem ps in m_PList)
+        foreach (ParticleSystem ps in particles)
         {
             ps.Play();
         }

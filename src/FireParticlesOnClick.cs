@@ -14,20 +14,20 @@ public class FireParticlesOnClick : InteractableObject
         base.ActionDown(mousePosition);
         // Transform mode puts effects one unit in front of the object; touch mode uses a fixed z
         // of -10 so they draw over the scene.
-        Vector3 v = new Vector3(0f, 0f, 0f);
+        Vector3 effectPosition = new Vector3(0f, 0f, 0f);
         if (m_UseTransformPosition)
         {
-            v = transform.position;
-            v.z -= 1;
+            effectPosition = transform.position;
+            effectPosition.z -= 1;
         }
         else
         {
-            v = mousePosition;  
-            v.z = -10;
+            effectPosition = mousePosition;  
+            effectPosition.z = -10;
         }
         
         // Effect lasts 2 seconds.
-        ParticleManager.CreateEffect(m_Particles, v, 2f);
+        ParticleManager.CreateEffect(m_Particles, effectPosition, 2f);
 
         SoundManager.PlayAudio(m_Sound.m_SoundEnum);
     }

@@ -4,10 +4,10 @@ public class Ship : InteractableObject
 {
 	public SwitchStateOnClick[] m_Scripts;
 
-	public void CallSubAnimations(int num)
+	public void CallSubAnimations(int index)
 	{
-		// Passing false to SwitchState; num must be a valid index into m_Scripts.
-		m_Scripts[num].SwitchState(false);
+		// Passing false to SwitchState; index must be a valid index into m_Scripts.
+		m_Scripts[index].SwitchState(false);
 	}
 
 	public void SwitchBlockOff()
