@@ -24,7 +24,7 @@ public class MagicMirror : InteractableObject
 		{
 			m_IsOpened = true;
 			SoundManager.PlayAudio(CastleSounds.CurtainsOpen);
-			m_Animator.Play();
+			m_Animation.Play();
 		}
 	}
 
@@ -75,7 +75,7 @@ public class MagicMirror : InteractableObject
 		m_Current = JsonUtility.FromJson<IntVariable>(json);
 	}
 
-	Animation m_Animator => Get<Animation>(1);
+	Animation m_Animation => Get<Animation>(1);
 	GameObject m_Particle3 => Get<GameObject>(4);
 	AudioSource m_Audio => Get<AudioSource>(5);
 

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 public class Torch : InteractableObject
 {
 	public bool m_Flaming;
-	GameObject m_AudioClip;
+	GameObject m_FlamesAudio;
 
 	public TweenSpriteColor m_ColorTween;
 	public TweenScale m_ScaleTween;
@@ -41,14 +41,14 @@ public class Torch : InteractableObject
 			if(m_GlowParent != null)
 				m_GlowParent.gameObject.SetActive(true);
 			if(m_FlamesSound.m_SoundEnum != null)
-				m_AudioClip = SoundManager.CreateAudio(m_FlamesSound.m_SoundEnum, 0, true, transform);
+				m_FlamesAudio = SoundManager.CreateAudio(m_FlamesSound.m_SoundEnum, 0, true, transform);
 			SoundManager.PlayAudio(m_OnSound.m_SoundEnum);
 		}
 		else
 		{
 			SoundManager.PlayAudio(m_OffSound.m_SoundEnum);
 			// Removes the looping flame sound made when the torch was lit.
-			Destroy(m_AudioClip);
+			Destroy(m_FlamesAudio);
 			if(m_GoOutParticle != null)
 				m_GoOutParticle.GetComponent<ParticleSystem>().Play();
 		}

@@ -12,9 +12,9 @@ public class TweenSpriteFill : UITweener
 
     Material mMat;
 
-    public Material cachedTransform { get { if (mMat == null) mMat = GetComponent<Renderer>().material; return mMat; } }
+    public Material cachedMaterial { get { if (mMat == null) mMat = GetComponent<Renderer>().material; return mMat; } }
 
-    public float Fill { get { return cachedTransform.GetFloat("_Alpha"); } set { cachedTransform.SetFloat("_Alpha",value); } }
+    public float Fill { get { return cachedMaterial.GetFloat("_Alpha"); } set { cachedMaterial.SetFloat("_Alpha",value); } }
 
     protected override void OnUpdate(float factor, bool isFinished) { Fill = from * (1f - factor) + to * factor; }
 
