@@ -31,7 +31,7 @@ public class RandomLocalTween : MonoBehaviour
 		int index = 0;
 		index = UnityEngine.Random.Range(0, m_Positions.Count);
 		// Draws again until the index differs from the last one, unless there is only one
-		// position. An empty list throws on line 553.
+		// position. An empty list throws.
 		while (index == m_LastIndex && m_Positions.Count > 1)
 		{
 			index = UnityEngine.Random.Range(0, m_Positions.Count);
