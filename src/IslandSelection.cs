@@ -29,7 +29,7 @@ public class IslandSelection : GUIComponent
 
     private static GameObject m_MapParent;
 
-    private static Animation m_Animator;
+    private static Animation m_MapAnimation;
 
     private static Button m_BackButton;
 
@@ -48,7 +48,7 @@ public class IslandSelection : GUIComponent
     private void Start()
     {
         m_Map = m_GUI.transform.Find("Map").gameObject;
-        m_Animator = m_Map.transform.Find("MapParent").GetComponent<Animation>();
+        m_MapAnimation = m_Map.transform.Find("MapParent").GetComponent<Animation>();
         m_MapParent = m_Map.transform.Find("MapParent").gameObject;
         m_BackButton = m_Map.transform.Find("Back").GetComponent<Button>();
         m_ReloadButton = m_Map.transform.Find("Reload").GetComponent<Button>();
@@ -109,7 +109,7 @@ public class IslandSelection : GUIComponent
         m_IsOpen = value;
         if (fromIntro)
         {
-            m_Animator.Play("MapStart");
+            m_MapAnimation.Play("MapStart");
         }
         m_OpenedFromShip = fromShip;
         if (value)
@@ -162,7 +162,7 @@ public class IslandSelection : GUIComponent
     {
         EnableBackButton(false);
         EnableReloadButton(false);
-        m_Animator.Play("MapEnd");
+        m_MapAnimation.Play("MapEnd");
         m_OpenedFromShip = false;
         Intro.Enable(true, true);
         AnalyticsManager.Instance.guiLogEvent("Map_back_to_intro_button");
@@ -222,10 +222,10 @@ public class IslandSelection : GUIComponent
         // Mouse position is mapped onto a canvas 1152 units high and 1152 times aspect wide, then
         // shifted so the centre is 0. At 16:9, a click at screen centre gives x 1024 minus 1024
         // and y 576 minus 576, so (0, 0).
-        float num = 1f * (float)Screen.width / (float)Screen.height;
-        float x = 1152f * num * Input.mousePosition.x / (float)Screen.width;
+        float aspect = 1f * (float)Screen.width / (float)Screen.height;
+        float x = 1152f * aspect * Input.mousePosition.x / (float)Screen.width;
         float y = 1152f * Input.mousePosition.y / (float)Screen.height;
-        ParticleManager.CreateEffect(ParticleType.GUIWaterEffect, new Vector3(x, y, -15f) - new Vector3(1152f * num / 2f, 576f, 0f), new Vector3(2f, 2f, 2f), m_MapParent.transform);
+        ParticleManager.CreateEffect(ParticleType.GUIWaterEffect, new Vector3(x, y, -15f) - new Vector3(1152f * aspect / 2f, 576f, 0f), new Vector3(2f, 2f, 2f), m_MapParent.transform);
         SoundManager.CreateAudio(CastleSounds.WaterSplash, 0f, false, m_MapParent.transform);
     }
 
