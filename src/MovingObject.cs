@@ -116,7 +116,7 @@ public class MovingObject : InteractableObject
         var corners = GetCorners(v, m_Floor);
         v = LimitColliderBounds(v, corners);
 
-        Vector3 ogi = v;
+        Vector3 returnedPosition = v;
         v += m_Bottom.m_Center;
 
         // This maps the bottom point into 0..1 across the floor corners, with y flipped. For
@@ -128,7 +128,7 @@ public class MovingObject : InteractableObject
         float zOrdered = pos.x * (-10f) + pos.y * (-10f) - ((int)layer*5);
         if (layer == ZLayer.Elevator)
             zOrdered = pos.x * (-10f) + pos.y * (-10f) + 45f;
-        return new Vector3(ogi.x, ogi.y, zOrdered);
+        return new Vector3(returnedPosition.x, returnedPosition.y, zOrdered);
     }
 
     protected virtual Vector3 GetBoarderLimitPosition(Vector3 v)

@@ -120,8 +120,8 @@ public class OrderedObject : MonoBehaviour
 	{
         // FindFloor overwrites m_Floor, so the floor argument is not what decides the corners.
         FindFloor(v);
-        Vector3[] cams = GetCorners(v, m_Floor);
-        v = LimitColliderBounds(v, cams);
+        Vector3[] corners = GetCorners(v, m_Floor);
+        v = LimitColliderBounds(v, corners);
 
         Vector3 returnedPosition = v;
 
@@ -132,20 +132,20 @@ public class OrderedObject : MonoBehaviour
         // The bottom offset is used only for the depth math, not for the returned position.
         v += m_Bottom.m_Center;
 
-        Vector2 normalX_Y = new Vector2(  (v.x - cams[0].x) / (cams[1].x - cams[0].x)
-                                        , (v.y - cams[0].y) / (cams[1].y - cams[0].y));
+        Vector2 normalX_Y = new Vector2(  (v.x - corners[0].x) / (corners[1].x - corners[0].x)
+                                        , (v.y - corners[0].y) / (corners[1].y - corners[0].y));
 
         // The y axis is inverted so that objects lower on screen get a larger normalised value and
         // sit in front.
         normalX_Y = new Vector2(normalX_Y.x, 1 - normalX_Y.y);
 
-        float zRot = normalX_Y.x * -10 + normalX_Y.y * -10 - (int)layer*5;
+        float zOrdered = normalX_Y.x * -10 + normalX_Y.y * -10 - (int)layer*5;
         // Elevator objects skip the layer term and get +45 instead, putting them behind everything
         // else on the floor.
         if (layer == ZLayer.Elevator)
-            zRot = normalX_Y.x * -10 + normalX_Y.y * -10 + 45;
+            zOrdered = normalX_Y.x * -10 + normalX_Y.y * -10 + 45;
         
-        return new Vector3(returnedPosition.x,returnedPosition.y, zRot);
+        return new Vector3(returnedPosition.x,returnedPosition.y, zOrdered);
 	}
 
     public Vector3 LimitCameraBounds(Vector3 pos, Vector3[] vs)
