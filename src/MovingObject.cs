@@ -176,7 +176,7 @@ public class MovingObject : InteractableObject
                 m_SyncPosition = (float3)transform.position;
                 break;
         }
-        m_NetworkData.data = JsonConvert.SerializeObject((float3)m_SyncPosition);
+        m_NetworkData.data = JsonConvert.SerializeObject(m_SyncPosition);
     }
 
     public override void CollectReceivedData(ActionType type, string data)

@@ -51,7 +51,7 @@ public class ObjectInstanceCreator : InteractableObject
     /// </summary>
     public virtual GameObject CreateObject(GameObject g)
     {
-        var obj = Instantiate(g, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+        var obj = Instantiate(g, gameObject.transform.position, gameObject.transform.rotation);
         obj.name = g.name;
         obj.SetActive(true);
         obj.GetComponents<InteractableObject>().ToList().ForEach(x => x.Start());
@@ -78,7 +78,7 @@ public class ObjectInstanceCreator : InteractableObject
         if (type == ActionType.Down)
         {
             m_CreatePosition = (float3)mousePos;
-            m_NetworkData.data = JsonConvert.SerializeObject((float3)m_CreatePosition);
+            m_NetworkData.data = JsonConvert.SerializeObject(m_CreatePosition);
         }
     }
 
