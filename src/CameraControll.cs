@@ -295,7 +295,6 @@ public class CameraControll : MainComponent
 	{
 		m_DragPower = 0;
 		
-        int currentfloor = m_CurrentFloor;
         // Read before the menu is toggled so the panel is closed only when it was open.
         bool isOpenMenu = CharacterSelectionRefactor.IsOpened();
 

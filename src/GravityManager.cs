@@ -109,18 +109,17 @@ public class GravityManager : MainComponent
         }
 
         m_FallingObjects.Add(go.gameObject);
-        var col = minHit;
-        var dist = col.distance;
-        var targ = col.point;
+        var dist = minHit.distance;
+        var targ = minHit.point;
         // Falls shorter than 0.1 units skip the tween and land at once, so HitGround runs in the
         // same call.
         if (dist > 0.1f)
         {
-            TweenVertical(go, dist, targ, col, useSounds);
+            TweenVertical(go, dist, targ, minHit, useSounds);
         }
         else
         {
-            HitGround(go, col, useSounds);
+            HitGround(go, minHit, useSounds);
         }
         // Runs right after the vertical step starts, so the sideways slide overlaps the fall
         // instead of following it.
@@ -188,8 +187,7 @@ public class GravityManager : MainComponent
         hit.distance = go.transform.position.y - CameraControll.CallGetFloorRect(go.m_Floor).y;
 
         // The offset moves the bottom rays to the x of the found edge.
-        var vec = new Vector3((dir == Dirrection.Left ? right.point.x : left.point.x) - go.transform.position.x, 0f, 0f);
-        hits = GetRays(go, vec);
+        hits = GetRays(go, new Vector3((dir == Dirrection.Left ? right.point.x : left.point.x) - go.transform.position.x, 0f, 0f));
     }
 
     /// <summary>

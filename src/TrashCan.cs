@@ -59,10 +59,8 @@ public class TrashCan : InteractableObject
 
 	protected virtual void MoveToEnd(GameObject g)
 	{
-		Vector3 ball = new Vector3 (1.0625f, 0.9f, 1);
-
 		// The can squashes from (1.0625, 0.9, 1) back toward one along m_ScaleCurve over 1 second.
-		TweenScale.Begin(gameObject, 1, ball, Vector3.one, m_ScaleCurve, UITweener.Method.Linear);
+		TweenScale.Begin(gameObject, 1, new Vector3 (1.0625f, 0.9f, 1), Vector3.one, m_ScaleCurve, UITweener.Method.Linear);
 
 		TweenPosition.Begin(g, 0.4f, m_PositionEnd.position, g.transform.position, () => 
 		{
