@@ -350,9 +350,9 @@ public class CameraControll : MainComponent
         Elevator.CallMoveToFloor(floor);
     }
 
-    void ActivateCurrentFloor(int num)
+    void ActivateCurrentFloor(int floor)
     {
-        m_FloorObjects[num].SetActive(true);
+        m_FloorObjects[floor].SetActive(true);
     }
 
     void DeactivateUnneededFloors()

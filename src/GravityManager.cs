@@ -310,8 +310,8 @@ public class GravityManager : MainComponent
 
         // Casts sideways from the lower edge, at the height of the higher surface, toward the
         // lower side, to measure how far to move until the object clears the ledge.
-        var hit2 = Physics2D.Raycast(go.m_Bottom.GetPointByIndex(realMin) - new Vector3(0f, realMinDis), dirMin < 1 ? -Vector2.right : Vector2.right, 100f, go.m_Parameters.m_Mask);
-        TweenPositionX.Begin(go.gameObject, Mathf.Clamp(distance / 10f, 0.1f, 2f), go.transform.position.x, go.transform.position.x - (dirMin < 1 ? hit2.distance : -hit2.distance), true, UITweener.Method.EaseIn, null);
+        var ledgeHit = Physics2D.Raycast(go.m_Bottom.GetPointByIndex(realMin) - new Vector3(0f, realMinDis), dirMin < 1 ? -Vector2.right : Vector2.right, 100f, go.m_Parameters.m_Mask);
+        TweenPositionX.Begin(go.gameObject, Mathf.Clamp(distance / 10f, 0.1f, 2f), go.transform.position.x, go.transform.position.x - (dirMin < 1 ? ledgeHit.distance : -ledgeHit.distance), true, UITweener.Method.EaseIn, null);
     }
 
     private static void CalcDistanceAndTarget(ref float dist, ref Vector2 targ, ref RaycastHit2D hit, List<RaycastHit2D> hits)

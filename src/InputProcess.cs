@@ -297,10 +297,10 @@ public class InputProcess : MainComponent
         {
             return false;
         }
-        int num = m_Components[index].Length;
+        int count = m_Components[index].Length;
         // Cleared first, so a floor switch started by this up (ForceUpAll) doesn't release the object again.
         m_CurrentObject[index] = null;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             if (m_Components[index][i].enabled && m_Components[index][i].m_CanInteract)
             {

@@ -388,7 +388,7 @@ public class InteractableObject : OrderedObject, IDataLoader
 
     }
 
-    public virtual void ApplyState(string ms)
+    public virtual void ApplyState(string json)
     {
 
     }
