@@ -294,26 +294,26 @@ public class SnapperHolder : InteractableObject
         if (m_SnapToClosest)
         {
             Vector2 position = s.transform.position;
-            List<int> arrayIndex = new List<int>();
+            List<int> freeSpots = new List<int>();
 
             for (int i = 0; i < m_SnappedPlaces.Length; i++) 
             {
                 if(!m_SnappedPlaces[i])
-                    arrayIndex.Add(i);
+                    freeSpots.Add(i);
             }
 
             int freeSpotIndex = -1;
             float minRange = float.MaxValue;
 
-            for (int i = 0; i < arrayIndex.Count; i++) 
+            for (int i = 0; i < freeSpots.Count; i++) 
             {
                 // Compares world distance in 2D to each free offset; offsets are added unrotated
                 // and unscaled.
-                float distance = Vector2.Distance (position,transform.position + m_Parameters.m_Offsets [arrayIndex[i]]);
+                float distance = Vector2.Distance (position,transform.position + m_Parameters.m_Offsets [freeSpots[i]]);
 
                 if (distance < minRange) 
                 {
-                    freeSpotIndex = arrayIndex [i];
+                    freeSpotIndex = freeSpots [i];
                     minRange = distance;
                 }
             }

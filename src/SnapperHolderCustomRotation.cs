@@ -21,10 +21,10 @@ public class SnapperHolderCustomRotation : SnapperHolder
 
     protected override Vector3 GetSnapPosition(Snapper snapper, int freeSpot)
     {
-        foreach (SnappedObject sh in m_SnappedObjectsData)
+        foreach (SnappedObject so in m_SnappedObjectsData)
         {
-            if (snapper.name == sh.name)
-                return sh.offset;
+            if (snapper.name == so.name)
+                return so.offset;
         }
 
         return base.GetSnapPosition(snapper, freeSpot);
@@ -32,10 +32,10 @@ public class SnapperHolderCustomRotation : SnapperHolder
 
     protected override Vector3 GetSnapRotation(Snapper snapper)
     {
-        foreach (SnappedObject sh in m_SnappedObjectsData)
+        foreach (SnappedObject so in m_SnappedObjectsData)
         {
-            if (snapper.name == sh.name)
-                return sh.rotation;
+            if (snapper.name == so.name)
+                return so.rotation;
         }
 
         // With no matching entry, the snapper's own rotation offset is used.
