@@ -8,24 +8,24 @@ public class ElevatorButton : InteractableObject {
 
 	public int m_FloorNumber;
 
-	Renderer m_PressedButton;
+	Renderer m_IdleRenderer;
 
 	public override void Start () {
 		// A child named "Idle" must exist. Its renderer is hidden while the button is held down.
-		m_PressedButton = transform.Find("Idle").GetComponent<Renderer>(); 
+		m_IdleRenderer = transform.Find("Idle").GetComponent<Renderer>(); 
 		base.Start();
 	}
 	
 	public override void ActionDown (Vector3 mousePosition) {
 		base.ActionDown(mousePosition);
-		m_PressedButton.enabled = false;
+		m_IdleRenderer.enabled = false;
 		SoundManager.CreateAudio(PickSounds.Plastic, 0f, false, this.transform);
 		AnalyticsManager.Instance.guiLogEvent("Game_"+transform.name);
 	}
 
 	public override void ActionUp (Vector3 mousePosition) {
 		base.ActionUp(mousePosition);
-		m_PressedButton.enabled = true;
+		m_IdleRenderer.enabled = true;
 		SwitchFloor();
 	}
 

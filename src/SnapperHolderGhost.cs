@@ -4,7 +4,7 @@ public class SnapperHolderGhost : SnapperHolder
 {
 	UITweener m_Tween;
 
-	AnimationCurve m_Animation = new AnimationCurve(new Keyframe(0,0),
+	AnimationCurve m_LevitationCurve = new AnimationCurve(new Keyframe(0,0),
 		                                            new Keyframe(0.5f,1),
 		                                            new Keyframe(1,0));
 
@@ -33,14 +33,14 @@ public class SnapperHolderGhost : SnapperHolder
 
 		//Levitating effect
 		if(!useEffects)
-			m_Tween = TweenLocalPosition.Begin(snapper.gameObject, 5f, 0, new Vector3(0f,1f,-0.2f), new Vector3(0f,-3f,-0.2f), UITweener.Style.Loop, m_Animation);
+			m_Tween = TweenLocalPosition.Begin(snapper.gameObject, 5f, 0, new Vector3(0f,1f,-0.2f), new Vector3(0f,-3f,-0.2f), UITweener.Style.Loop, m_LevitationCurve);
 	}
 
 	protected override void PlayEffects(Snapper snapper)
 	{
 		// Loops over 5 seconds between y 1 and y -3; the curve goes 0 to 1 to 0, so it drifts out
 		// and back.
-		m_Tween = TweenLocalPosition.Begin(snapper.gameObject, 5f, 0, new Vector3(0f,1f,-0.2f), new Vector3(0f,-3f,-0.2f), UITweener.Style.Loop, m_Animation);
+		m_Tween = TweenLocalPosition.Begin(snapper.gameObject, 5f, 0, new Vector3(0f,1f,-0.2f), new Vector3(0f,-3f,-0.2f), UITweener.Style.Loop, m_LevitationCurve);
 
 		base.PlayEffects(snapper);
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 [AddComponentMenu("NGUI/Tween/Tween sprite Color")]
 public class TweenStartDragOffset : UITweener
 {
-    MovingObject[] mImage;
+    MovingObject[] mMovingObjects;
 
     public Vector3 from;
     public Vector3 to;
@@ -14,15 +14,15 @@ public class TweenStartDragOffset : UITweener
     {
         // Reads only the first component; all of them are written the same value, so they match
         // once the tween has run.
-        get { if (mImage != null && mImage.Length>0) { return mImage[0].m_StartDragOffset; } else { return Vector3.zero; } }
-        set { if (mImage != null) { for (int i=0;i<mImage.Length;i++) { mImage[i].m_StartDragOffset = value; } } }
+        get { if (mMovingObjects != null && mMovingObjects.Length>0) { return mMovingObjects[0].m_StartDragOffset; } else { return Vector3.zero; } }
+        set { if (mMovingObjects != null) { for (int i=0;i<mMovingObjects.Length;i++) { mMovingObjects[i].m_StartDragOffset = value; } } }
     }
 
     void Awake()
     {
         // The array is taken at Awake; components added later are not driven. With none it is
         // empty, the reads give zero and the writes do nothing.
-        mImage = GetComponents<MovingObject>();
+        mMovingObjects = GetComponents<MovingObject>();
     }
 
     protected override void OnUpdate(float factor, bool isFinished) { color = Vector3.Lerp(from, to, factor); }
