@@ -295,7 +295,6 @@ public class CameraControll : MainComponent
 	{
 		m_DragPower = 0;
 		
-        int currentfloor = m_CurrentFloor;
         // Read before the menu is toggled so the panel is closed only when it was open.
         bool isOpenMenu = CharacterSelectionRefactor.IsOpened();
 
@@ -351,9 +350,9 @@ public class CameraControll : MainComponent
         Elevator.CallMoveToFloor(floor);
     }
 
-    void ActivateCurrentFloor(int num)
+    void ActivateCurrentFloor(int floor)
     {
-        m_FloorObjects[num].SetActive(true);
+        m_FloorObjects[floor].SetActive(true);
     }
 
     void DeactivateUnneededFloors()

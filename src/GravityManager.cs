@@ -109,18 +109,17 @@ public class GravityManager : MainComponent
         }
 
         m_FallingObjects.Add(go.gameObject);
-        var col = minHit;
-        var dist = col.distance;
-        var targ = col.point;
+        var dist = minHit.distance;
+        var targ = minHit.point;
         // Falls shorter than 0.1 units skip the tween and land at once, so HitGround runs in the
         // same call.
         if (dist > 0.1f)
         {
-            TweenVertical(go, dist, targ, col, useSounds);
+            TweenVertical(go, dist, targ, minHit, useSounds);
         }
         else
         {
-            HitGround(go, col, useSounds);
+            HitGround(go, minHit, useSounds);
         }
         // Runs right after the vertical step starts, so the sideways slide overlaps the fall
         // instead of following it.
@@ -188,8 +187,7 @@ public class GravityManager : MainComponent
         hit.distance = go.transform.position.y - CameraControll.CallGetFloorRect(go.m_Floor).y;
 
         // The offset moves the bottom rays to the x of the found edge.
-        var vec = new Vector3((dir == Dirrection.Left ? right.point.x : left.point.x) - go.transform.position.x, 0f, 0f);
-        hits = GetRays(go, vec);
+        hits = GetRays(go, new Vector3((dir == Dirrection.Left ? right.point.x : left.point.x) - go.transform.position.x, 0f, 0f));
     }
 
     /// <summary>
@@ -312,8 +310,8 @@ public class GravityManager : MainComponent
 
         // Casts sideways from the lower edge, at the height of the higher surface, toward the
         // lower side, to measure how far to move until the object clears the ledge.
-        var hit2 = Physics2D.Raycast(go.m_Bottom.GetPointByIndex(realMin) - new Vector3(0f, realMinDis), dirMin < 1 ? -Vector2.right : Vector2.right, 100f, go.m_Parameters.m_Mask);
-        TweenPositionX.Begin(go.gameObject, Mathf.Clamp(distance / 10f, 0.1f, 2f), go.transform.position.x, go.transform.position.x - (dirMin < 1 ? hit2.distance : -hit2.distance), true, UITweener.Method.EaseIn, null);
+        var ledgeHit = Physics2D.Raycast(go.m_Bottom.GetPointByIndex(realMin) - new Vector3(0f, realMinDis), dirMin < 1 ? -Vector2.right : Vector2.right, 100f, go.m_Parameters.m_Mask);
+        TweenPositionX.Begin(go.gameObject, Mathf.Clamp(distance / 10f, 0.1f, 2f), go.transform.position.x, go.transform.position.x - (dirMin < 1 ? ledgeHit.distance : -ledgeHit.distance), true, UITweener.Method.EaseIn, null);
     }
 
     private static void CalcDistanceAndTarget(ref float dist, ref Vector2 targ, ref RaycastHit2D hit, List<RaycastHit2D> hits)
