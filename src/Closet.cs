@@ -45,9 +45,9 @@ public class Closet : InteractableObject
         return JsonUtility.ToJson(m_Factor);
     }
 
-    public override void ApplyState(string ms)
+    public override void ApplyState(string json)
     {
-        m_Factor = JsonUtility.FromJson<FloatVariable>(ms);
+        m_Factor = JsonUtility.FromJson<FloatVariable>(json);
         SetItemsPosition(m_Factor.m_FloatValue);
     }
 

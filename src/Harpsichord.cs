@@ -106,9 +106,9 @@ public class Harpsichord : InteractableObject
         return JsonUtility.ToJson(m_IsOpened);
     }
 
-    public override void ApplyState(string ms)
+    public override void ApplyState(string json)
     {
-        m_IsOpened = JsonUtility.FromJson<BoolVariable>(ms);
+        m_IsOpened = JsonUtility.FromJson<BoolVariable>(json);
         Open(m_IsOpened.m_BoolValue, false);
     }
     
